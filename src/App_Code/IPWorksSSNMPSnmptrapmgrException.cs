@@ -1,0 +1,13 @@
+namespace nsoftware.IPWorksSSNMP {
+    public class IPWorksSSNMPSnmptrapmgrException : IPWorksSSNMPException {
+
+        public IPWorksSSNMPSnmptrapmgrException() : base() {}
+	
+	public IPWorksSSNMPSnmptrapmgrException(string msg) : base(msg) {}
+
+	public IPWorksSSNMPSnmptrapmgrException(string msg, System.Exception e) : base(msg, e) {}
+	
+
+	internal IPWorksSSNMPSnmptrapmgrException(nsoftware.core.ipn80t e) : base(e) {}
+    }
+}

@@ -1,0 +1,4 @@
+namespace Minenor.ExpressionEvaluation
+{
+	public delegate void AdditionalFunctionEventHandler(object sender, AdditionalFunctionEventArgs e);
+}

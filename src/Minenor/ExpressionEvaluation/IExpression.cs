@@ -1,0 +1,9 @@
+namespace Minenor.ExpressionEvaluation
+{
+	public interface IExpression
+	{
+		string Expression { get; set; }
+
+		object Evaluate();
+	}
+}

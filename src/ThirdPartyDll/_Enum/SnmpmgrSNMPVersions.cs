@@ -1,0 +1,9 @@
+namespace nsoftware.IPWorksSSNMP
+{
+	public enum SnmpmgrSNMPVersions
+	{
+		snmpverV1 = 1,
+		snmpverV2c = 2,
+		snmpverV3 = 3
+	}
+}

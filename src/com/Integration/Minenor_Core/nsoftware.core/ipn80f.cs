@@ -1,0 +1,9 @@
+namespace nsoftware.core
+{
+	internal class MibGroupNode : MibNode
+	{
+		internal MibGroupNode(MibTokenizer tokenizer, string name) : base(tokenizer, name, 4)
+		{
+		}
+	}
+}

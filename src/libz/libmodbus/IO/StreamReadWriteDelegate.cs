@@ -1,0 +1,4 @@
+namespace Minenor.LibModbus.IO
+{
+	internal delegate int StreamReadWriteDelegate(byte[] buffer, int offset, int count);
+}

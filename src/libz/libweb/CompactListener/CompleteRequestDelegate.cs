@@ -1,0 +1,4 @@
+namespace Minenor.LibWeb.CompactListener
+{
+	public delegate void CompleteRequestDelegate(object sender, ExtractorEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Minenor.LibWeb.CompactListener
+{
+	public delegate void ReceiveRequestDelegate(object sender, ListenerEventArgs e);
+}
