@@ -3,13 +3,7 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Minenor.LibComm;
-using Minenor.LibDataRecording;
-using Minenor.LibDatabase;
 using Minenor.LibElements;
-using Minenor.LibHistory;
-using Minenor.LibUsers;
-using Minenor.LibWarnings;
 using Minenor.LibWeb;
 using Minenor.Languages;
 

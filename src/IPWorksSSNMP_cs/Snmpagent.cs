@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using nsoftware.core;
 using nsoftware.core.j2cs;
+using ipn80k = nsoftware.core.j2cs.ipn80k;
 
 namespace nsoftware.IPWorksSSNMP {
 	/// <summary>

@@ -37,7 +37,7 @@ namespace Minenor.LibCanOpen
                     CanOpenNodeType NodeType = DicoCanOpenNode[id].myCanOpenNodeType;
 
                     // Logging information
-                    if (NodeType != CanOpenNodeType.Unknown)
+                    if (NodeType != CanOpenNodeType.unknown)
                     {
                         minenorMonitoringGlobals.site.AddEvent(new ElementEvent(minenorMonitoringGlobals.site.GetUniqueEventID(), "CAN Bus Node Removed : " + id.ToString(), SomeEnum.severity_type.none));
                     }

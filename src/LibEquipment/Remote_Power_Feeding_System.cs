@@ -3,13 +3,9 @@ using System.Collections.Generic;
 
 using Minenor.LibEquipment;
 using Minenor.LibCanOpen;
-using Minenor.LibCommunicationChannel;
-using Minenor.LibCommunicationManager;
 using Minenor.LibElements;
-using Minenor.LibDebugTools;
-using Minenor.Libraries.Frontal.Lib;
 
-using Minenor.LibElements.SomeEnum;
+using static Minenor.LibElements.SomeEnum;
 
 namespace Minenor.LibEquipment
 {

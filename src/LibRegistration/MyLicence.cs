@@ -192,7 +192,7 @@ namespace Minenor.LibRegistration
                 }
                 else
                 {
-                    if (MinenorStaticVars.thePXA == MinenorStaticVars.yeTypesOfPXA.PXA255)
+                    if (MinenorStaticVars.thePXA == MinenorStaticVars.PXA.PXA255)
                     {
                         options = "gold";
                     }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections;
 using Minenor.LibWeb;
 using Minenor.LibElements;
-using Minenor.LibAlertHandlers;
 using Minenor.Languages;
 using System.Xml;
 using System.IO;

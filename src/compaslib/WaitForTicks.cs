@@ -2,7 +2,7 @@ using System;
 
 namespace Minenor.LibTime
 {
-	public class WaitForTicks
+	public partial class WaitForTicks
 	{
 		private readonly int startTicks;
 		private readonly UInt32 maxTicks;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Minenor.LibElements
 {
-	internal static class SomeFunctions
+	internal static partial class SomeFunctions
 	{
 		#region Reusable functions
 
@@ -94,7 +94,7 @@ namespace Minenor.LibElements
 
 		#region try-parse-and-write functions
 
-		public static bool CheckIP(string anIP)
+		public static bool CheckIP(this string anIP)
 		{
 			if(anIP=="")	return(true);
 			try
@@ -245,7 +245,7 @@ namespace Minenor.LibElements
 			return(0);
 		}
 
-		public static int Convert4Chars(char a, char b, char c, char d)
+		public static int Convert4Chars(this char a, char b = '\0', char c = '\0', char d = '\0')
 		{
 			int results= ((d*256 + c)*256 + b)*256 + a;
 			return results;

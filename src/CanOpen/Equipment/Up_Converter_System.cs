@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-using Minenor.LibRackElements;
-using Minenor.LibControls;
 using Minenor.LibCanOpen;
 using Minenor.LibElements;
 using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibEquipment
 {
-    public class Up_Converter_System : Equipment
+    public partial class Up_Converter_System : Equipment
     {
 
         Remote_Power_Feeding_System myParentConverterSystem;

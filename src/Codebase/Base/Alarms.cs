@@ -5,7 +5,7 @@ using System.Xml;
 
 namespace Minenor.LibElements
 {
-    public class ElementAlarm
+    public partial class ElementAlarm
     {
         public delegate Boolean ActivationRules();
 

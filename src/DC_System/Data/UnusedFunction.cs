@@ -265,7 +265,7 @@ namespace Minenor.LibEquipment
             new Minenor.LibElements.ElementDescription(
                 TableDescription, begin + 1,
                 "MCU" + numMCU.ToString() + " Product Name", "MCU" + numMCU.ToString(), "",
-                delegate {return theSlave.ProductName.Value;});
+                delegate {return theSlave.ProductName;});
 
             new Minenor.LibElements.ElementDescription(
                 TableDescription, begin + 2,

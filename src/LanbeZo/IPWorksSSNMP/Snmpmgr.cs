@@ -3,6 +3,7 @@ using System.Security.Permissions;
 using System.ComponentModel;
 using System.Resources;
 using nsoftware.core;
+using j2cs = nsoftware.core.j2cs;
 using nsoftware.IPWorksSSNMP;
 
 namespace nsoftware.IPWorksSSNMP {

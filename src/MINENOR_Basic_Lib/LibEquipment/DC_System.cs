@@ -3,17 +3,13 @@ namespace Minenor.LibEquipment
   using System;
   using System.Collections.Generic;
 
-  using Minenor.LibUtil;
   using Minenor.LibCanOpen;
-  using Minenor.LibCom;
-  using Minenor.LibSite;
   using Minenor.LibElements;
   using Minenor.LibModels;
-  using Minenor.LibAudit;
   using Minenor.LibTime;
   //Monitored equipment
   //
-  public class DC_System : Equipment
+  public partial class DC_System : Equipment
   {
     #region Callback methods...
 

@@ -249,7 +249,7 @@ namespace Minenor.LibWeb
             		if(tableData[i].group==group || group=="*"){
                     html.Append("<tr>");
                     html.Append("<th class=\"cell_left\">"+tableData[i].id.ToString()+"</th>");
-                    if (tableData[i].unit==SomeEnum.Enum_Unit.none)
+                    if (tableData[i].unit==SomeEnum.Unit.none)
                     	html.Append("<th class=\"cell_left\">"+Minenor.Languages.CStr.Translate(tableData[i].name,lang)+"</th>");
                     else
                     	html.Append("<th class=\"cell_left\">"+Minenor.Languages.CStr.Translate(tableData[i].name,lang)+" ("+Minenor.Languages.CStr.Translate(Minenor.LibElements.SomeEnum.UnitToString(tableData[i].unit),lang)+")</th>");
@@ -279,7 +279,7 @@ namespace Minenor.LibWeb
             		if(tableData[i].group==group || group=="*"){
                     html.Append("<tr>");
                     html.Append("<th class=\"cell_left\">"+tableData[i].id.ToString()+"</th>");
-                    if (tableData[i].unit==SomeEnum.Enum_Unit.none)
+                    if (tableData[i].unit==SomeEnum.Unit.none)
                     	html.Append("<th class=\"cell_left\">"+Minenor.Languages.CStr.Translate(tableData[i].name,lang)+"</th>");
                     else
                     	html.Append("<th class=\"cell_left\">"+Minenor.Languages.CStr.Translate(tableData[i].name,lang)+" ("+Minenor.Languages.CStr.Translate(Minenor.LibElements.SomeEnum.UnitToString(tableData[i].unit),lang)+")</th>");
@@ -314,7 +314,7 @@ namespace Minenor.LibWeb
             		string tt="";
                     html.Append("<tr>");
                     html.Append("<th class=\"line_name\">"+tableConfiguration[i].id.ToString()+"</th>");
-                    if(tableConfiguration[i].unit!=SomeEnum.Enum_Unit.none)
+                    if(tableConfiguration[i].unit!=SomeEnum.Unit.none)
                     	tt=" ("+Minenor.Languages.CStr.Translate(Minenor.LibElements.SomeEnum.UnitToString(tableConfiguration[i].unit),lang)+")";
                     html.Append("<th class=\"line_name\">"+Minenor.Languages.CStr.Translate(tableConfiguration[i].name,lang)+tt+"</th>");
                     html.Append("<th class=\"cell_left\">");
@@ -348,7 +348,7 @@ namespace Minenor.LibWeb
             			string tt="";
                     html.Append("<tr>");
                     html.Append("<th class=\"line_name\">"+tableConfiguration[i].id.ToString()+"</th>");
-                    if(tableConfiguration[i].unit!=SomeEnum.Enum_Unit.none)
+                    if(tableConfiguration[i].unit!=SomeEnum.Unit.none)
 						tt=" ("+Minenor.Languages.CStr.Translate(Minenor.LibElements.SomeEnum.UnitToString(tableConfiguration[i].unit),lang)+")";
 					html.Append("<th class=\"line_name\">"+Minenor.Languages.CStr.Translate(tableConfiguration[i].name,lang)+tt+"</th>");
 					html.Append("<th class=\"cell_left\">");

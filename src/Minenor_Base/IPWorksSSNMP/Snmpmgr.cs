@@ -4,6 +4,7 @@ namespace nsoftware.IPWorksSSNMP {
 
 	using nsoftware.core;
 	using nsoftware.core.j2cs;
+	using ipn80k = nsoftware.core.j2cs.ipn80k;
 
 
 

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using Minenor.LibCan;
 using Minenor.LibCanOpen;
 using Minenor.LibTime;
-using Minenor.PopUpWindows;
-using Minenor.LibMonitoring;
-using Minenor.LibSystem;
 
 namespace Minenor.LibEmulation
 {

@@ -11,16 +11,6 @@ namespace Minenor.LibWeb.CompactListener
 {
 	public delegate void CompleteRequestDelegate(object sender, ExtractorEventArgs e);
     
-	public class ExtractorEventArgs : System.EventArgs
-	{
-		
-		public ExtractorEventArgs(HttpProcessorWebRequest pReq)
-		{
-			this.ProcessorWebRequest = pReq;
-		}
-		
-		public HttpProcessorWebRequest ProcessorWebRequest;
-	}
 
 
 	public class SocketManager
@@ -94,7 +84,7 @@ namespace Minenor.LibWeb.CompactListener
 		{
 			string myHeader;
 
-			if(Authenticator.theAuthenticationMode == AuthType.BasicAuth)
+			if(Authenticator.theAuthenticationMode == Authenticator.AuthenticationMode.Basic_access)
 			{
 				myHeader = "HTTP/1.1 " + (int)StatusCode + " " + StatusDescription + " \r\nWWW-Authenticate: Basic realm=\"Minenor\" \r\nExpires: Mon, 26 Jul 1997 05:00:00 GMT \r\nServer: Minenor \r\n";
 			}

@@ -4,13 +4,12 @@ using System.Text;
 using Minenor.LibCan;
 using Minenor.LibTime;
 using Minenor.LibEquipment;
-using Minenor.LibEquipment.Nodes;
 using Minenor.LibElements;
 using System.Reflection;
 
 namespace Minenor.LibCanOpen
 {
-    public class CanOpenNode
+    public partial class CanOpenNode
     {
         public CanOpenNodeType myCanOpenNodeType;
         public bool IsEmulated;

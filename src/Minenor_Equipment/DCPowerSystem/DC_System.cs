@@ -4,7 +4,6 @@ namespace Minenor.LibEquipment
     using System.Collections.Generic;
     using System.Linq;
     using Minenor.ExpressionEvaluation;
-    using Minenor.LibCommonStatMngt;
     using Minenor.LibElements;
     using Minenor.LibModels;
     using Minenor.LibTime;
@@ -255,7 +254,7 @@ namespace Minenor.LibEquipment
             this.myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(this.TableAlarm);
             this.myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(this.TableAlarm);
 
-            if (this.myAlarmSeverityType != SomeEnum.AlarmSeverityType.none)
+            if (this.myAlarmSeverityType != SomeEnum.severity_type.none)
             {
                 this.myStatus = SomeEnum.Status.alarms;
             }

@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Minenor.LibAlarmLogging;
 using Minenor.LibCanOpen;
-using Minenor.LibCommunicator;
 using Minenor.LibElements;
-using Minenor.LibParameterLogging;
 
-using Minenor.LibCanOpen.CanOpenDef;
 
 namespace Minenor.LibEquipment
 {

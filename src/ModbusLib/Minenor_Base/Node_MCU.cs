@@ -6,7 +6,7 @@ using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibCanOpen
 {
-	public class Node_MCU : CanOpenNode
+	public partial class Node_MCU : CanOpenNode
 	{
 		public enum AlarmVectorOrder
 		{

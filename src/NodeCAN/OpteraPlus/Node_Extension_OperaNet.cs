@@ -526,7 +526,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin1_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin1_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -577,7 +577,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin2_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin2_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -628,7 +628,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin3_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin3_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -679,7 +679,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin4_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin4_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -730,7 +730,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin5_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin5_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -781,7 +781,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin6_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin6_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -832,7 +832,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin7_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin7_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -883,7 +883,7 @@ namespace Minenor.LibCanOpen
                 // SetDelegate
                 delegate(string value)
                 {
-                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, out this.Digin8_NormallyClosed);
+                    Minenor.LibElements.SomeFunctions.TryParseAndWriteBoolean(value, ref this.Digin8_NormallyClosed);
                     return Minenor.LibElements.SomeEnum.SetValueCode.OK;
                 },
                 // Type
@@ -912,7 +912,7 @@ namespace Minenor.LibCanOpen
                     uint value1 = 0;
                     try
                     {
-                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, out value1, 0, uint.MaxValue))
+                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, ref value1, 0, uint.MaxValue))
                         {                            
                             this.OD_SetCounter1.Write(value1);
                             return Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED;
@@ -945,7 +945,7 @@ namespace Minenor.LibCanOpen
                     uint value2 = 0;
                     try
                     {
-                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, out value2, 0, uint.MaxValue))
+                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, ref value2, 0, uint.MaxValue))
                         {
                             this.OD_SetCounter2.Write(value2);
                             return Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED;
@@ -978,7 +978,7 @@ namespace Minenor.LibCanOpen
                     uint value3 = 0;
                     try
                     {
-                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, out value3, 0, uint.MaxValue))
+                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, ref value3, 0, uint.MaxValue))
                         {
                             this.OD_SetCounter3.Write(value3);
                             return Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED;
@@ -1011,7 +1011,7 @@ namespace Minenor.LibCanOpen
                     uint value4 = 0;
                     try
                     {
-                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, out value4, 0, uint.MaxValue))
+                        if (Minenor.LibElements.SomeFunctions.TryParseAndWriteUInt(value, ref value4, 0, uint.MaxValue))
                         {
                             this.OD_SetCounter4.Write(value4);
                             return Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED;

@@ -6,7 +6,7 @@ using Minenor.LibRegistration;
 
 namespace Minenor.LibElements
 {
-    public class ElementData 
+    public partial class ElementData 
     {
         public ElementDataRecord theElementDataRecord = null;
         

@@ -12,10 +12,8 @@ namespace Minenor.LibEquipment
     {
 
         EnergySystem myParentEnergySystem = null;
-        public Node_MCU myNodeMCUMaster;
         public List<Node_MCU> myNodesMCUSlave;
         
-        public Node_LVD myNodeLVD;
         public RectifierModel2 theRectifierModel = RectifierModel2.CAR1848TN;
         public DCSystemModel SysModel = DCSystemModel.DCSystem6x1800W;
 
@@ -254,42 +252,42 @@ namespace Minenor.LibEquipment
         #region __ACTIVE ALARMS ______________________________________________________________________________
 
         //SENSORS ALARMS-----------------------------------
-        public ElementAlarm EA_01_DCBusExtraLow = new ElementAlarm(ref myLoggedAlarms.Alarm[01], "DcBusExtraLow");
-        public ElementAlarm EA_02_DCBusLow = new ElementAlarm(ref myLoggedAlarms.Alarm[02], "DcBusLow");
-        public ElementAlarm EA_03_DcBusHigh = new ElementAlarm(ref myLoggedAlarms.Alarm[03], "DcBusHigh");
-        public ElementAlarm EA_04_DcBusExtraHigh = new ElementAlarm(ref myLoggedAlarms.Alarm[04], "DcBusExtraHigh");
-        public ElementAlarm EA_05_BusVoltageSenseFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[05], "BusVoltageSenseFailure");
-        public ElementAlarm EA_06_MainsFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[06], "EmergencyPowerMonitoringError1");
-        public ElementAlarm EA_07_PartialMainsFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[07], "EmergencyPowerMonitoringError2");
-        public ElementAlarm EA_08_Mains_LOW = new ElementAlarm(ref myLoggedAlarms.Alarm[08], "EmergencyPowerMonitoringError3");
-        public ElementAlarm EA_09_Mains_HIGH = new ElementAlarm(ref myLoggedAlarms.Alarm[09], "EmergencyPowerMonitoringError4");
-        public ElementAlarm EA_10_OneRectifierFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[10], "FewRectifiersModulesFailure");
-        public ElementAlarm EA_11_MoreThanOneRectifierFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[11], "MoreThanOneRectifierModuleFailure");
-        public ElementAlarm EA_12_Missing_Rectifiers = new ElementAlarm(ref myLoggedAlarms.Alarm[12], "MissingRectifiers");
-        public ElementAlarm EA_13_BatteryLastTestFailed = new ElementAlarm(ref myLoggedAlarms.Alarm[13], "EmergencyPowerMonitoringError5x48");
-        public ElementAlarm EA_14_BatteryOnDischarge = new ElementAlarm(ref myLoggedAlarms.Alarm[14], "Battery_on_Discharge");
-        public ElementAlarm EA_15_HighStringFloatCurrent = new ElementAlarm(ref myLoggedAlarms.Alarm[15], "EmergencyPowerMonitoringError6x48");
-        public ElementAlarm EA_16_BatterySmartCapacityLow = new ElementAlarm(ref myLoggedAlarms.Alarm[16], "BatteryAutonomyLowAlarm");
-        public ElementAlarm EA_17_LVDOpened = new ElementAlarm(ref myLoggedAlarms.Alarm[17], "LowBatteryLvdOpenAlarm");
-        public ElementAlarm EA_18_BatteryTemperatureHigh = new ElementAlarm(ref myLoggedAlarms.Alarm[18], "BatteryTemperatureHigh");
-        public ElementAlarm EA_19_BatteryTemperatureLow = new ElementAlarm(ref myLoggedAlarms.Alarm[19], "BatteryTemperatureLow");
-        public ElementAlarm EA_20_BatteryTemperatureSensorFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[20], "BatteryTemperatureSensor_Failure");
-        public ElementAlarm EA_21_AmbientTemperatureHigh = new ElementAlarm(ref myLoggedAlarms.Alarm[21], "AmbientTemperatureHigh");
-        public ElementAlarm EA_22_AmbientTemperatureLow = new ElementAlarm(ref myLoggedAlarms.Alarm[22], "AmbientTemperatureLow");
-        public ElementAlarm EA_23_AmbientTemperatureSensorFailure = new ElementAlarm(ref myLoggedAlarms.Alarm[23], "AmbientTemperature_Failure");
-        public ElementAlarm EA_24_HumidityOutOfRange = new ElementAlarm(ref myLoggedAlarms.Alarm[24], "HumidityOutOfRange");
-        public ElementAlarm EA_25_DigitalInput1 = new ElementAlarm(ref myLoggedAlarms.Alarm[25], "DigitalInput1");
-        public ElementAlarm EA_26_DigitalInput2 = new ElementAlarm(ref myLoggedAlarms.Alarm[26], "DigitalInput2");
-        public ElementAlarm EA_27_DigitalInput3 = new ElementAlarm(ref myLoggedAlarms.Alarm[27], "DigitalInput3");
-        public ElementAlarm EA_28_DigitalInput4 = new ElementAlarm(ref myLoggedAlarms.Alarm[28], "DigitalInput4");
-        public ElementAlarm EA_29_DigitalInput5 = new ElementAlarm(ref myLoggedAlarms.Alarm[29], "DigitalInput5");
-        public ElementAlarm EA_30_DigitalInput6 = new ElementAlarm(ref myLoggedAlarms.Alarm[30], "DigitalInput6");
-        public ElementAlarm EA_31_DigitalInput7 = new ElementAlarm(ref myLoggedAlarms.Alarm[31], "DigitalInput7");
-        public ElementAlarm EA_32_DigitalInput8 = new ElementAlarm(ref myLoggedAlarms.Alarm[32], "DigitalInput8");
-        public ElementAlarm EA_33_DigitalInput9 = new ElementAlarm(ref myLoggedAlarms.Alarm[33], "DigitalInput9");
-        public ElementAlarm EA_34_DigitalInput10 = new ElementAlarm(ref myLoggedAlarms.Alarm[34], "DigitalInput10");
-        public ElementAlarm EA_35_DigitalInput11 = new ElementAlarm(ref myLoggedAlarms.Alarm[35], "DigitalInput11");
-        public ElementAlarm EA_36_DigitalInput12 = new ElementAlarm(ref myLoggedAlarms.Alarm[36], "DigitalInput12");
+        public ElementAlarm EA_01_DCBusExtraLow;
+        public ElementAlarm EA_02_DCBusLow;
+        public ElementAlarm EA_03_DcBusHigh;
+        public ElementAlarm EA_04_DcBusExtraHigh;
+        public ElementAlarm EA_05_BusVoltageSenseFailure;
+        public ElementAlarm EA_06_MainsFailure;
+        public ElementAlarm EA_07_PartialMainsFailure;
+        public ElementAlarm EA_08_Mains_LOW;
+        public ElementAlarm EA_09_Mains_HIGH;
+        public ElementAlarm EA_10_OneRectifierFailure;
+        public ElementAlarm EA_11_MoreThanOneRectifierFailure;
+        public ElementAlarm EA_12_Missing_Rectifiers;
+        public ElementAlarm EA_13_BatteryLastTestFailed;
+        public ElementAlarm EA_14_BatteryOnDischarge;
+        public ElementAlarm EA_15_HighStringFloatCurrent;
+        public ElementAlarm EA_16_BatterySmartCapacityLow;
+        public ElementAlarm EA_17_LVDOpened;
+        public ElementAlarm EA_18_BatteryTemperatureHigh;
+        public ElementAlarm EA_19_BatteryTemperatureLow;
+        public ElementAlarm EA_20_BatteryTemperatureSensorFailure;
+        public ElementAlarm EA_21_AmbientTemperatureHigh;
+        public ElementAlarm EA_22_AmbientTemperatureLow;
+        public ElementAlarm EA_23_AmbientTemperatureSensorFailure;
+        public ElementAlarm EA_24_HumidityOutOfRange;
+        public ElementAlarm EA_25_DigitalInput1;
+        public ElementAlarm EA_26_DigitalInput2;
+        public ElementAlarm EA_27_DigitalInput3;
+        public ElementAlarm EA_28_DigitalInput4;
+        public ElementAlarm EA_29_DigitalInput5;
+        public ElementAlarm EA_30_DigitalInput6;
+        public ElementAlarm EA_31_DigitalInput7;
+        public ElementAlarm EA_32_DigitalInput8;
+        public ElementAlarm EA_33_DigitalInput9;
+        public ElementAlarm EA_34_DigitalInput10;
+        public ElementAlarm EA_35_DigitalInput11;
+        public ElementAlarm EA_36_DigitalInput12;
 
         #endregion _________________________________________________________________________________
 
@@ -297,210 +295,102 @@ namespace Minenor.LibEquipment
 
         //OTHERS DATA
         //voltage
-        public ElementData ED_BatteryCurrent = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((DisplayBatteryCurrent), 2, false, "A"); }), 0.1F, "Battery1Current");
-        public ElementData ED_Battery1Current = new ElementData(new ElementData.MyGetObjectDelegate(() => {
-            return SomeFunctions.PreciseString(myNodeMCUMaster.CO_BatteryCurrent.Value(false) - myNodeMCUMaster.CO_RemoteBatteryCurrents.Value(1, false), 1, false, "A");
-        }), 0.1F, "Battery1Current");
-        public ElementData ED_Battery2Current = new ElementData(new ElementData.MyGetObjectDelegate(() =>
-        {
-            return SomeFunctions.PreciseString(myNodeMCUMaster.CO_RemoteBatteryCurrents.Value(1, false), 1, false, "A");
-        }), 0.1F, "Battery2Current");
+        public ElementData ED_BatteryCurrent;
+        public ElementData ED_Battery1Current;
+        public ElementData ED_Battery2Current;
         
-        public ElementData ED_Battery3Current = new ElementData(new ElementData.MyGetObjectDelegate(() =>
-        {
-            return SomeFunctions.PreciseString(myNodeMCUMaster.CO_RemoteBatteryCurrents.Value(2, false), 1, false, "A");
-        }), 0.1F, "Battery3Current");
+        public ElementData ED_Battery3Current;
 
-        public ElementData ED_BusVoltage = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((DisplayBusVoltage), 2, false, "V"); }), 0.01F, "");
-        public ElementData ED_TempBat = new ElementData(new ElementData.MyGetObjectDelegate(() => { return TemperatureToPrint(myNodeMCUMaster.CO_BatteryTemperature.Value(false)); }), 0.25F, "");
+        public ElementData ED_BusVoltage;
+        public ElementData ED_TempBat;
 
         //--------------------------------
-        public ElementData ED_CounterDigin4 = new ElementData(new ElementData.MyGetObjectDelegate(() => { return myNodeMCUMaster.CO_CounterDigitalInput4.Value(false).ToString() + " Wh"; }), 1, "");
-        public ElementData ED_EnergyMeter = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((EnergyMeter_Value), 3, false, "kWh"); }));
-        public ElementData ED_BatteryChargeCapacity = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((BatteryChargeCapacity), 0, false, "%"); }));
-        public ElementData ED_CalculatedAutonomy = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.AutonomyToString((CalculatedMinutesAutonomy)); }));
-        public ElementData ED_BatteryCurrentIntegrationAs = new ElementData(new ElementData.MyGetObjectDelegate(() => { return ((int)ActualBatteryCurrentIntegrationAs).ToString() + " As"; }));
-        public ElementData ED_BatteryCurrentIntegrationAh = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((ActualBatteryCurrentIntegrationAh), 3, false, "Ah"); }));
+        public ElementData ED_CounterDigin4;
+        public ElementData ED_EnergyMeter;
+        public ElementData ED_BatteryChargeCapacity;
+        public ElementData ED_CalculatedAutonomy;
+        public ElementData ED_BatteryCurrentIntegrationAs;
+        public ElementData ED_BatteryCurrentIntegrationAh;
         //--------------------------------
-        public ElementData ED_LVD_STATE = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.LvdToString((myNodeMCUMaster.myNodeLVD.Z_NotClosedRelayVector.Value(false)), Vector_Inputs_Is_NC); }));
+        public ElementData ED_LVD_STATE;
 
         //--------------------------------
-        public ElementData ED_EfficiencyOptimizedNumberOfRectifier = new ElementData(new ElementData.MyGetObjectDelegate(() => { return SomeFunctions.PreciseString((NumberRect_EfficiencyOptimised), 1, false, "Nb"); }));
+        public ElementData ED_EfficiencyOptimizedNumberOfRectifier;
 
         //--------------------------------
-        public ElementData ED_Efficiency_LossWithoutOptimation = new ElementData(new ElementData.MyGetObjectDelegate(() => {
-            return SomeFunctions.PreciseString(Compute_Unoptimized_RectifierLoss(), 1, false, "W");
-        }));
-        public ElementData ED_Efficiency_LossWithOptimation = new ElementData(new ElementData.MyGetObjectDelegate(() => {
-            return SomeFunctions.PreciseString(Compute_Optimized_RectifierLoss(), 1, false, "W");
-        }));
+        public ElementData ED_Efficiency_LossWithoutOptimation;
+        public ElementData ED_Efficiency_LossWithOptimation;
         #endregion __DATA ELEMENTS __________________________________________________________________________________
 
         #region __CONFIG SIGNALS _____________________________________________________________________________________
 
         //voltage---------------------
-        private ElementConfig EC_DCBusVotageAt25 = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2500; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_DCBusVotageAt25;
         
 
-        private ElementConfig EC_DCBusVoltageExtraLow = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2270; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageExtraLowHyst = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 7; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageLow = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2295; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageLowHyst = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 7; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageHigh = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2320; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageHighHyst = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 7; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageExtraHigh = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2345; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_DCBusVoltageExtraHighHyst = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 7; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_DCBusVoltageExtraLow;
+        private ElementConfig EC_DCBusVoltageExtraLowHyst;
+        private ElementConfig EC_DCBusVoltageLow;
+        private ElementConfig EC_DCBusVoltageLowHyst;
+        private ElementConfig EC_DCBusVoltageHigh;
+        private ElementConfig EC_DCBusVoltageHighHyst;
+        private ElementConfig EC_DCBusVoltageExtraHigh;
+        private ElementConfig EC_DCBusVoltageExtraHighHyst;
 
-        private ElementConfig EC_LVDDisconnectVoltage = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2125; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_LVDDisconnectDelay = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 0; }),
-            (U16Str x) => { return ConfigUpdater_U8(x); });
-        private ElementConfig EC_TemperatureCompensationSlope = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 7; }),
-            (U16Str x) => { return ConfigUpdater_U8(x); });
-        private ElementConfig EC_MaximumPositiveTemperatureCompensation = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 500; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_MaximumNegativeTemperatureCompensation = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1500; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_Rectifier_Model = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_MinimalNumberOfPresentRectifiers = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 1; }),
-        (U16Str x) => { return ConfigUpdater_U8(x); });
+        private ElementConfig EC_LVDDisconnectVoltage;
+        private ElementConfig EC_LVDDisconnectDelay;
+        private ElementConfig EC_TemperatureCompensationSlope;
+        private ElementConfig EC_MaximumPositiveTemperatureCompensation;
+        private ElementConfig EC_MaximumNegativeTemperatureCompensation;
+        private ElementConfig EC_Rectifier_Model;
+        private ElementConfig EC_MinimalNumberOfPresentRectifiers;
         
-        private ElementConfig EC_ForcedRemoteOffRectifiers = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return ListForcedRectifierIdToString(); }),
-            (U16Str x) => { return ConfigUpdater_List8(x); });
-        private ElementConfig EC_RectifierRangeCANNodeIDs = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { 
-                return ""; 
-            }),
-            (U16Str x) => { return ConfigUpdater_List8Big(x); });
+        private ElementConfig EC_ForcedRemoteOffRectifiers;
+        private ElementConfig EC_RectifierRangeCANNodeIDs;
 
-        private ElementConfig EC_RectifierDeclaredPresentCANNodeIDs = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return ListRectifierDeclaredToString(); }),
-            (U16Str x) => { return ConfigUpdater_List8(x); });
+        private ElementConfig EC_RectifierDeclaredPresentCANNodeIDs;
 
-        private ElementConfig EC_BatteryChargeCurrentLimit = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryChargeCurrentLimit;
 
-        private ElementConfig EC_BatteryChargeCurrentLimit2 = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryChargeCurrentLimit2;
 
-        private ElementConfig EC_BatteryChargeCurrentLimit3 = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryChargeCurrentLimit3;
 
-        private ElementConfig EC_BatteryStringCapacity = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 55; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryStringCapacity;
             
-        private ElementConfig EC_BatteryStringCapacity2 = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 55; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryStringCapacity2;
 
-        private ElementConfig EC_BatteryStringCapacity3 = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 55; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_BatteryStringCapacity3;
 
-        private ElementConfig EC_BatteryTemperatureLow = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 10; }),
-        (U16Str x) => { return ConfigUpdater_S8(x); });
-        private ElementConfig EC_BatteryTemperatureHigh = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 40; }),
-        (U16Str x) => { return ConfigUpdater_S8(x); });
-        private ElementConfig EC_BatteryTemperatureHysteresis = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 5; }),
-        (U16Str x) => { return ConfigUpdater_S8(x); });
+        private ElementConfig EC_BatteryTemperatureLow;
+        private ElementConfig EC_BatteryTemperatureHigh;
+        private ElementConfig EC_BatteryTemperatureHysteresis;
 
-        private ElementConfig EC_MinimalCurrentForDischargingAlarm = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 5; }),
-        (U16Str x) => { return ConfigUpdater_U8(x); });
+        private ElementConfig EC_MinimalCurrentForDischargingAlarm;
 
-        private ElementConfig EC_CurrentHysteresisForDischargingAlarm = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 15; }),
-        (U16Str x) => { return ConfigUpdater_U8(x); });
+        private ElementConfig EC_CurrentHysteresisForDischargingAlarm;
 
-        private ElementConfig EC_ShuntRatingAt60mV = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_ShuntRatingAt60mV;
 
-        private ElementConfig EC_NumberOfBatteryString = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1; }),
-            (U16Str x) => { return ConfigUpdater_U2(x); });
-        private ElementConfig EC_ShuntMCU2RatingAt60mV = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_NumberOfBatteryString;
+        private ElementConfig EC_ShuntMCU2RatingAt60mV;
 
-        private ElementConfig EC_ShuntMCU3RatingAt60mV = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
+        private ElementConfig EC_ShuntMCU3RatingAt60mV;
 
-        private ElementConfig EC_BatteryLVDPredefinedConfigurations = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1; }),
-            (U16Str x) => { return ConfigUpdater_Enum(x); });
+        private ElementConfig EC_BatteryLVDPredefinedConfigurations;
 
-        private ElementConfig EC_BoostAutomatic = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1; }),
-            (U16Str x) => { return ConfigUpdater_U2(x); });
-        private ElementConfig EC_BoostActivationLowVoltage = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2225; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BoostTerminationVoltage = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 2245; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BoostTerminationCurrent = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 50; }),
-            (U16Str x) => { return ConfigUpdater_U8(x); });
-        private ElementConfig EC_BoostTerminationTime = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 30; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BatteryTestEndVoltage = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1600; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BatteryTestDischargeRatio = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 5; }),
-            (U16Str x) => { return ConfigUpdater_U8(x); });
-        private ElementConfig EC_BatteryTestInterval = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 720; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BatteryTestDischargeCurrent = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 283; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BatteryTestMinimalDischargeCurrent = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 5; }),
-            (U16Str x) => { return ConfigUpdater_U8(x); });
-        private ElementConfig EC_BatteryTestTimeOut = new ElementConfig(
-            new ElementConfig.MyGetDelegate(() => { return 1000; }),
-            (U16Str x) => { return ConfigUpdater_U16(x); });
-        private ElementConfig EC_BatteryTestRequiredMinutesWithoutMainsFailure = new ElementConfig(
-        new ElementConfig.MyGetDelegate(() => { return 30; }),
-        (U16Str x) => { return ConfigUpdater_U16(x); });        
+        private ElementConfig EC_BoostAutomatic;
+        private ElementConfig EC_BoostActivationLowVoltage;
+        private ElementConfig EC_BoostTerminationVoltage;
+        private ElementConfig EC_BoostTerminationCurrent;
+        private ElementConfig EC_BoostTerminationTime;
+        private ElementConfig EC_BatteryTestEndVoltage;
+        private ElementConfig EC_BatteryTestDischargeRatio;
+        private ElementConfig EC_BatteryTestInterval;
+        private ElementConfig EC_BatteryTestDischargeCurrent;
+        private ElementConfig EC_BatteryTestMinimalDischargeCurrent;
+        private ElementConfig EC_BatteryTestTimeOut;
+        private ElementConfig EC_BatteryTestRequiredMinutesWithoutMainsFailure;        
         #endregion __CONFIG SIGNALS __________________________________________________________________________________
 
         ExpressionEval SmartRectOffCondition;
@@ -510,49 +400,16 @@ namespace Minenor.LibEquipment
         #region __CONTROL SIGNALS _____________________________________________________________________________________
 
         //CONTROL SIGNALS;
-        private ElementControl ECO_BackToFloat = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_ReturnFloatMode.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_BackToFloat(); return SomeEnum.SetValueCode.OK; }));
-        private ElementControl ECO_StartBattTest = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_StartBatteryTest.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; if (CMD_StartBattTest() == false) return SomeEnum.SetValueCode.Refused; else return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_ForceBattTest = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_ForceBatteryTest.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_ForceBattTest(); return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_StartBoostMode = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_StartBoost.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_StartBoost(); return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_OpenTheLVD = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeLVD.Z_Cmd_TheLVD_Is_Disconnected.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; the_battery.Must_Open_LVD = true; return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_CloseTheLVD = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return ((myNodeLVD.Z_Cmd_theLVD_MustBeClosed.Value(false) == 1) ? "1" : "0"); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; if (Trying_to_Close_LVD() == false) return SomeEnum.SetValueCode.Refused; else return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_ResetBatCurrentIntegration = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_ResetBatCurrentIntegration.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_ResetBatCurrentIntegration(); return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_ResetLastBatTestState = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_ResetLastBatTestState.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_ResetLastBatTestState(); return SomeEnum.SetValueCode.OK; }));
-
-        private ElementControl ECO_ApplyPredefinedBatteryConfiguration = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return EC_BatteryLVDPredefinedConfigurations.Get(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; return myNodeMCUMaster.LoadConfigFromStringWithRightValue_i_2_0_1_4(s); }));
-
-        private ElementControl ECO_SaveConfigurationInMCU = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_SaveConfig.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; if (CMD_SaveConfig() == false) return SomeEnum.SetValueCode.Refused; else return SomeEnum.SetValueCode.OK; }));
 
 
-        private ElementControl ECO_SetCounterValue = new ElementControl(
-            new ElementControl.MyGetDelegate(() => { return myNodeMCUMaster.CO_SetCounterDig4.Value(false).ToString(); }),
-            new ElementControl.MySetDelegate((s) => { in_Action_NMS = true; CMD_SetCounterDig4(Convert.ToUInt32(s)); return SomeEnum.SetValueCode.OK; }));
+
+
+
+
+
+
+
+
         #endregion __CONTROL SIGNALS __________________________________________________________________________________
 
         bool LVDWillBeDisconnected = false;

@@ -12,61 +12,26 @@ namespace Minenor.LibEquipment
 {
     public abstract partial class Equipment
     {
-        public Equipment myParent;
-
-        /// <summary>
-        /// this is the array of bool that characterizes which user can read this equipment
-        /// </summary>
-        public bool[] AllowedReadUsers;
-        /// <summary>
-        /// this is the array of bool that characterizes which user can write 
-        /// </summary>
-        public bool[] AllowedWriteUsers;
         /// <summary>
         /// indicates whether we have to use our parent access rights.
         /// </summary>
         public bool SeeParentForSecurity;
 
-        public string TrapTargetIPs;
         public SomeEnum.severity_type MinimalSeverityForTraps;
-        public bool EquipmentSendTrapsAndXML;
 
-        public string PostTargetURLPrimary;
         public bool NewEventsToPostToPrimary;
-        public string PostLoginPrimary;
-        public string PostPasswordPrimary;
 
-        public string PostTargetURLSecondary;
         public bool NewEventsToPostToSecondary;
-        public string PostLoginSecondary;
-        public string PostPasswordSecondary;
 
-        /// <summary>
-        /// the maximum number of events that will be kept in the elementevents list
-        /// </summary>
-        public uint TableEventMaxLength;
 
         /// <summary>
         /// true if something needs to be refreshed in the sub-equipments
         /// </summary>
         public bool needRefreshSub;
 
-        /// <summary>
-        /// true is the device is present and supervised. if the device is not supervised, the alarms will never be set.
-        /// </summary>
-        public bool Present;
 
-        /// <summary>
-        /// the relative oid
-        /// </summary>
-        public string SNMP_relOID;
 
-        /// <summary>
-        /// the name in the mib file of snmp
-        /// </summary>
-        public string mySNMP_name;
 
-        public string shortname;
 
         string TagName;
 
@@ -171,11 +136,8 @@ namespace Minenor.LibEquipment
         public abstract void InitTableConfig();
         public abstract void InitTableControl();
         public abstract void RefreshSubElements(bool recursive);
-        public MinenorMonitoringGlobals minenorMonitoringGlobals;
-
         public List<ElementDataRecord> elementDataRecords;
 
-        public Dictionary<uint, SensorsAndActuators> dicoOfSensorsAndActuators;
 
         public void RefreshSubElements_Default(bool recursive)
         {
@@ -567,17 +529,17 @@ namespace Minenor.LibEquipment
                                 if (answer == null)
                                 {
                                     ED_PLC_1.trouble = true;
-                                    return SomeEnum.GetValueCode.BAD_EQUIPMENT_DATA;
+                                    return SomeEnum.GetValueCode.BAD_EQUIPMENT_DATA.ToString();
                                 }
                                 else
                                 {
                                     ED_PLC_1.value = (float)answer;
-                                    return SomeEnum.GetValueCode.OK;
+                                    return SomeEnum.GetValueCode.OK.ToString();
                                 }
                             }
                             else
                             {
-                                return SomeEnum.GetValueCode.BAD;
+                                return SomeEnum.GetValueCode.BAD.ToString();
                             }
                         },
 

@@ -1,14 +1,14 @@
 using System;
 using System.Windows.Forms;
 
-using Minenor.LibAccess;
 using Minenor.LibElements;
+using static Minenor.LibElements.SomeEnum;
 
 
 
 namespace Minenor.LibEquipment
 {
-  public class Remote_Site : Equipment
+  public partial class Remote_Site : Equipment
   {
     #region RemoteUPConverter System thigs
 

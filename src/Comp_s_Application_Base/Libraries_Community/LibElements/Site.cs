@@ -3,11 +3,9 @@ using Minenor.LibCan;
 using Minenor.LibCanOpen;
 using Minenor.LibCE;
 using Minenor.LibLAN;
-using Minenor.LibNetwork;
 using Minenor.LibSNMP;
 using Minenor.LibTime;
 using Minenor.LibWeb;
-using Minenor.LibXML;
 using Minenor.LibZip;
 using Minenor.Languages;
 using System;
@@ -20,7 +18,6 @@ using Minenor.LibElements;
 using static Minenor.LibElements.SomeEnum;
 using Minenor.LibSecurity;
 using Minenor.LibModels;
-using Minenor.LibXML.DataRecords;
 
 namespace Minenor.LibEquipment
 {

@@ -1,18 +1,9 @@
 using System;
 
 #region references
-using Minenor.LibBatteryBoost;
-using Minenor.LibBatteryBoost.BCU;
-using Minenor.LibEquipments.SMU;
-using Minenor.LibBatteryBoost.MCU;
-using Minenor.LibBatteryBoost.MainSensor;
-using Minenor.LibContacts;
 using Minenor.LibElements;
-using Minenor.LibEquipment.Contacts;
 using Minenor.LibModels;
-using Minenor.LibModels.DC;
-using Minenor.LibModels.DaltaliaProducts;
-using Minenor.LibUtility;
+using static Minenor.LibModels.DaltaliaProducts;
 
 #endregion references
 

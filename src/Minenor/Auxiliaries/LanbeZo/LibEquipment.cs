@@ -92,7 +92,7 @@ namespace Minenor.LibEquipment {
 									string finalValue = eventReader.GetAttribute("severity_level");
 									if ((id != null) && (date_time != null) && (finalStatus != null) && (finalValue != null)) {
 										uint tryUInt = 0;
-										SomeFunctions.TryParseAndWriteUInt(id, out tryUInt, 0, Int32.MaxValue);
+										SomeFunctions.TryParseAndWriteUInt(id, ref tryUInt, 0, Int32.MaxValue);
 										DateTime dt = DateTime.Parse(date_time);
 										SomeEnum.severity_type statusParsed = SomeEnum.ParseSeverityType(finalStatus);
 										int intValueParsed = SomeEnum.ParseSeverityLevel(finalValue);
@@ -101,7 +101,7 @@ namespace Minenor.LibEquipment {
 										if (type != null && alarm_id != null) {
 											SomeEnum.EventType typeEnum = SomeEnum.StringToEventType(type);
 											uint tryUIntaux = 0;
-											SomeFunctions.TryParseAndWriteUInt(alarm_id, out tryUIntaux, 0, UInt32.MaxValue);
+											SomeFunctions.TryParseAndWriteUInt(alarm_id, ref tryUIntaux, 0, UInt32.MaxValue);
 											ElementAlarm eal = GetElementAlarmByID((int)tryUIntaux);
 											if (eal != null) {
 												TableEvent.Add(new ElementEvent((int)tryUInt, eal, typeEnum, dt));
@@ -297,7 +297,7 @@ namespace Minenor.LibEquipment {
 						XmlNode xnj = aNode.ChildNodes[i].ChildNodes[j];
 						if (xnj.Name == "event" && xnj.Attributes["id"] != null && xnj.Attributes["datetime"] != null && xnj.Attributes["severity_type"] != null && xnj.Attributes["severity_level"] != null) {							
 							uint tryUInt = 0;
-							SomeFunctions.TryParseAndWriteUInt(xnj.Attributes["id"].Value.ToString(), out tryUInt, 0, Int32.MaxValue);
+							SomeFunctions.TryParseAndWriteUInt(xnj.Attributes["id"].Value.ToString(), ref tryUInt, 0, Int32.MaxValue);
 							DateTime dt = DateTime.Parse(xnj.Attributes["datetime"].Value.ToString());
 							string stat = xnj.Attributes["severity_type"].Value.ToString();
 							SomeEnum.severity_type psevType = SomeEnum.ParseSeverityType(stat);
@@ -307,7 +307,7 @@ namespace Minenor.LibEquipment {
 							if (xnj.Attributes["type"] != null && xnj.Attributes["alarm_id"] != null) {
 								SomeEnum.EventType typeEnum = SomeEnum.StringToEventType(xnj.Attributes["type"].Value);
 								uint tryUIntaux = 0;
-								SomeFunctions.TryParseAndWriteUInt(xnj.Attributes["alarm_id"].Value, out tryUIntaux, 0, UInt32.MaxValue);
+								SomeFunctions.TryParseAndWriteUInt(xnj.Attributes["alarm_id"].Value, ref tryUIntaux, 0, UInt32.MaxValue);
 								ElementAlarm eal = GetElementAlarmByID((int)tryUIntaux);
 								if (eal != null) {
 									TableEvent.Add(new ElementEvent((int)tryUInt, eal, typeEnum, dt));

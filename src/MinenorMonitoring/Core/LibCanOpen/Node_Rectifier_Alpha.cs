@@ -1,10 +1,6 @@
 using System.Collections.Generic;
-using Minenor.LibDriversHardware.Can;
-using Minenor.LibCanOpen.LSS_MASTER;
+using static Minenor.LibCanOpen.LSS_MASTER;
 using Minenor.LibElements;
-using Minenor.LibSystemIndependant;
-using Minenor.LibCanOpen.eDSxx;
-using Minenor.LibCanOpen.Params;
 
 namespace Minenor.LibCanOpen
 {

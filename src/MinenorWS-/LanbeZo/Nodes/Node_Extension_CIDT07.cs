@@ -5,7 +5,7 @@ using Minenor.LibElements;
 
 namespace Minenor.LibCanOpen
 {
-    public class Node_Extension_CIDT07 : CanOpenNode
+    public partial class Node_Extension_CIDT07 : CanOpenNode
     {
         // OD necessary for this Node
         public ODEnt_UInt OD_gpi;        // Digital Inputs

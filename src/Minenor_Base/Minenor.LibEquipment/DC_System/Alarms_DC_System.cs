@@ -2,7 +2,6 @@ using Minenor.LibCanOpen;
 using Minenor.LibElements;
 using Minenor.LibModels;
 using System;
-using static Minenor.LibElements.MonitoringGlobals;
 
 namespace Minenor.LibEquipment
 {

@@ -13,11 +13,9 @@ using System.Net;
 using System.Net.Sockets;
 using Minenor.LibModbusDevice;
 using Minenor.LibTelnet;
-using Minenor.LibExtension;
 using Minenor.Languages;
 using Minenor.LibElements;
 using Minenor.LibEmulation;
-using Minenor.LibUPS;
 
 namespace Minenor
 {
@@ -25,6 +23,7 @@ namespace Minenor
     {
         public enum PXA
         {
+            PXA255,
             PXA270,
             PXA300
         }

@@ -6,15 +6,10 @@ using System.Windows.Forms;
 using System.Text;
 using System.Linq;
 
-using Minenor.LibLog;
-using Minenor.LibSceData;
 using Minenor.LibSecurity;
 using System.Net.Sockets;
 
 using Minenor.LibElements;
-using Minenor.LibProcess;
-using Minenor.LibCommWithBag;
-using Minenor.LibProtocoleBag;
 using Minenor.LibWeb;
 using Minenor.Languages;
 

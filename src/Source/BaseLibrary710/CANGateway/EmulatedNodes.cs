@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Minenor.LibCan;
 using Minenor.LibCanOpen;
-using Minenor.LibCanOpen.LSS_MASTER;
-using Minenor.LibStd30;
+using static Minenor.LibCanOpen.LSS_MASTER;
 using Minenor.LibElements;
 
 

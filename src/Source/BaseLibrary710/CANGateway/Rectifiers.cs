@@ -1,6 +1,5 @@
 using Minenor.LibCanOpen;
-using Minenor.LibCanOpen.LSS_MASTER;
-using Minenor.LibStd30;
+using static Minenor.LibCanOpen.LSS_MASTER;
 using Minenor.LibElements;
 using System.Collections.Generic;
 

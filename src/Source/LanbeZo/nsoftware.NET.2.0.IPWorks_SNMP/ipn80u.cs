@@ -4,7 +4,7 @@ using nsoftware.core.j2cs;
 
 namespace nsoftware.core
 {
-    internal class ipn80au : ipn80k
+    internal partial class ipn80au : ipn80k
     {
         private ipn80m _Module;
         public ipn80au(object parent, object forkingControl) : base(parent, forkingControl)

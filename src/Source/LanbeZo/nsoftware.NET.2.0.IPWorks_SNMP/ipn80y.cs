@@ -4,7 +4,7 @@ using nsoftware.core.j2cs;
 
 namespace nsoftware.core
 {
-    internal class ipn80al : ipn80k
+    internal partial class ipn80al : ipn80k
     {
         private ipn80e _Module;
         private bool autoTableIndexing = true;

@@ -10,5 +10,6 @@ namespace Minenor.LibCanOpen
 		LSS_InquiringNodeID = 7,
 		LSS_ConfiguringNodeIDSuccess = 8,
 		LSS_SettingNewNodeToOperational = 9,
+		Nothing_to_do = LSS_Disabled,
 	}
 }

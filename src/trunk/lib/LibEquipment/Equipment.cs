@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using Minenor.LibCanOpen;
 using Minenor.LibWeb;
 using Minenor.LibElements;
-using Minenor.LibMath;
 
 using nsoftware.IPWorksSSNMP;
 
@@ -39,7 +38,7 @@ namespace Minenor.LibEquipment
             set { _ListOfSubEquipment = value; }
         }
         
-        Dictionary <uint, SensorsAndActuators> dicoOfSensorsAndActuators = 
+        public Dictionary <uint, SensorsAndActuators> dicoOfSensorsAndActuators = 
             new Dictionary<uint,SensorsAndActuators>();
         #endregion
         #region Variables_Relation
@@ -60,23 +59,18 @@ namespace Minenor.LibEquipment
         /// Table of events messages. When the table is longer than its maximal length, the oldest messages are removed
         /// </summary>
         /// 
-        public List<ElementEvent> TableEvent
-        {
-            get { return _TableEvent; }
-            
-        }
-        string TrapTargetIPs = "inherit";
+        public string TrapTargetIPs = "inherit";
 
         public bool EquipmentSendTrapsAndXML = true;
 
 
 
-        string PostTargetURLPrimary = "inherit";
-        string PostLoginPrimary = "";
-        string PostPasswordPrimary = "";
-        string PostTargetURLSecondary = "inherit";
-        string PostLoginSecondary = "";
-        string PostPasswordSecondary = "";
+        public string PostTargetURLPrimary = "inherit";
+        public string PostLoginPrimary = "";
+        public string PostPasswordPrimary = "";
+        public string PostTargetURLSecondary = "inherit";
+        public string PostLoginSecondary = "";
+        public string PostPasswordSecondary = "";
 
         public uint TableEventMaxLength = 100;
         #endregion

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Minenor.LibElements;
-using Minenor.LibEventLog;
-using Minenor.LibAlarms;
-using Minenor.LibSnmpServer;
 using Minenor.LibCanOpen;
-using Minenor.LibComCard;
 using Minenor.LibModels;
 
 namespace Minenor.LibEquipment
@@ -16,14 +12,7 @@ namespace Minenor.LibEquipment
         #region AllFields
 
         public Node_MCU myNodeMCUMaster = null;
-        public List<Node_MCU> myNodesMCUSlave;
         public Node_LVD myNodeLVD = null; // Maybe in futur there will be more than one LVD
-        public DC_System.battery the_battery;
-        public battery_predefined_configurations the_battery_predefined_configurations;
-        public List<uint> ListAutomaticRectifierOffId;
-        public List<uint> ListForcedRectifierOffId;
-        private List<uint> ElectronicNodeIdList; // The list of electronics coming from the talsaro gui and table control. Updating the talsaro gui updates the node lists.
-        private bool smartRectOn;
         private ElementControl ECO_BackToFloat;     // The DC system must go back in floating mode.
         private ElementControl ECO_StartBattTest;   // The DC system must start a battery test
         private ElementControl ECO_ForceBattTest;   // The DC system must force a battery test

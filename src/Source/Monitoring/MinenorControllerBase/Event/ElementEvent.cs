@@ -1,13 +1,11 @@
 using System;
 using System.Xml;
 using System.Windows.Forms;
-using Minenor.LanguageResources;
 using Minenor.Languages;
-using Minenor.LibDataSaving;
 
 namespace Minenor.LibElements
 {
-    public class ElementEvent
+    public partial class ElementEvent
     {
         public bool mustBePostedToPrimary = true;
         public bool mustBePostedToSecondary = true;

@@ -1,4 +1,3 @@
-using Minenor.LibSerialisation;
 
 namespace Minenor.LibElements
 {

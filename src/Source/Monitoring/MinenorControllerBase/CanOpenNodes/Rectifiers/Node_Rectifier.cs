@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Minenor.LibElements;
 using Minenor.LibModels;
 using Minenor.LibCanOpen;
-using Minenor.LanguageResources;
 using Minenor.Languages;
 
 namespace Minenor.LibCanOpen

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Xml;
+using static Minenor.LibElements.SomeEnum;
 
 namespace Minenor.LibElements
 {

@@ -338,7 +338,7 @@ namespace Minenor.LibEquipment
                                  for (int i = 0; i < TableAlarm.Count; i++)
                                  {
                                      if (TableAlarm[i].is_on == true && // is_on == true ⇒ the alarm has been activated
-                                         TableAlarm[i].SeverityType != SeverityType.EventInformation && // the alarm is not just an event Information
+                                         TableAlarm[i].SeverityType != Minenor.LibElements.SomeEnum.severity_type.none && // the alarm is not just an event Information
                                          TableAlarm[i].id <= 32) // id <= 32 ⇒ only the first 32 alarms fit in the value.
                                      {
                                          output += 1 << (TableAlarm[i].id - 1); // Finds the correct bit

@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Xml;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Minenor;
+using Minenor.LibCanOpen;
+using Minenor.LibEquipment;
+using Minenor.LibEmulation;
+using Minenor.LibWeb.SoapModule;
+using Minenor.LibSNMP;
+using Minenor.LibElements;
+using Minenor.LibTime;
+using Minenor.LibWeb.CompactListener;
+using Minenor.LibWeb;
+using Minenor.LibCan;
+using Minenor.LibSecurity;
+using Minenor.LibRegistration;
+using Minenor.LibModbus.Utility;
+using Minenor.LibModbus.Message;
+using Minenor.LibModbus.Device;
+using Minenor.LibModbus.Data;
+using Minenor.LibLAN;
+using Minenor.Languages;
+using Minenor.ExpressionEvaluation;
+using Minenor.LibModels;
+using Minenor.LibModbusDevice;
+using Minenor.LibModbus.IO;
+using Minenor.LibDebug;
+using Minenor.LibCE;
+using Minenor.LibTelnet;
+using Minenor.LibUseful;
+using Minenor.LibZip;
+using Minenor.LibRessources;
+using Minenor.LibUserManual;
+
+namespace Minenor.LibCanOpen
+{
+    public static class SomeDelegates
+    {
+        public static OD_UIntDelegate OD_UIntDelegate_Nothing;
+        public static OD_IntDelegate OD_IntDelegate_IntFromSINT16;
+        public static OD_IntDelegate OD_IntDelegate_IntFromSINT32;
+        public static OD_FloatDelegate FloatDivideBy1000FromUINT16;
+        public static OD_FloatDelegate FloatDivideBy100FromSINT16;
+        public static OD_FloatDelegate FloatDivideBy100FromUINT16;
+        public static OD_FloatDelegate FloatDivideBy100Less60FromUINT16;
+        public static OD_FloatDelegate FloatDivideBy10FromUINT16;
+        public static OD_FloatDelegate FloatFromSINT16_DivBy10;
+        public static OD_FloatDelegate FloatFromSINT16_DivBy100;
+        public static OD_FloatDelegate FloatFromSINT8_DivBy1;
+    }
+}

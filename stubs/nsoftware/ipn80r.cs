@@ -1,0 +1,23 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Xml;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using nsoftware.IPWorksSSNMP;
+using nsoftware.IPWorksZip;
+using nsoftware.core;
+
+namespace nsoftware.core
+{
+    public class ipn80r
+    {
+        public bool HasCfgName(string n) { throw new NotImplementedException(); }
+        public bool IsReading() { throw new NotImplementedException(); }
+        public string StrValue() { throw new NotImplementedException(); }
+        public int IntValue() { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Xml;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using nsoftware.IPWorksSSNMP;
+using nsoftware.IPWorksZip;
+using nsoftware.core;
+
+namespace nsoftware.core
+{
+    public class ipn80t : System.Exception
+    {
+        public ipn80t(Exception e, int code, string msg) { throw new NotImplementedException(); }
+        public int b() { throw new NotImplementedException(); }
+        public string a() { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Xml;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace nsoftware.core.j2cs
+{
+    public class ArrayList : System.Collections.ArrayList
+    {
+    }
+}

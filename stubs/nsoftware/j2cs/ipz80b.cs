@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Xml;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace nsoftware.core.j2cs
+{
+    public class ipz80b
+    {
+        public static byte[] a(string s) { throw new NotImplementedException(); }
+        public static string b(byte[] b) { throw new NotImplementedException(); }
+    }
+}
