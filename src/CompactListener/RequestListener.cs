@@ -42,7 +42,7 @@ namespace Minenor.LibWeb.CompactListener
 {
     public class RequestListener
     {
-        public RequestListener(MinenorDebug debug) { throw new NotImplementedException(); }
+        public RequestListener(MinenorDebug debug) { }
         public event ReceiveRequestDelegate OnReceiveRequest;
         public void StartListening(int port) { throw new NotImplementedException(); }
         public void StartListening2(int port) { throw new NotImplementedException(); }

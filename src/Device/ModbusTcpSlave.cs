@@ -42,7 +42,7 @@ namespace Minenor.LibModbus.Device
 {
     public class ModbusTcpSlave
     {
-        public ModbusTcpSlave(MinenorMonitoringGlobals g, byte unitId, TcpListener l) { throw new NotImplementedException(); }
+        public ModbusTcpSlave(MinenorMonitoringGlobals g, byte unitId, TcpListener l) { }
         public void Listen() { throw new NotImplementedException(); }
     }
 }

@@ -42,13 +42,13 @@ namespace Minenor.ExpressionEvaluation
 {
     public class ExpressionEval
     {
-        public ExpressionEval(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
-        public ExpressionEval(string expression, MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public ExpressionEval(MinenorMonitoringGlobals g) { }
+        public ExpressionEval(string expression, MinenorMonitoringGlobals g) { }
         public string Expression;
         public Hashtable _variables;
         public object Evaluate() { throw new NotImplementedException(); }
         public bool EvaluateBool() { throw new NotImplementedException(); }
         public void SetVariable(string name, object value) { throw new NotImplementedException(); }
-        public ExpressionEval() { throw new NotImplementedException(); }
+        public ExpressionEval() { }
     }
 }

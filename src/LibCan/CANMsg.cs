@@ -42,8 +42,8 @@ namespace Minenor.LibCan
 {
     public class CANMsg
     {
-        public CANMsg() { throw new NotImplementedException(); }
-        public CANMsg(uint id, int length, byte[] data, int msgType) { throw new NotImplementedException(); }
+        public CANMsg() { }
+        public CANMsg(uint id, int length, byte[] data, int msgType) { }
         public uint id;
         public byte length;
         public byte[] data;

@@ -42,6 +42,6 @@ namespace Minenor.LibCanOpen
 {
     public class Node_CDM : CanOpenNode
     {
-        public Node_CDM(MinenorMonitoringGlobals g, uint id) : base(g, id, true) { throw new NotImplementedException(); }
+        public Node_CDM(MinenorMonitoringGlobals g, uint id) : base(g, id, true) { }
     }
 }

@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class ODEnt_Bool : Minenor.LibCanOpen.ODEnt
     {
-        public ODEnt_Bool(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs) { throw new NotImplementedException(); }
+        public ODEnt_Bool(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs) { }
         public bool value;
     }
 }

@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class ODEnt_Float : Minenor.LibCanOpen.ODEnt
     {
-        public ODEnt_Float(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_FloatDelegate conv) { throw new NotImplementedException(); }
+        public ODEnt_Float(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_FloatDelegate conv) { }
         public float value;
         public void EmulValue(float v) { throw new NotImplementedException(); }
         public float Value(bool ask) { throw new NotImplementedException(); }

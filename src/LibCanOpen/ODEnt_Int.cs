@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class ODEnt_Int : Minenor.LibCanOpen.ODEnt
     {
-        public ODEnt_Int(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_IntDelegate conv) { throw new NotImplementedException(); }
+        public ODEnt_Int(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_IntDelegate conv) { }
         public int value;
         public void EmulValue(int v) { throw new NotImplementedException(); }
     }

@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class ODEnt_SEGMENTED : Minenor.LibCanOpen.ODEnt
     {
-        public ODEnt_SEGMENTED(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs) { throw new NotImplementedException(); }
+        public ODEnt_SEGMENTED(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs) { }
         public string GetEntryAsString() { throw new NotImplementedException(); }
         public bool IndexSubIndexMatch(int indexSubIndex) { throw new NotImplementedException(); }
         public void NewRefresh_Length(uint length) { throw new NotImplementedException(); }

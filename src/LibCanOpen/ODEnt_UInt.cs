@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class ODEnt_UInt : Minenor.LibCanOpen.ODEnt
     {
-        public ODEnt_UInt(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_UIntDelegate conv) { throw new NotImplementedException(); }
+        public ODEnt_UInt(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_UIntDelegate conv) { }
         public uint value;
         public ODEnt_UInt.OnRefreshedUint OnRefreshedUintDelegate;
         public void EmulValue(uint v) { throw new NotImplementedException(); }

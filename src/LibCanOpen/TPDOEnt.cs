@@ -42,7 +42,7 @@ namespace Minenor.LibCanOpen
 {
     public class TPDOEnt
     {
-        public TPDOEnt(CanOpenNode node, int pdoNumber, int refreshTimeMs) { throw new NotImplementedException(); }
+        public TPDOEnt(CanOpenNode node, int pdoNumber, int refreshTimeMs) { }
         public int RefreshTimems;
         public int NextTick;
         public TPDOEnt.OnReceivedPDODelegate OnReceivedPDO;

@@ -42,7 +42,7 @@ namespace Minenor.LibElements
 {
     public class ElementBatteryDischargingRecord
     {
-        public ElementBatteryDischargingRecord(ElementDataRecord a, ElementDataRecord b, ElementDataRecord c, DateTime start) { throw new NotImplementedException(); }
+        public ElementBatteryDischargingRecord(ElementDataRecord a, ElementDataRecord b, ElementDataRecord c, DateTime start) { }
         public float GetDischargedAh() { throw new NotImplementedException(); }
         public float GetFinalVoltage() { throw new NotImplementedException(); }
         public void SaveAsCSV(uint id) { throw new NotImplementedException(); }

@@ -42,12 +42,12 @@ namespace Minenor.LibElements
 {
     public class ElementConfig
     {
-        public ElementConfig(ElementConfig.MyGetDelegate get, ElementConfig.U16StrSetDelegate set) { throw new NotImplementedException(); }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set) { throw new NotImplementedException(); }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range) { throw new NotImplementedException(); }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.LicOptions lic) { throw new NotImplementedException(); }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, SomeEnum.EC_Type ectype, string help, string help_range) { throw new NotImplementedException(); }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.EC_Type ectype, SomeEnum.LicOptions lic) { throw new NotImplementedException(); }
+        public ElementConfig(ElementConfig.MyGetDelegate get, ElementConfig.U16StrSetDelegate set) { }
+        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set) { }
+        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range) { }
+        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.LicOptions lic) { }
+        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, SomeEnum.EC_Type ectype, string help, string help_range) { }
+        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.EC_Type ectype, SomeEnum.LicOptions lic) { }
         public int id;
         public string name;
         public string group;

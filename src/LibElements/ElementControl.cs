@@ -42,11 +42,11 @@ namespace Minenor.LibElements
 {
     public class ElementControl
     {
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help) { throw new NotImplementedException(); }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments) { throw new NotImplementedException(); }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument) { throw new NotImplementedException(); }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument, SomeEnum.LicOptions lic) { throw new NotImplementedException(); }
-        public ElementControl(ElementControl.MyGetDelegate get, ElementControl.MySetDelegate set) { throw new NotImplementedException(); }
+        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help) { }
+        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments) { }
+        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument) { }
+        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument, SomeEnum.LicOptions lic) { }
+        public ElementControl(ElementControl.MyGetDelegate get, ElementControl.MySetDelegate set) { }
         public int id;
         public string name;
         public string group;

@@ -42,9 +42,9 @@ namespace Minenor.LibElements
 {
     public class ElementDescription
     {
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get) { throw new NotImplementedException(); }
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help) { throw new NotImplementedException(); }
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help, SomeEnum.LicOptions lic) { throw new NotImplementedException(); }
+        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get) { }
+        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help) { }
+        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help, SomeEnum.LicOptions lic) { }
         public int id;
         public string name;
         public string group;

@@ -42,7 +42,7 @@ namespace Minenor.LibEquipment
 {
     public class EnergySystem : Minenor.LibEquipment.Equipment
     {
-        public EnergySystem(MinenorMonitoringGlobals g, Site site, int id) : base(g, null, "", "", 0, 0, "", "", "", "") { throw new NotImplementedException(); }
+        public EnergySystem(MinenorMonitoringGlobals g, Site site, int id) : base(g, null, "", "", 0, 0, "", "", "", "") { }
         public Dictionary<uint, DC_System> dicoDCSystems;
         public Dictionary<uint, DC_System_Cordex> dicoDCSystemsCordex;
         public Dictionary<uint, ModbusDevice_PM9C> dicoModbusPM9C;

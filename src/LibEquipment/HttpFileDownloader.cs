@@ -42,7 +42,7 @@ namespace Minenor.LibEquipment
 {
     public class HttpFileDownloader
     {
-        public HttpFileDownloader(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public HttpFileDownloader(MinenorMonitoringGlobals g) { }
         public string url;
         public string username;
         public string password;

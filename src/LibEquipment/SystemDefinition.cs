@@ -42,7 +42,7 @@ namespace Minenor.LibEquipment
 {
     public class SystemDefinition
     {
-        public SystemDefinition(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public SystemDefinition(MinenorMonitoringGlobals g) { }
         public string GetConfig() { throw new NotImplementedException(); }
         public bool LoadFromString(string s, LSS_SupportedDevices devices) { throw new NotImplementedException(); }
         public void CheckIfNewEquipmentToCreate() { throw new NotImplementedException(); }

@@ -42,7 +42,7 @@ namespace Minenor.LibLAN
 {
     public class NetConnection
     {
-        public NetConnection(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public NetConnection(MinenorMonitoringGlobals g) { }
         public string EthernetChip;
         public string MacAddressString;
         public string myIP;

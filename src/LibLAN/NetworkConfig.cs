@@ -42,7 +42,7 @@ namespace Minenor.LibLAN
 {
     public class NetworkConfig
     {
-        public NetworkConfig(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public NetworkConfig(MinenorMonitoringGlobals g) { }
         public NetworkConfig.NetworkMode myNetworkMode;
         public bool WantedDhcpEnabled;
         public string WantedIpAddress;

@@ -42,7 +42,7 @@ namespace Minenor.LibModels
 {
     public class ConfigBattery
     {
-        public ConfigBattery(int a, int b, int c, int d, int e, float f, float g, float h) { throw new NotImplementedException(); }
+        public ConfigBattery(int a, int b, int c, int d, int e, float f, float g, float h) { }
         public static ConfigBattery conf_std_min;
         public static ConfigBattery conf_std_max;
         public static ConfigBattery conf_std(int a, int b, float c, float d, int e) { throw new NotImplementedException(); }

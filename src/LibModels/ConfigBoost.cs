@@ -42,7 +42,7 @@ namespace Minenor.LibModels
 {
     public class ConfigBoost
     {
-        public ConfigBoost(bool automatic, float a, float b, int c, int d, int e) { throw new NotImplementedException(); }
+        public ConfigBoost(bool automatic, float a, float b, int c, int d, int e) { }
         public bool BoostAutomatic;
         public float ActivationLowVoltage;
         public float TerminationVoltage;

@@ -42,7 +42,7 @@ namespace Minenor.LibModels
 {
     public class ConfigTestBat
     {
-        public ConfigTestBat(int a, int b, float c, float d, float e, int f, int g) { throw new NotImplementedException(); }
+        public ConfigTestBat(int a, int b, float c, float d, float e, int f, int g) { }
         public uint DaysPeriod;
         public uint TimeOut_InMinutes;
         public uint Only_After_NoACfail_Minutes;

@@ -42,7 +42,7 @@ namespace Minenor.LibRegistration
 {
     public class LicenseKey
     {
-        public LicenseKey(string file) { throw new NotImplementedException(); }
+        public LicenseKey(string file) { }
         public bool IsValid() { throw new NotImplementedException(); }
         public string MAC_Address;
         public string Options;

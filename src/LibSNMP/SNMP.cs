@@ -43,7 +43,7 @@ namespace Minenor.LibSNMP
 {
     public class SNMP
     {
-        public SNMP(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public SNMP(MinenorMonitoringGlobals g) { }
         public bool Active;
         public int AgentPort;
         public bool AuthenticationFailure;

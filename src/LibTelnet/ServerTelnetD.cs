@@ -42,7 +42,7 @@ namespace Minenor.LibTelnet
 {
     public class ServerTelnetD
     {
-        public ServerTelnetD(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public ServerTelnetD(MinenorMonitoringGlobals g) { }
         public void InitServer() { throw new NotImplementedException(); }
     }
 }

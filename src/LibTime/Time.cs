@@ -42,7 +42,7 @@ namespace Minenor.LibTime
 {
     public class Time
     {
-        public Time(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public Time(MinenorMonitoringGlobals g) { }
         public bool MustRebootBecauseTimeZoneChanged;
         public DateTime StartTimeUTC;
         public bool SetLocalTimeFromString(string s) { throw new NotImplementedException(); }

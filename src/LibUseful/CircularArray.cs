@@ -42,7 +42,7 @@ namespace Minenor.LibUseful
 {
     public class CircularArray<T>
     {
-        public CircularArray(int size) { throw new NotImplementedException(); }
+        public CircularArray(int size) { }
         public void Push(T item) { throw new NotImplementedException(); }
         public T[] GetArrayCopy() { throw new NotImplementedException(); }
     }

@@ -42,7 +42,7 @@ namespace Minenor.LibUserManual
 {
     public class Manual
     {
-        public Manual(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public Manual(MinenorMonitoringGlobals g) { }
         public XmlDocument GetXmlmanual(string s) { throw new NotImplementedException(); }
     }
 }

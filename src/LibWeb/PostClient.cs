@@ -42,7 +42,7 @@ namespace Minenor.LibWeb
 {
     public class PostClient
     {
-        public PostClient(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public PostClient(MinenorMonitoringGlobals g) { }
         public void AskToPost(PostInfo info) { throw new NotImplementedException(); }
     }
 }

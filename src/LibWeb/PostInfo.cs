@@ -42,8 +42,8 @@ namespace Minenor.LibWeb
 {
     public class PostInfo
     {
-        public PostInfo(string url, string login, string password, byte[] data, uint timeout, PostInfo.PostDoneDelegate done) { throw new NotImplementedException(); }
-        public PostInfo(string url, string login, string password, byte[] data, uint timeout, PostInfo.PostDoneDelegate done, string url2, string login2, string password2, uint timeout2) { throw new NotImplementedException(); }
+        public PostInfo(string url, string login, string password, byte[] data, uint timeout, PostInfo.PostDoneDelegate done) { }
+        public PostInfo(string url, string login, string password, byte[] data, uint timeout, PostInfo.PostDoneDelegate done, string url2, string login2, string password2, uint timeout2) { }
         public delegate void PostDoneDelegate(SomeEnum.PostStatus status);
     }
 }

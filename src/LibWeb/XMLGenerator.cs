@@ -42,7 +42,7 @@ namespace Minenor.LibWeb
 {
     public class XMLGenerator
     {
-        public XMLGenerator(MinenorMonitoringGlobals g) { throw new NotImplementedException(); }
+        public XMLGenerator(MinenorMonitoringGlobals g) { }
         public bool ArchiveRecords() { throw new NotImplementedException(); }
         public bool SaveConfiguration() { throw new NotImplementedException(); }
         public bool SaveEvents() { throw new NotImplementedException(); }

@@ -44,9 +44,9 @@ namespace Minenor.LibElements
     {
         public bool trouble;
         public float value;
-        public ElementData(ElementData.MyGetObjectDelegate get) { throw new NotImplementedException(); }
-        public ElementData(ElementData.MyGetObjectDelegate get, float precision, string name) { throw new NotImplementedException(); }
-        public ElementData(List<ElementData> myList, List<ElementDataRecord> myRecordList, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit, ElementData.MyGetStringDelegate getstringd, ElementData.MyGetObjectDelegate getobjectd, string theLog) { throw new NotImplementedException(); }
-        public ElementData(List<ElementData> myList, List<ElementDataRecord> myRecordList, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit, ElementData.MyGetStringDelegate getstringd, ElementData.MyGetObjectDelegate getobjectd) { throw new NotImplementedException(); }
+        public ElementData(ElementData.MyGetObjectDelegate get) { }
+        public ElementData(ElementData.MyGetObjectDelegate get, float precision, string name) { }
+        public ElementData(List<ElementData> myList, List<ElementDataRecord> myRecordList, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit, ElementData.MyGetStringDelegate getstringd, ElementData.MyGetObjectDelegate getobjectd, string theLog) { }
+        public ElementData(List<ElementData> myList, List<ElementDataRecord> myRecordList, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit, ElementData.MyGetStringDelegate getstringd, ElementData.MyGetObjectDelegate getobjectd) { }
     }
 }

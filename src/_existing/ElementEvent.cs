@@ -42,6 +42,6 @@ namespace Minenor.LibElements
 {
     public partial class ElementEvent
     {
-        public ElementEvent(int id, string name) { throw new NotImplementedException(); }
+        public ElementEvent(int id, string name) { }
     }
 }

@@ -42,6 +42,6 @@ namespace Minenor.LibEquipment
 {
     public abstract partial class Equipment
     {
-        public Equipment() { throw new NotImplementedException(); }
+        public Equipment() { }
     }
 }

@@ -42,6 +42,6 @@ namespace Minenor.LibEquipment
 {
     public partial class Rectifier
     {
-        public Rectifier(MinenorMonitoringGlobals g, uint id, string snmpRelOid, int level, DC_System parent) { throw new NotImplementedException(); }
+        public Rectifier(MinenorMonitoringGlobals g, uint id, string snmpRelOid, int level, DC_System parent) { }
     }
 }

@@ -42,6 +42,6 @@ namespace Minenor.LibEquipment
 {
     public partial class Remote_Site
     {
-        public Remote_Site(MinenorMonitoringGlobals g, Remote_Power_Feeding_System parent, uint id) { throw new NotImplementedException(); }
+        public Remote_Site(MinenorMonitoringGlobals g, Remote_Power_Feeding_System parent, uint id) { }
     }
 }

@@ -42,6 +42,6 @@ namespace Minenor.LibEquipment
 {
     public partial class Up_Converter_System
     {
-        public Up_Converter_System(MinenorMonitoringGlobals g, Remote_Power_Feeding_System parent, uint id) { throw new NotImplementedException(); }
+        public Up_Converter_System(MinenorMonitoringGlobals g, Remote_Power_Feeding_System parent, uint id) { }
     }
 }

@@ -42,6 +42,6 @@ namespace Minenor.LibTime
 {
     public partial class WaitForTicks
     {
-        public WaitForTicks() { throw new NotImplementedException(); }
+        public WaitForTicks() { }
     }
 }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class Gzip
     {
-        public Gzip(object owner, object sink) { throw new NotImplementedException(); }
+        public Gzip(object owner, object sink) { }
         public bool getHasMoreData() { throw new NotImplementedException(); }
         public int getCompressionLevel() { throw new NotImplementedException(); }
         public long getFileCompressedDate() { throw new NotImplementedException(); }

@@ -15,9 +15,9 @@ namespace nsoftware.IPWorksSSNMP
 {
     public class IPWorksSSNMPException : System.Exception
     {
-        public IPWorksSSNMPException() { throw new NotImplementedException(); }
-        public IPWorksSSNMPException(string msg) { throw new NotImplementedException(); }
-        public IPWorksSSNMPException(string msg, Exception e) { throw new NotImplementedException(); }
-        public IPWorksSSNMPException(ipn80t e) { throw new NotImplementedException(); }
+        public IPWorksSSNMPException() { }
+        public IPWorksSSNMPException(string msg) { }
+        public IPWorksSSNMPException(string msg, Exception e) { }
+        public IPWorksSSNMPException(ipn80t e) { }
     }
 }

@@ -15,6 +15,6 @@ namespace nsoftware.IPWorksSSNMP
 {
     public class IPWorksSSNMPMibbrowserException : nsoftware.IPWorksSSNMP.IPWorksSSNMPException
     {
-        public IPWorksSSNMPMibbrowserException(ipn80t e) { throw new NotImplementedException(); }
+        public IPWorksSSNMPMibbrowserException(ipn80t e) { }
     }
 }

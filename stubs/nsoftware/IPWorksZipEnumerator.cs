@@ -18,6 +18,6 @@ namespace nsoftware.core
         public object Current { get { throw new NotImplementedException(); } }
         public bool MoveNext() { throw new NotImplementedException(); }
         public void Reset() { throw new NotImplementedException(); }
-        public IPWorksZipEnumerator(IEnumerator e, wfc_unwrap_method m) { throw new NotImplementedException(); }
+        public IPWorksZipEnumerator(IEnumerator e, wfc_unwrap_method m) { }
     }
 }

@@ -15,10 +15,10 @@ namespace nsoftware.IPWorksZip
 {
     public class IPWorksZipException : System.Exception
     {
-        public IPWorksZipException() { throw new NotImplementedException(); }
-        public IPWorksZipException(string msg) { throw new NotImplementedException(); }
-        public IPWorksZipException(string msg, Exception e) { throw new NotImplementedException(); }
-        public IPWorksZipException(ZIPException e) { throw new NotImplementedException(); }
-        public IPWorksZipException(ipz80d e) { throw new NotImplementedException(); }
+        public IPWorksZipException() { }
+        public IPWorksZipException(string msg) { }
+        public IPWorksZipException(string msg, Exception e) { }
+        public IPWorksZipException(ZIPException e) { }
+        public IPWorksZipException(ipz80d e) { }
     }
 }

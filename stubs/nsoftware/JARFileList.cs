@@ -15,6 +15,6 @@ namespace nsoftware.IPWorksZip
 {
     public class JARFileList
     {
-        public JARFileList(object list, bool readOnly) { throw new NotImplementedException(); }
+        public JARFileList(object list, bool readOnly) { }
     }
 }

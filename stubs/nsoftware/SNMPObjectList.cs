@@ -15,6 +15,6 @@ namespace nsoftware.IPWorksSSNMP
 {
     public class SNMPObjectList
     {
-        public SNMPObjectList(object list, bool readOnly) { throw new NotImplementedException(); }
+        public SNMPObjectList(object list, bool readOnly) { }
     }
 }

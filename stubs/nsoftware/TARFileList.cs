@@ -15,6 +15,6 @@ namespace nsoftware.IPWorksZip
 {
     public class TARFileList
     {
-        public TARFileList(object list, bool readOnly) { throw new NotImplementedException(); }
+        public TARFileList(object list, bool readOnly) { }
     }
 }

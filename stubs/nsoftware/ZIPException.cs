@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ZIPException : System.Exception
     {
-        public ZIPException(Exception e, int code, string msg) { throw new NotImplementedException(); }
+        public ZIPException(Exception e, int code, string msg) { }
         public int getCode() { throw new NotImplementedException(); }
         public string getMessage() { throw new NotImplementedException(); }
     }

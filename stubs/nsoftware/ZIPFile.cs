@@ -15,10 +15,10 @@ namespace nsoftware.core
 {
     public class ZIPFile
     {
-        public ZIPFile() { throw new NotImplementedException(); }
-        public ZIPFile(string decompressedName) { throw new NotImplementedException(); }
-        public ZIPFile(string compressedName, string decompressedName) { throw new NotImplementedException(); }
-        public ZIPFile(string compressedName, object inputStream) { throw new NotImplementedException(); }
+        public ZIPFile() { }
+        public ZIPFile(string decompressedName) { }
+        public ZIPFile(string compressedName, string decompressedName) { }
+        public ZIPFile(string compressedName, object inputStream) { }
         public bool getPasswordRequired() { throw new NotImplementedException(); }
         public int getAttributes() { throw new NotImplementedException(); }
         public long getCompressedDate() { throw new NotImplementedException(); }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipn80aw
     {
-        public ipn80aw(object owner, object sink) { throw new NotImplementedException(); }
+        public ipn80aw(object owner, object sink) { }
         public static Hashtable djt;
         public bool bh() { throw new NotImplementedException(); }
         public int bn() { throw new NotImplementedException(); }

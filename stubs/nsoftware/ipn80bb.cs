@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipn80bb
     {
-        public ipn80bb(object owner, object sink) { throw new NotImplementedException(); }
+        public ipn80bb(object owner, object sink) { }
         public bool cc() { throw new NotImplementedException(); }
         public bool co() { throw new NotImplementedException(); }
         public byte[] b5() { throw new NotImplementedException(); }

@@ -24,7 +24,7 @@ namespace nsoftware.core
         void ipn80e.m(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) { throw new NotImplementedException(); }
         void ipn80e.m(int requestId, int SNMPVersion, string community, string user, int securityLevel, string trapOID, int timeStamp, string sourceAddress, int sourcePort) { throw new NotImplementedException(); }
         void ipn80e.m(string password, int authAlgorithm, string[] hash) { throw new NotImplementedException(); }
-        public ipn80c(string file) { throw new NotImplementedException(); }
+        public ipn80c(string file) { }
         public void n(long offset) { throw new NotImplementedException(); }
         public void ak() { throw new NotImplementedException(); }
     }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     internal partial class ipn80j
     {
-        public ipn80j() { throw new NotImplementedException(); }
+        public ipn80j() { }
         public int d() { throw new NotImplementedException(); }
         public object b(int index) { throw new NotImplementedException(); }
         public void f(object item) { throw new NotImplementedException(); }

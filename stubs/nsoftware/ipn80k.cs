@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     internal class ipn80k
     {
-        public ipn80k(object parent, object forkingControl) { throw new NotImplementedException(); }
+        public ipn80k(object parent, object forkingControl) { }
         protected internal virtual string ConfigInternal(ipn80r cfg) { throw new NotImplementedException(); }
         public virtual void DoStart(string name) { throw new NotImplementedException(); }
         public virtual void DoStop(string name) { throw new NotImplementedException(); }

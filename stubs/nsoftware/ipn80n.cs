@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipn80n
     {
-        public ipn80n(string s) { throw new NotImplementedException(); }
+        public ipn80n(string s) { }
         public string e() { throw new NotImplementedException(); }
         public static string a() { throw new NotImplementedException(); }
         public string f() { throw new NotImplementedException(); }

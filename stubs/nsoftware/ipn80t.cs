@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipn80t : System.Exception
     {
-        public ipn80t(Exception e, int code, string msg) { throw new NotImplementedException(); }
+        public ipn80t(Exception e, int code, string msg) { }
         public int b() { throw new NotImplementedException(); }
         public string a() { throw new NotImplementedException(); }
     }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipz80at
     {
-        public ipz80at(object owner, object sink) { throw new NotImplementedException(); }
+        public ipz80at(object owner, object sink) { }
         public bool bh() { throw new NotImplementedException(); }
         public byte[] cp(byte[] b) { throw new NotImplementedException(); }
         public byte[] cq(byte[] b) { throw new NotImplementedException(); }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipz80aw
     {
-        public ipz80aw(object owner, object sink) { throw new NotImplementedException(); }
+        public ipz80aw(object owner, object sink) { }
         public bool b0() { throw new NotImplementedException(); }
         public bool b2() { throw new NotImplementedException(); }
         public bool bm() { throw new NotImplementedException(); }

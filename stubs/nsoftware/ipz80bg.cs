@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipz80bg
     {
-        public ipz80bg(object owner, object sink) { throw new NotImplementedException(); }
+        public ipz80bg(object owner, object sink) { }
         public bool b0() { throw new NotImplementedException(); }
         public bool b2() { throw new NotImplementedException(); }
         public int b4() { throw new NotImplementedException(); }

@@ -15,7 +15,7 @@ namespace nsoftware.core
 {
     public class ipz80d : System.Exception
     {
-        public ipz80d(Exception e, int code, string msg) { throw new NotImplementedException(); }
+        public ipz80d(Exception e, int code, string msg) { }
         public int b() { throw new NotImplementedException(); }
         public string a() { throw new NotImplementedException(); }
     }
