@@ -1,54 +1,34 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibCan
 {
+    /// <summary>
+    /// One CAN frame, as queued to the CANDriver or read from it (standard 11 bits id, up to 8 data bytes).
+    /// </summary>
     public class CANMsg
     {
-        public CANMsg() { }
-        public CANMsg(uint id, int length, byte[] data, int msgType) { }
         public uint id;
         public byte length;
         public byte[] data;
-        public byte msgType;
-        public CANMsg.OnSentDelegate onSentDelegate;
+        public byte msgType;                // 0 = data frame, 1 = remote request frame
+
+        // called by the CANDriver once the frame is on the bus
         public delegate void OnSentDelegate();
+        public OnSentDelegate onSentDelegate;
+
+        public CANMsg()
+        {
+            data = new byte[8];
+        }
+
+        public CANMsg(uint _id, int _length, byte[] _data, int _msgType)
+            : this()
+        {
+            id = _id;
+            length = (byte)_length;
+            msgType = (byte)_msgType;
+            if (_data != null)
+                Array.Copy(_data, data, Math.Min(_data.Length, data.Length));
+        }
     }
 }

@@ -1,48 +1,19 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibCanOpen
 {
-    public class ODEnt_Bool : Minenor.LibCanOpen.ODEnt
+    public class ODEnt_Bool : ODEnt
     {
-        public ODEnt_Bool(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs) { }
         public bool value;
+
+        public ODEnt_Bool(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs)
+            : base(node, index, subIndex, length, refreshTimeMs)
+        {
+        }
+
+        protected override void RawToValue()
+        {
+            value = (COEnt_value != 0);
+        }
     }
 }

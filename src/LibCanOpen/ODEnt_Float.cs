@@ -1,50 +1,29 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibCanOpen
 {
-    public class ODEnt_Float : Minenor.LibCanOpen.ODEnt
+    public class ODEnt_Float : ODEnt
     {
-        public ODEnt_Float(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_FloatDelegate conv) { }
         public float value;
-        public void EmulValue(float v) { throw new NotImplementedException(); }
-        public float Value(bool ask) { throw new NotImplementedException(); }
+        private OD_FloatDelegate conv;
+
+        public ODEnt_Float(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, OD_FloatDelegate _conv)
+            : base(node, index, subIndex, length, refreshTimeMs)
+        {
+            conv = _conv;
+        }
+
+        protected override void RawToValue()
+        {
+            value = conv.GetDelegate(COEnt_value);
+        }
+
+        // value an emulated node answers with
+        public void EmulValue(float v)
+        {
+            value = v;
+            COEnt_value = conv.SetDelegate(v);
+            valid = true;
+        }
     }
 }

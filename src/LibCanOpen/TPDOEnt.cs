@@ -1,53 +1,42 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibCanOpen
 {
+    /// <summary>
+    /// A transmit PDO of a node (PDO 1 to 4: COB-ID 0x180/0x280/0x380/0x480 + node id).
+    /// The node's code decodes the bytes in OnReceivedPDO; with a refresh period the PDO is asked by remote request frame.
+    /// </summary>
     public class TPDOEnt
     {
-        public TPDOEnt(CanOpenNode node, int pdoNumber, int refreshTimeMs) { }
+        public CanOpenNode myNode;
+        public int PDONumber;
         public int RefreshTimems;
         public int NextTick;
-        public TPDOEnt.OnReceivedPDODelegate OnReceivedPDO;
-        public void AskRefresh() { throw new NotImplementedException(); }
-        public void OnReivedPDOStandard(byte[] data, byte length) { throw new NotImplementedException(); }
+
         public delegate void OnReceivedPDODelegate(byte[] data, byte length);
+        public OnReceivedPDODelegate OnReceivedPDO;
+
+        public TPDOEnt(CanOpenNode node, int pdoNumber, int refreshTimeMs)
+        {
+            myNode = node;
+            PDONumber = pdoNumber;
+            RefreshTimems = refreshTimeMs;
+            NextTick = Environment.TickCount;
+            node.Entries_TPDOEnt.Add(this);
+        }
+
+        public void AskRefresh()
+        {
+            NextTick = Environment.TickCount + RefreshTimems;
+            myNode.minenorMonitoringGlobals.cANOpen.TPDO_remoteRequest(myNode.myNodeId, (byte)PDONumber);
+        }
+
+        public void OnReivedPDOStandard(byte[] data, byte length)
+        {
+            myNode.Reset_Tick_LastCANMsgReceived();
+            NextTick = Environment.TickCount + RefreshTimems;
+            if (OnReceivedPDO != null)
+                OnReceivedPDO(data, length);
+        }
     }
 }

@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace Minenor.LibCanOpen
 {
-    public partial class CanOpenNode
+    public class CanOpenNode
     {
         public CanOpenNodeType myCanOpenNodeType;
         public bool IsEmulated;
@@ -231,6 +231,13 @@ namespace Minenor.LibCanOpen
             }
             Reset_Tick_LastCANMsgReceived();
             ResetHeartBeatTimeOut();
+        }
+
+        // DC mode of an MCU (Node_MCU.CO_DC_Mode)
+        public enum DCMode
+        {
+            Float = 0,
+            Discharge = 3
         }
 
         public enum StateHeartBeatType : byte

@@ -6,7 +6,7 @@ using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibCanOpen
 {
-	public partial class Node_MCU : CanOpenNode
+	public class Node_MCU : CanOpenNode
 	{
 		public enum AlarmVectorOrder
 		{
@@ -202,6 +202,31 @@ namespace Minenor.LibCanOpen
 		public ODEnt_Float CO_MinenorVoltageConsigneOffset;
 
 		public bool IsAssignedAsSlave = false;
+
+		//values of a slave MCU as the DC system tables show them
+		public ODValue dryOut1;
+		public ODValue dryOut2;
+		public ODValue dryOut3;
+		public ODValue dryOut4;
+		public ODValue driverOff;
+		public ODValue PrimarySourceVoltage;
+		public ODValue Source1SourceVoltage;
+		public ODValue Source2SourceVoltage;
+		public ODValue DistributionSourceVoltage;
+		public ODValue Temperature1;
+		public ODValue Temperature2;
+		public ODValue AutoMeanValueAndResistance;
+		public ODString HardwareReference;
+		public ODString HardwareRevision;
+		public ODString SoftwareReference;
+		public ODString SerialNumber;
+		public ODString ManufacturerInformation;
+		public ODString ProductionDate;
+
+		public uint ReadOutput(int index)
+		{
+			return ((CO_DigitalInputs.value >> index) & 0x01);
+		}
 
 		public static bool Node_IsOfMyType(CanOpenNode anode)
 		{
@@ -519,6 +544,24 @@ namespace Minenor.LibCanOpen
 				return;
 			};			
 
+			this.dryOut1 = new ODValue(this.CO_Vector_Relays, 0x01);
+			this.dryOut2 = new ODValue(this.CO_Vector_Relays, 0x02);
+			this.dryOut3 = new ODValue(this.CO_Vector_Relays, 0x04);
+			this.dryOut4 = new ODValue(this.CO_Vector_Relays, 0x08);
+			this.driverOff = new ODValue(this.CO_LVD_Com_UnLock, 0x02);
+			this.PrimarySourceVoltage = new ODValue(this.CO_Vbus);
+			this.Source1SourceVoltage = new ODValue(this.CO_VBat1);
+			this.Source2SourceVoltage = new ODValue(this.CO_VBat2);
+			this.DistributionSourceVoltage = new ODValue(this.CO_VBat3);
+			this.Temperature1 = new ODValue(this.CO_Temp_Bat);
+			this.Temperature2 = new ODValue(this.CO_Temp_Amb);
+			this.AutoMeanValueAndResistance = new ODValue(this.CO_Ibat);
+			this.HardwareReference = new ODString(() => HW_Info);
+			this.HardwareRevision = new ODString(() => HWRev);
+			this.SoftwareReference = new ODString(() => SW_Info);
+			this.SerialNumber = new ODString(() => MFG_WB);
+			this.ManufacturerInformation = new ODString(() => MFG_ID);
+			this.ProductionDate = new ODString(() => MFG_DATE);
 		}
 
 		public void WriteLVD_Lock_Command(bool MustOpenLVD, bool MustUnlockLVD, bool MustCommPLD)

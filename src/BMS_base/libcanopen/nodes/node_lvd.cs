@@ -15,7 +15,7 @@ using Minenor.LibCanOpen;
 
 namespace Minenor.LibCanOpen
 {
-	public partial class Node_LVD : CanOpenNode
+	public class Node_LVD : CanOpenNode
 	{
 		public static bool Node_IsOfMyType(CanOpenNode anode)
 		{

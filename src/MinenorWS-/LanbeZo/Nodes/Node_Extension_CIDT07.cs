@@ -5,7 +5,7 @@ using Minenor.LibElements;
 
 namespace Minenor.LibCanOpen
 {
-    public partial class Node_Extension_CIDT07 : CanOpenNode
+    public class Node_Extension_CIDT07 : CanOpenNode
     {
         // OD necessary for this Node
         public ODEnt_UInt OD_gpi;        // Digital Inputs
@@ -91,6 +91,11 @@ namespace Minenor.LibCanOpen
         {
             // could be changed by software, but this is extremely unlikely so we'll just rely on the first part
             return anode.SW_Info.StartsWith("SOFT 000095");
+        }
+
+        // this build has no designer view of the node: nothing to hide
+        private void Designer_REMOVE_CONNECTION_AND_RESOURCE()
+        {
         }
 
         public Node_Extension_CIDT07(MinenorMonitoringGlobals _minenorMonitoringGlobals, uint aNodeID)
