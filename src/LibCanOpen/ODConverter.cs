@@ -3,12 +3,12 @@ using System;
 namespace Minenor.LibCanOpen
 {
     // conversion between the raw value of an entry (as on the bus) and its value in the program
-    public class OD_UIntDelegate
+    public class ODConverter<T>
     {
-        public readonly Func<uint, uint> GetDelegate;
-        public readonly Func<uint, uint> SetDelegate;
+        public readonly Func<uint, T> GetDelegate;
+        public readonly Func<T, uint> SetDelegate;
 
-        public OD_UIntDelegate(Func<uint, uint> get, Func<uint, uint> set)
+        public ODConverter(Func<uint, T> get, Func<T, uint> set)
         {
             GetDelegate = get;
             SetDelegate = set;
