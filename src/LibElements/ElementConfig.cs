@@ -1,72 +1,154 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
-using System.IO;
 using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
 using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
 using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibElements
 {
     public class ElementConfig
     {
-        public ElementConfig(ElementConfig.MyGetDelegate get, ElementConfig.U16StrSetDelegate set) { }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set) { }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range) { }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.LicOptions lic) { }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, SomeEnum.EC_Type ectype, string help, string help_range) { }
-        public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.EC_Type ectype, SomeEnum.LicOptions lic) { }
-        public int id;
-        public string name;
-        public string group;
-        public string help;
-        public string help_range;
-        public SomeEnum.Unit unit;
-        public bool disabled;
-        public SomeEnum.EC_Type myECType;
-        public ElementConfig.MyGetDelegate get;
-        public ElementConfig.MySetDelegate set;
-        public static bool LogConfigurationChanges;
-        public string Get() { throw new NotImplementedException(); }
-        public void ResetDefaultName() { throw new NotImplementedException(); }
-        public SomeEnum.SetValueCode SetIfLicenceIsOk(string value, MyLicence lic) { throw new NotImplementedException(); }
-        public SomeEnum.SetValueCode SetIfLicenceIsOkAndLog(string value, Equipment equ, MyLicence lic) { throw new NotImplementedException(); }
-        public XmlElement getXML(XmlDocument doc, bool gethelp, bool getLicInfo) { throw new NotImplementedException(); }
-        public void addXMLText(XmlTextWriter w, bool gethelp, bool getLicInfo) { throw new NotImplementedException(); }
         public delegate string MyGetDelegate();
         public delegate SomeEnum.SetValueCode MySetDelegate(string value);
-        public delegate SomeEnum.SetValueCode U16StrSetDelegate(U16Str x);
+
+        // when true, every configuration change made through SetIfLicenceIsOkAndLog is added to the events of the equipment
+        public static bool LogConfigurationChanges = true;
+
+        public int id;
+        public string name;
+        public string name_def;
+        public string group;
+        public string subgroup;
+        public SomeEnum.Unit unit;
+        public string help;
+        public string help_range;
+        public bool disabled = false;
+        public SomeEnum.EC_Type myECType;
+        public SomeEnum.LicOptions RequLic;
+        public MyGetDelegate get;
+        public MySetDelegate set;
+
+        #region Constructors
+        public ElementConfig(List<ElementConfig> table, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit,
+            MyGetDelegate aget, MySetDelegate aset, string ahelp, string ahelp_range, SomeEnum.EC_Type aectype, SomeEnum.LicOptions alic)
+        {
+            id = anid;
+            name = aName;
+            name_def = aName;
+            group = agroup;
+            subgroup = asubgroup;
+            unit = aunit;
+            get = aget;
+            set = aset;
+            help = ahelp;
+            help_range = ahelp_range;
+            myECType = aectype;
+            RequLic = alic;
+
+            table.Add(this);
+        }
+
+        public ElementConfig(List<ElementConfig> table, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit,
+            MyGetDelegate aget, MySetDelegate aset)
+            : this(table, anid, aName, agroup, asubgroup, aunit, aget, aset, "", "", SomeEnum.EC_Type.none, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+
+        public ElementConfig(List<ElementConfig> table, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit,
+            MyGetDelegate aget, MySetDelegate aset, string ahelp, string ahelp_range)
+            : this(table, anid, aName, agroup, asubgroup, aunit, aget, aset, ahelp, ahelp_range, SomeEnum.EC_Type.none, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+
+        public ElementConfig(List<ElementConfig> table, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit,
+            MyGetDelegate aget, MySetDelegate aset, string ahelp, string ahelp_range, SomeEnum.LicOptions alic)
+            : this(table, anid, aName, agroup, asubgroup, aunit, aget, aset, ahelp, ahelp_range, SomeEnum.EC_Type.none, alic)
+        {
+        }
+
+        public ElementConfig(List<ElementConfig> table, int anid, string aName, string agroup, string asubgroup, SomeEnum.Unit aunit,
+            MyGetDelegate aget, MySetDelegate aset, SomeEnum.EC_Type aectype, string ahelp, string ahelp_range)
+            : this(table, anid, aName, agroup, asubgroup, aunit, aget, aset, ahelp, ahelp_range, aectype, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+        #endregion
+
+        public void ResetDefaultName()
+        {
+            name = name_def;
+        }
+
+        public SomeEnum.SetValueCode SetIfLicenceIsOk(string value, MyLicence myLicense)
+        {
+            if (set == null)
+            {
+                return SomeEnum.SetValueCode.READ_ONLY_VARIABLE;
+            }
+            if (RequLic != SomeEnum.LicOptions.NoOptionnal && !myLicense.HasOption(RequLic))
+            {
+                return SomeEnum.SetValueCode.NEED_LICENSE;
+            }
+            return set(value);
+        }
+
+        public SomeEnum.SetValueCode SetIfLicenceIsOkAndLog(string value, Equipment theEquipment, MyLicence myLicense)
+        {
+            string oldValue = get();
+            SomeEnum.SetValueCode code = SetIfLicenceIsOk(value, myLicense);
+            if (code == SomeEnum.SetValueCode.OK && LogConfigurationChanges)
+            {
+                string newValue = get();
+                if (newValue != oldValue)
+                {
+                    theEquipment.AddEvent(new ElementEvent(theEquipment.GetUniqueEventID(), "Configuration Changed : " + name + " = " + newValue, SomeEnum.severity_type.none));
+                }
+            }
+            return code;
+        }
+
+        #region write methods
+        public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo)
+        {
+            XmlElement xmlelt = xmldoc.CreateElement("", "config", "");
+            xmlelt.InnerText = get();
+            xmlelt.SetAttribute("id", id.ToString());
+            xmlelt.SetAttribute("name", name);
+            if (group != "")
+                xmlelt.SetAttribute("group", group);
+            if (subgroup != "")
+                xmlelt.SetAttribute("subgroup", subgroup);
+            if (unit != SomeEnum.Unit.None)
+                xmlelt.SetAttribute("unit", SomeEnum.UnitToString(unit));
+            if (gethelp && !string.IsNullOrEmpty(help))
+                xmlelt.SetAttribute("help", help);
+            if (gethelp && !string.IsNullOrEmpty(help_range))
+                xmlelt.SetAttribute("help_range", help_range);
+            if (getLicInfo)
+                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
+            return xmlelt;
+        }
+
+        public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
+        {
+            if (disabled)
+                return;
+            xmlWriter.WriteStartElement("config");
+            xmlWriter.WriteAttributeString("id", id.ToString());
+            xmlWriter.WriteAttributeString("name", name);
+            if (group != "")
+                xmlWriter.WriteAttributeString("group", group);
+            if (subgroup != "")
+                xmlWriter.WriteAttributeString("subgroup", subgroup);
+            if (unit != SomeEnum.Unit.None)
+                xmlWriter.WriteAttributeString("unit", SomeEnum.UnitToString(unit));
+            if (gethelp && !string.IsNullOrEmpty(help))
+                xmlWriter.WriteAttributeString("help", help);
+            if (gethelp && !string.IsNullOrEmpty(help_range))
+                xmlWriter.WriteAttributeString("help_range", help_range);
+            if (getLicInfo)
+                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
+            xmlWriter.WriteString(get());
+            xmlWriter.WriteEndElement();
+        }
+        #endregion
     }
 }

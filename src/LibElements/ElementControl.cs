@@ -1,67 +1,114 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
-using System.IO;
 using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
 using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibElements
 {
     public class ElementControl
     {
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help) { }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments) { }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument) { }
-        public ElementControl(List<ElementControl> table, int id, string name, string group, string subgroup, ElementControl.MySetDelegate execute, string help, bool arguments, ElementControl.MyGetDelegate getArgument, SomeEnum.LicOptions lic) { }
-        public ElementControl(ElementControl.MyGetDelegate get, ElementControl.MySetDelegate set) { }
-        public int id;
-        public string name;
-        public string group;
-        public string help;
-        public bool disabled;
-        public bool arguments;
-        public SomeEnum.EC_Type myECType;
-        public ElementControl.MyGetDelegate myGetArgument;
-        public ElementControl.MyGetArrayOfAvailableArgumentsDelegate myGetArrayOfAvailableArguments;
-        public void ResetDefaultName() { throw new NotImplementedException(); }
-        public SomeEnum.SetValueCode ExecuteIfLicenceIsOk(string value, MyLicence lic) { throw new NotImplementedException(); }
-        public XmlElement getXML(XmlDocument doc, bool gethelp, bool getLicInfo) { throw new NotImplementedException(); }
-        public void addXMLText(XmlTextWriter w, bool gethelp, bool getLicInfo) { throw new NotImplementedException(); }
-        public delegate string[] MyGetArrayOfAvailableArgumentsDelegate();
         public delegate string MyGetDelegate();
         public delegate SomeEnum.SetValueCode MySetDelegate(string value);
+        public delegate string[] MyGetArrayOfAvailableArgumentsDelegate();
+
+        public int id;
+        public string name;
+        public string name_def;
+        public string group;
+        public string subgroup;
+        public string help;
+        public bool disabled = false;
+        public bool arguments;                      // the control takes a value (else any value, "1", executes it)
+        public SomeEnum.EC_Type myECType;
+        public SomeEnum.LicOptions RequLic;
+        public MyGetDelegate myGetArgument;         // proposed argument
+        public MyGetArrayOfAvailableArgumentsDelegate myGetArrayOfAvailableArguments;  // choices, for myECType Custom
+        private MySetDelegate execute;
+
+        #region Constructors
+        public ElementControl(List<ElementControl> table, int anid, string aName, string agroup, string asubgroup,
+            MySetDelegate aexecute, string ahelp, bool aarguments, MyGetDelegate agetArgument, SomeEnum.LicOptions alic)
+        {
+            id = anid;
+            name = aName;
+            name_def = aName;
+            group = agroup;
+            subgroup = asubgroup;
+            execute = aexecute;
+            help = ahelp;
+            arguments = aarguments;
+            myGetArgument = agetArgument;
+            RequLic = alic;
+
+            table.Add(this);
+        }
+
+        public ElementControl(List<ElementControl> table, int anid, string aName, string agroup, string asubgroup,
+            MySetDelegate aexecute, string ahelp)
+            : this(table, anid, aName, agroup, asubgroup, aexecute, ahelp, false, null, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+
+        public ElementControl(List<ElementControl> table, int anid, string aName, string agroup, string asubgroup,
+            MySetDelegate aexecute, string ahelp, bool aarguments)
+            : this(table, anid, aName, agroup, asubgroup, aexecute, ahelp, aarguments, null, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+
+        public ElementControl(List<ElementControl> table, int anid, string aName, string agroup, string asubgroup,
+            MySetDelegate aexecute, string ahelp, bool aarguments, MyGetDelegate agetArgument)
+            : this(table, anid, aName, agroup, asubgroup, aexecute, ahelp, aarguments, agetArgument, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+        #endregion
+
+        public void ResetDefaultName()
+        {
+            name = name_def;
+        }
+
+        public SomeEnum.SetValueCode ExecuteIfLicenceIsOk(string value, MyLicence myLicense)
+        {
+            if (RequLic != SomeEnum.LicOptions.NoOptionnal && !myLicense.HasOption(RequLic))
+            {
+                return SomeEnum.SetValueCode.NEED_LICENSE;
+            }
+            return execute(value);
+        }
+
+        #region write methods
+        public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo)
+        {
+            XmlElement xmlelt = xmldoc.CreateElement("", "control", "");
+            xmlelt.SetAttribute("id", id.ToString());
+            xmlelt.SetAttribute("name", name);
+            if (group != "")
+                xmlelt.SetAttribute("group", group);
+            if (subgroup != "")
+                xmlelt.SetAttribute("subgroup", subgroup);
+            if (gethelp && !string.IsNullOrEmpty(help))
+                xmlelt.SetAttribute("help", help);
+            if (getLicInfo)
+                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
+            return xmlelt;
+        }
+
+        public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
+        {
+            if (disabled)
+                return;
+            xmlWriter.WriteStartElement("control");
+            xmlWriter.WriteAttributeString("id", id.ToString());
+            xmlWriter.WriteAttributeString("name", name);
+            if (group != "")
+                xmlWriter.WriteAttributeString("group", group);
+            if (subgroup != "")
+                xmlWriter.WriteAttributeString("subgroup", subgroup);
+            if (gethelp && !string.IsNullOrEmpty(help))
+                xmlWriter.WriteAttributeString("help", help);
+            if (getLicInfo)
+                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
+            xmlWriter.WriteEndElement();
+        }
+        #endregion
     }
 }

@@ -1,63 +1,136 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
-using System.IO;
 using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
 using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibElements
 {
     public class ElementDescription
     {
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get) { }
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help) { }
-        public ElementDescription(List<ElementDescription> table, int id, string name, string group, string subgroup, ElementDescription.MyGetDelegate get, ElementDescription.MySetDelegate set, string help, SomeEnum.LicOptions lic) { }
-        public int id;
-        public string name;
-        public string group;
-        public string help;
-        public string _help;
-        public bool disabled;
-        public ElementDescription.MySetDelegate set;
-        public void ResetDefaultName() { throw new NotImplementedException(); }
-        public string GetIfLicenceIsOk(MyLicence lic) { throw new NotImplementedException(); }
-        public SomeEnum.SetValueCode SetIfLicenceIsOk(string value, MyLicence lic) { throw new NotImplementedException(); }
-        public XmlElement getXML(XmlDocument doc, bool gethelp, bool getLicInfo, MyLicence lic) { throw new NotImplementedException(); }
-        public void addXMLText(XmlTextWriter w, bool gethelp, bool getLicInfo, MyLicence lic) { throw new NotImplementedException(); }
         public delegate string MyGetDelegate();
         public delegate SomeEnum.SetValueCode MySetDelegate(string value);
+
+        public int id;
+        public string name;
+        public string name_def;
+        public string group;
+        public string subgroup;
+        public bool disabled = false;
+        public SomeEnum.LicOptions RequLic;
+        private MyGetDelegate get;
+        public MySetDelegate set;
+
+        public string _help;
+        public string help
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(_help))
+                    return "No information";
+                return _help;
+            }
+            set
+            {
+                _help = value;
+            }
+        }
+
+        #region Constructors
+        public ElementDescription(List<ElementDescription> table, int anid, string aName, string agroup, string asubgroup,
+            MyGetDelegate aget, MySetDelegate aset, string ahelp, SomeEnum.LicOptions alic)
+        {
+            id = anid;
+            name = aName;
+            name_def = aName;
+            group = agroup;
+            subgroup = asubgroup;
+            get = aget;
+            set = aset;
+            _help = ahelp;
+            RequLic = alic;
+
+            table.Add(this);
+        }
+
+        public ElementDescription(List<ElementDescription> table, int anid, string aName, string agroup, string asubgroup, MyGetDelegate aget)
+            : this(table, anid, aName, agroup, asubgroup, aget, null, "", SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+
+        public ElementDescription(List<ElementDescription> table, int anid, string aName, string agroup, string asubgroup,
+            MyGetDelegate aget, MySetDelegate aset, string ahelp)
+            : this(table, anid, aName, agroup, asubgroup, aget, aset, ahelp, SomeEnum.LicOptions.NoOptionnal)
+        {
+        }
+        #endregion
+
+        public void ResetDefaultName()
+        {
+            name = name_def;
+        }
+
+        private bool LicenceIsOk(MyLicence myLicense)
+        {
+            return RequLic == SomeEnum.LicOptions.NoOptionnal || myLicense.HasOption(RequLic);
+        }
+
+        public string GetIfLicenceIsOk(MyLicence myLicense)
+        {
+            if (get == null || !LicenceIsOk(myLicense))
+            {
+                return "Not Available";
+            }
+            return get();
+        }
+
+        public SomeEnum.SetValueCode SetIfLicenceIsOk(string value, MyLicence myLicense)
+        {
+            if (set == null)
+            {
+                return SomeEnum.SetValueCode.READ_ONLY_VARIABLE;
+            }
+            if (!LicenceIsOk(myLicense))
+            {
+                return SomeEnum.SetValueCode.NEED_LICENSE;
+            }
+            return set(value);
+        }
+
+        #region write methods
+        public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo, MyLicence myLicense)
+        {
+            XmlElement xmlelt = xmldoc.CreateElement("", "description", "");
+            xmlelt.InnerText = GetIfLicenceIsOk(myLicense);
+            xmlelt.SetAttribute("id", id.ToString());
+            xmlelt.SetAttribute("name", name);
+            if (group != "")
+                xmlelt.SetAttribute("group", group);
+            if (subgroup != "")
+                xmlelt.SetAttribute("subgroup", subgroup);
+            if (gethelp && !string.IsNullOrEmpty(_help))
+                xmlelt.SetAttribute("help", _help);
+            if (getLicInfo)
+                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
+            return xmlelt;
+        }
+
+        public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo, MyLicence myLicense)
+        {
+            if (disabled)
+                return;
+            xmlWriter.WriteStartElement("description");
+            xmlWriter.WriteAttributeString("id", id.ToString());
+            xmlWriter.WriteAttributeString("name", name);
+            if (group != "")
+                xmlWriter.WriteAttributeString("group", group);
+            if (subgroup != "")
+                xmlWriter.WriteAttributeString("subgroup", subgroup);
+            if (gethelp && !string.IsNullOrEmpty(_help))
+                xmlWriter.WriteAttributeString("help", _help);
+            if (getLicInfo)
+                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
+            xmlWriter.WriteString(GetIfLicenceIsOk(myLicense));
+            xmlWriter.WriteEndElement();
+        }
+        #endregion
     }
 }

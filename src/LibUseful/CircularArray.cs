@@ -1,49 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
-
 namespace Minenor.LibUseful
 {
+    // keeps the last 'size' items pushed; the oldest is dropped when full
     public class CircularArray<T>
     {
-        public CircularArray(int size) { }
-        public void Push(T item) { throw new NotImplementedException(); }
-        public T[] GetArrayCopy() { throw new NotImplementedException(); }
+        private T[] items;
+        private int next = 0;
+        private int count = 0;
+
+        public CircularArray(int size)
+        {
+            items = new T[size];
+        }
+
+        public void Push(T item)
+        {
+            items[next] = item;
+            next = (next + 1) % items.Length;
+            if (count < items.Length)
+                count++;
+        }
+
+        // the items, oldest first
+        public T[] GetArrayCopy()
+        {
+            T[] copy = new T[count];
+            for (int i = 0; i < count; i++)
+            {
+                copy[i] = items[(next - count + i + items.Length) % items.Length];
+            }
+            return copy;
+        }
     }
 }

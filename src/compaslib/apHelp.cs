@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Minenor.LibElements
 {
-	internal static partial class SomeFunctions
+	internal static class SomeFunctions
 	{
 		#region Reusable functions
 

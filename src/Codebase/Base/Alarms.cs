@@ -5,7 +5,7 @@ using System.Xml;
 
 namespace Minenor.LibElements
 {
-    public partial class ElementAlarm
+    public class ElementAlarm
     {
         public delegate Boolean ActivationRules();
 
@@ -84,6 +84,12 @@ namespace Minenor.LibElements
             mylist.Add(this);
 
             _help = ahelp;
+        }
+
+        // Constructor used for alarms without output relay
+        public ElementAlarm(List<ElementAlarm> mylist, int anID, string aName, SomeEnum.severity_type aSeverityType, ActivationRules Temp_myActivationRules, string ahelp = "")
+            : this(mylist, anID, aName, aSeverityType, 0, Temp_myActivationRules, ahelp)
+        {
         }
 
         public void ResetDefaultName()

@@ -6,7 +6,7 @@ using Minenor.LibRegistration;
 
 namespace Minenor.LibElements
 {
-    public partial class ElementData 
+    public class ElementData 
     {
         public ElementDataRecord theElementDataRecord = null;
         
@@ -47,6 +47,13 @@ namespace Minenor.LibElements
             }
 
             myList.Add(this);
+        }
+
+        public ElementData(List<ElementData> myList, List<ElementDataRecord> myRecordList, int anid, string aName,
+                string agroup, string asubgroup, SomeEnum.Unit aunit, MyGetStringDelegate getstringd, MyGetObjectDelegate getobjectd,
+                string theLog = "")
+                : this(myList, myRecordList, anid, aName, agroup, asubgroup, aunit, getstringd, getobjectd, false, theLog)
+        {
         }
 
         public void ResetDefaultName()
@@ -106,6 +113,8 @@ namespace Minenor.LibElements
         public SomeEnum.Unit unit;
 
         public bool disabled = false;
+        public bool trouble = false;    // the value could not be computed (PLC data)
+        public float value;             // last value computed (PLC data)
 
         private string _help;
         public string help

@@ -5,7 +5,7 @@ using Minenor.Languages;
 
 namespace Minenor.LibElements
 {
-    public partial class ElementEvent
+    public class ElementEvent
     {
         public bool mustBePostedToPrimary = true;
         public bool mustBePostedToSecondary = true;
@@ -100,6 +100,10 @@ namespace Minenor.LibElements
             _theEventSeverityLevel = SomeFunctions.DefaultConvertSeverityTypeToLevel(theEventSeverityType);
             time = DateTime.Now;
             id = _id;
+        }
+        public ElementEvent(Int32 _id, String aName)
+            : this(_id, aName, SomeEnum.severity_type.none)
+        {
         }
         public ElementEvent(Int32 _id, String aName, SomeEnum.severity_type anEventSeverityType, SomeEnum.EventType anEventType)
         {
