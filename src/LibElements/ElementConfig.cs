@@ -106,48 +106,23 @@ namespace Minenor.LibElements
         }
 
         #region write methods
+        private void WriteXML(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
+        {
+            SomeFunctions.WriteElementXML(xmlWriter, "config", id, name, group, subgroup,
+                (unit != SomeEnum.Unit.None) ? SomeEnum.UnitToString(unit) : null,
+                gethelp ? help : null, gethelp ? help_range : null,
+                getLicInfo ? SomeEnum.LicOptionsToString(RequLic) : null, get());
+        }
+
         public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo)
         {
-            XmlElement xmlelt = xmldoc.CreateElement("", "config", "");
-            xmlelt.InnerText = get();
-            xmlelt.SetAttribute("id", id.ToString());
-            xmlelt.SetAttribute("name", name);
-            if (group != "")
-                xmlelt.SetAttribute("group", group);
-            if (subgroup != "")
-                xmlelt.SetAttribute("subgroup", subgroup);
-            if (unit != SomeEnum.Unit.None)
-                xmlelt.SetAttribute("unit", SomeEnum.UnitToString(unit));
-            if (gethelp && !string.IsNullOrEmpty(help))
-                xmlelt.SetAttribute("help", help);
-            if (gethelp && !string.IsNullOrEmpty(help_range))
-                xmlelt.SetAttribute("help_range", help_range);
-            if (getLicInfo)
-                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
-            return xmlelt;
+            return SomeFunctions.ToXmlElement(xmldoc, w => WriteXML(w, gethelp, getLicInfo));
         }
 
         public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
         {
-            if (disabled)
-                return;
-            xmlWriter.WriteStartElement("config");
-            xmlWriter.WriteAttributeString("id", id.ToString());
-            xmlWriter.WriteAttributeString("name", name);
-            if (group != "")
-                xmlWriter.WriteAttributeString("group", group);
-            if (subgroup != "")
-                xmlWriter.WriteAttributeString("subgroup", subgroup);
-            if (unit != SomeEnum.Unit.None)
-                xmlWriter.WriteAttributeString("unit", SomeEnum.UnitToString(unit));
-            if (gethelp && !string.IsNullOrEmpty(help))
-                xmlWriter.WriteAttributeString("help", help);
-            if (gethelp && !string.IsNullOrEmpty(help_range))
-                xmlWriter.WriteAttributeString("help_range", help_range);
-            if (getLicInfo)
-                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
-            xmlWriter.WriteString(get());
-            xmlWriter.WriteEndElement();
+            if (!disabled)
+                WriteXML(xmlWriter, gethelp, getLicInfo);
         }
         #endregion
     }

@@ -76,38 +76,22 @@ namespace Minenor.LibElements
         }
 
         #region write methods
+        private void WriteXML(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
+        {
+            SomeFunctions.WriteElementXML(xmlWriter, "control", id, name, group, subgroup, null,
+                gethelp ? help : null, null,
+                getLicInfo ? SomeEnum.LicOptionsToString(RequLic) : null, null);
+        }
+
         public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo)
         {
-            XmlElement xmlelt = xmldoc.CreateElement("", "control", "");
-            xmlelt.SetAttribute("id", id.ToString());
-            xmlelt.SetAttribute("name", name);
-            if (group != "")
-                xmlelt.SetAttribute("group", group);
-            if (subgroup != "")
-                xmlelt.SetAttribute("subgroup", subgroup);
-            if (gethelp && !string.IsNullOrEmpty(help))
-                xmlelt.SetAttribute("help", help);
-            if (getLicInfo)
-                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
-            return xmlelt;
+            return SomeFunctions.ToXmlElement(xmldoc, w => WriteXML(w, gethelp, getLicInfo));
         }
 
         public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo)
         {
-            if (disabled)
-                return;
-            xmlWriter.WriteStartElement("control");
-            xmlWriter.WriteAttributeString("id", id.ToString());
-            xmlWriter.WriteAttributeString("name", name);
-            if (group != "")
-                xmlWriter.WriteAttributeString("group", group);
-            if (subgroup != "")
-                xmlWriter.WriteAttributeString("subgroup", subgroup);
-            if (gethelp && !string.IsNullOrEmpty(help))
-                xmlWriter.WriteAttributeString("help", help);
-            if (getLicInfo)
-                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
-            xmlWriter.WriteEndElement();
+            if (!disabled)
+                WriteXML(xmlWriter, gethelp, getLicInfo);
         }
         #endregion
     }

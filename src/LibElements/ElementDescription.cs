@@ -96,40 +96,22 @@ namespace Minenor.LibElements
         }
 
         #region write methods
+        private void WriteXML(XmlWriter xmlWriter, bool gethelp, bool getLicInfo, MyLicence myLicense)
+        {
+            SomeFunctions.WriteElementXML(xmlWriter, "description", id, name, group, subgroup, null,
+                gethelp ? _help : null, null,
+                getLicInfo ? SomeEnum.LicOptionsToString(RequLic) : null, GetIfLicenceIsOk(myLicense));
+        }
+
         public XmlElement getXML(XmlDocument xmldoc, bool gethelp, bool getLicInfo, MyLicence myLicense)
         {
-            XmlElement xmlelt = xmldoc.CreateElement("", "description", "");
-            xmlelt.InnerText = GetIfLicenceIsOk(myLicense);
-            xmlelt.SetAttribute("id", id.ToString());
-            xmlelt.SetAttribute("name", name);
-            if (group != "")
-                xmlelt.SetAttribute("group", group);
-            if (subgroup != "")
-                xmlelt.SetAttribute("subgroup", subgroup);
-            if (gethelp && !string.IsNullOrEmpty(_help))
-                xmlelt.SetAttribute("help", _help);
-            if (getLicInfo)
-                xmlelt.SetAttribute("license", SomeEnum.LicOptionsToString(RequLic));
-            return xmlelt;
+            return SomeFunctions.ToXmlElement(xmldoc, w => WriteXML(w, gethelp, getLicInfo, myLicense));
         }
 
         public void addXMLText(XmlWriter xmlWriter, bool gethelp, bool getLicInfo, MyLicence myLicense)
         {
-            if (disabled)
-                return;
-            xmlWriter.WriteStartElement("description");
-            xmlWriter.WriteAttributeString("id", id.ToString());
-            xmlWriter.WriteAttributeString("name", name);
-            if (group != "")
-                xmlWriter.WriteAttributeString("group", group);
-            if (subgroup != "")
-                xmlWriter.WriteAttributeString("subgroup", subgroup);
-            if (gethelp && !string.IsNullOrEmpty(_help))
-                xmlWriter.WriteAttributeString("help", _help);
-            if (getLicInfo)
-                xmlWriter.WriteAttributeString("license", SomeEnum.LicOptionsToString(RequLic));
-            xmlWriter.WriteString(GetIfLicenceIsOk(myLicense));
-            xmlWriter.WriteEndElement();
+            if (!disabled)
+                WriteXML(xmlWriter, gethelp, getLicInfo, myLicense);
         }
         #endregion
     }

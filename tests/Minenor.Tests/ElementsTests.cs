@@ -48,6 +48,7 @@ namespace Minenor.Tests
 			Assert.Equal("config", node.Name);
 			Assert.Equal("612", node.Attributes["id"].Value);
 			Assert.Equal("Minimal Event Severity For Traps", node.Attributes["name"].Value);
+			Assert.Equal(node.OuterXml, ec.getXML(new XmlDocument(), false, false).OuterXml);
 			minimal = SomeEnum.severity_type.none;
 			ec.SetIfLicenceIsOk(node.InnerText, Licence("none"));
 			Assert.Equal(SomeEnum.severity_type.major, minimal);
