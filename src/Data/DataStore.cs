@@ -1,49 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
-
 namespace Minenor.LibModbus.Data
 {
-    public class DataStore
-    {
-        public bool[] InputDiscretes;
-        public bool[] CoilDiscretes;
-        public ushort[] InputRegisters;
-    }
+	/// <summary>
+	/// Object simulation of the slave's memory map (the whole Modbus address range).
+	/// Index 0 is unused: the data at Modbus address n is at index n + 1.
+	/// </summary>
+	public class DataStore
+	{
+		public bool[] InputDiscretes = new bool[ushort.MaxValue + 1];
+		public bool[] CoilDiscretes = new bool[ushort.MaxValue + 1];
+		public ushort[] InputRegisters = new ushort[ushort.MaxValue + 1];
+	}
 }
