@@ -61,10 +61,12 @@ namespace Minenor.LibModbus.Device
 							continue;
 
 						byte[] response = ApplyRequest(request);
-						header[4] = (byte)((response.Length + 1) >> 8);
-						header[5] = (byte)(response.Length + 1);
-						stream.Write(header, 0, header.Length);
-						stream.Write(response, 0, response.Length);
+						byte[] frame = new byte[7 + response.Length];   // one write: the MBAP header and the PDU in one segment
+						Array.Copy(header, frame, 4);
+						frame[5] = (byte)(response.Length + 1);
+						frame[6] = header[6];
+						response.CopyTo(frame, 7);
+						stream.Write(frame, 0, frame.Length);
 					}
 				}
 			}

@@ -29,7 +29,7 @@ namespace Minenor.Tests
 			listener.Start();
 			var slave = new ModbusTcpSlave(globals, 1, listener);
 			var store = (DataStore)typeof(ModbusTcpSlave).GetField("dataStore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slave);
-			store.InputRegisters[12] = 0x1234;   // address 11: the DC voltage register of DC_System.UpdateModbusDatabase
+			store.InputRegisters[12] = 0x1234;   // address 11: the DC load register of DC_System.UpdateModbusDatabase
 			new Thread(() => { try { slave.Listen(); } catch (SocketException) { } }) { IsBackground = true }.Start();
 			try
 			{
