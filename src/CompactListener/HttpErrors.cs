@@ -1,48 +1,35 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibWeb.CompactListener
 {
-    public static class HttpErrors
-    {
-        public static void Error(ref HttpProcessorWebRequest req, string message, HttpStatusCode code) { throw new NotImplementedException(); }
-        public static void InternalServerError(ref HttpProcessorWebRequest req, string message) { throw new NotImplementedException(); }
-    }
+	/// <summary>
+	/// Réponses HTTP d'erreur sur le socket de la requête
+	/// </summary>
+	public static class HttpErrors
+	{
+		/// <summary>
+		/// Envoie une réponse d'erreur (code et message)
+		/// </summary>
+		/// <param name="req"></param>
+		/// <param name="message"></param>
+		/// <param name="code"></param>
+		public static void Error(ref HttpProcessorWebRequest req, string message, HttpStatusCode code)
+		{
+			HttpProcessorWebResponse response = new HttpProcessorWebResponse(req.WorkingSocketManager, code, message);
+			response.ContentType = "text/html; charset=utf-8";
+			string text = (int)code + " " + message;
+			response.SendToClient("<html><head><title>" + text + "</title></head><body><h1>" + text + "</h1></body></html>", req.WorkingSocketManager, req.digest_ok);
+		}
+
+		/// <summary>
+		/// Envoie une réponse 500
+		/// </summary>
+		/// <param name="req"></param>
+		/// <param name="message"></param>
+		public static void InternalServerError(ref HttpProcessorWebRequest req, string message)
+		{
+			Error(ref req, message, HttpStatusCode.InternalServerError);
+		}
+	}
 }

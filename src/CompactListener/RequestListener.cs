@@ -1,51 +1,117 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
 using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibWeb.CompactListener
 {
-    public class RequestListener
-    {
-        public RequestListener(MinenorDebug debug) { }
-        public event ReceiveRequestDelegate OnReceiveRequest;
-        public void StartListening(int port) { throw new NotImplementedException(); }
-        public void StartListening2(int port) { throw new NotImplementedException(); }
-        public void StopListening() { throw new NotImplementedException(); }
-    }
+	/// <summary>
+	/// Ecoute des connexions HTTP : chaque connexion acceptée est notifiée (OnReceiveRequest) dans son propre thread
+	/// </summary>
+	public class RequestListener
+	{
+		/// <summary>
+		/// Evénement de connexion acceptée
+		/// </summary>
+		public event ReceiveRequestDelegate OnReceiveRequest;
+
+		private MinenorDebug debug;
+		private TcpListener listener;
+		private bool listening;
+
+		/// <summary>
+		/// Constructeur
+		/// </summary>
+		/// <param name="_debug"></param>
+		public RequestListener(MinenorDebug _debug)
+		{
+			debug = _debug;
+		}
+
+		private void Open(int port)
+		{
+			listener = new TcpListener(IPAddress.Any, port);
+			listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+			listener.Start();
+			listening = true;
+		}
+
+		/// <summary>
+		/// Ecoute sur le port : ne rend la main qu'à l'arrêt (StopListening)
+		/// </summary>
+		/// <param name="port"></param>
+		public void StartListening(int port)
+		{
+			Open(port);
+			while(listening)
+			{
+				Socket aSocket;
+				try
+				{
+					aSocket = listener.AcceptSocket();
+				}
+				catch(Exception)
+				{
+					if(!listening)
+						return;
+					throw;
+				}
+				Dispatch(aSocket);
+			}
+		}
+
+		/// <summary>
+		/// Ecoute sur le port v2 : acceptation asynchrone, rend la main aussitôt
+		/// </summary>
+		/// <param name="port"></param>
+		public void StartListening2(int port)
+		{
+			Open(port);
+			listener.BeginAcceptSocket(new AsyncCallback(Accepted), listener);
+		}
+
+		private void Accepted(IAsyncResult ar)
+		{
+			TcpListener theListener = (TcpListener)ar.AsyncState;
+			try
+			{
+				Dispatch(theListener.EndAcceptSocket(ar));
+				theListener.BeginAcceptSocket(new AsyncCallback(Accepted), theListener);
+			}
+			catch(Exception ex)
+			{
+				if(listening && theListener == listener)
+					debug.AddToList_Exceptions(ex);
+			}
+		}
+
+		private void Dispatch(Socket aSocket)
+		{
+			Thread aThread = new Thread(delegate()
+			{
+				try
+				{
+					if(OnReceiveRequest != null)
+						OnReceiveRequest(this, new ListenerEventArgs(aSocket));
+				}
+				catch(Exception ex)
+				{
+					debug.AddToList_Exceptions(ex);
+				}
+			});
+			aThread.IsBackground = true;
+			aThread.Start();
+		}
+
+		/// <summary>
+		/// Arrêt de l'écoute
+		/// </summary>
+		public void StopListening()
+		{
+			listening = false;
+			if(listener != null)
+				listener.Stop();
+		}
+	}
 }

@@ -1,47 +1,58 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
-using System.IO;
 using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibWeb.SoapModule
 {
-    public class SoapPacketExtractor
-    {
-        public void ProcessSoapPacket(string packet, out string method, out string[] names, out string[] values) { throw new NotImplementedException(); }
-    }
+	public class SoapPacketExtractor
+	{
+		#region Public Methods
+		// <soap:Envelope><soap:Body><Method><param>value</param><arrayParam><item>v1</item><item>v2</item></arrayParam></Method>...
+		// gives the method and the parameters, an array parameter once per item
+		public void ProcessSoapPacket(string packet, out string method, out string[] names, out string[] values)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.XmlResolver = null;
+			doc.LoadXml(packet);
+
+			SoapElement body = ToSoapElement(doc.DocumentElement).GetChildElement("Body");
+			SoapElement call = body.GetAllChildElement()[0];
+			method = call.AccessorName;
+
+			List<string> nameList = new List<string>();
+			List<string> valueList = new List<string>();
+			foreach(SoapElement param in call.GetAllChildElement())
+			{
+				SoapElement[] items = param.GetAllChildElement();
+				if(items.Length == 0)
+				{
+					nameList.Add(param.AccessorName);
+					valueList.Add(param.ElementValue);
+				}
+				foreach(SoapElement item in items)
+				{
+					nameList.Add(param.AccessorName);
+					valueList.Add(item.ElementValue);
+				}
+			}
+			names = nameList.ToArray();
+			values = valueList.ToArray();
+		}
+		#endregion
+
+		#region Private Methods
+		private static SoapElement ToSoapElement(XmlElement xmlElement)
+		{
+			SoapElement element = new SoapElement(xmlElement.LocalName, xmlElement.NamespaceURI, "");
+			foreach(XmlNode child in xmlElement.ChildNodes)
+			{
+				if(child is XmlElement)
+					element.AddChildElement(ToSoapElement((XmlElement)child));
+				else if(child is XmlText || child is XmlCDataSection)
+					element.ElementValue += child.Value;
+			}
+			return element;
+		}
+		#endregion
+	}
 }

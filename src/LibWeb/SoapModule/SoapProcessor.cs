@@ -17,7 +17,7 @@ namespace Minenor.LibWeb.SoapModule
 		#region Constructors and Destructors
 		public SoapProcessor(WebServer _webServer)
 		{
-			dataDetails = new SoapDetails();
+			dataDetails = new SoapDetails(_webServer.minenorMonitoringGlobals);
 			webServer = _webServer;
 		}
 		#endregion
