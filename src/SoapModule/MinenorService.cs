@@ -24,7 +24,7 @@ namespace Minenor.LibWeb.SoapModule
 		{
 			string value = "";
 			SomeEnum.SetValueCode code = minenorMonitoringGlobals.site.GetValue(path, ref value, auth_id);
-			if (code != SomeEnum.SetValueCode.COMMAND_EXECUTED)
+			if (code != SomeEnum.SetValueCode.OK)
 				throw new InvalidOperationException(SomeEnum.SetValueCodeToString(code));
 			return value;
 		}

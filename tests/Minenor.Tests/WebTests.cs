@@ -140,7 +140,9 @@ namespace Minenor.Tests
 				doc.LoadXml(Body(wsdl));
 				XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
 				ns.AddNamespace("wsdl", "http://schemas.xmlsoap.org/wsdl/");
+				ns.AddNamespace("soap", "http://schemas.xmlsoap.org/wsdl/soap/");
 				Assert.Equal(2, doc.SelectNodes("/wsdl:definitions/wsdl:portType[@name='MinenorServiceSoap']/wsdl:operation", ns).Count);
+				Assert.Equal("http://127.0.0.1:" + server.Port + "/Minenor.asmx", doc.SelectSingleNode("//soap:address/@location", ns).Value);
 				Assert.StartsWith("HTTP/1.1 404", Http("GET", "/none.asmx"));
 
 				string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"

@@ -24,7 +24,7 @@ namespace Minenor.LibWeb
                 String data_requested = shtml.Substring( pos1 + balise_start.Length, pos2 - pos1 - balise_start.Length );
                 String valuetoset = "";
                 Minenor.LibElements.SomeEnum.SetValueCode setvaluecode = minenorMonitoringGlobals.site.GetValue( data_requested, ref valuetoset, HttpReq.Auth_id );
-                if( setvaluecode != Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED )
+                if( setvaluecode != Minenor.LibElements.SomeEnum.SetValueCode.OK )
                 {
                     if( setvaluecode == Minenor.LibElements.SomeEnum.SetValueCode.ACCESS_DENIED )
                         valuetoset = "ACCESS_DENIED";
@@ -241,7 +241,7 @@ namespace Minenor.LibWeb
                 if (hash.Contains("path"))
                     param_path = hash["path"].ToString();
                 Minenor.LibElements.SomeEnum.SetValueCode setvaluecode = minenorMonitoringGlobals.site.GetValue(param_path, ref valuetoget, HttpReq.Auth_id);
-                if (setvaluecode == Minenor.LibElements.SomeEnum.SetValueCode.COMMAND_EXECUTED)
+                if (setvaluecode == Minenor.LibElements.SomeEnum.SetValueCode.OK)
                 {
                     System.Text.UTF8Encoding asd = new System.Text.UTF8Encoding();
                     bData1 = asd.GetBytes(valuetoget);

@@ -47,7 +47,7 @@ namespace Minenor.LibWeb.SoapModule {
             this.tempComplexCol = new System.Collections.Hashtable();
             this.availComplexType = aInsp.ComplexTypesCol;
             this.webServiceName = aInsp.WebServiceName;
-            this.requestPath  = "http://"+HttpReq.TheRequest.Url_host+"/";
+            this.requestPath  = "http://"+HttpReq.TheRequest.Url_host+":"+HttpReq.TheRequest.Url_port+"/";
             if(!HttpReq.TheRequest.Url_dir.Equals("")) {
                 this.requestPath+= HttpReq.TheRequest.Url_dir+ "/";
             }
