@@ -1,48 +1,41 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
+using nsoftware.IPWorksZip;
 
 namespace Minenor.LibZip
 {
+    /// <summary>
+    /// Compression for the web server and the site controls, over the IP*Works ZIP components:
+    /// gzip of a web file (name.ext.zip is served as application/x-gzip) and extraction of an uploaded zip file.
+    /// </summary>
     public static class Compression
     {
-        public static bool ExtractZipFile(string zip, string dir) { throw new NotImplementedException(); }
-        public static byte[] GetCompressedZipOf(byte[] data) { throw new NotImplementedException(); }
+        // one component of each, shared by the web server threads and the controls (hence the locks)
+        static readonly Zipstream gzipper = new Zipstream { StreamFormat = ZipstreamStreamFormats.sfGzip };
+        static readonly Zip unzipper = new Zip();
+
+        /// <summary>The data compressed in the gzip format.</summary>
+        public static byte[] GetCompressedZipOf(byte[] data)
+        {
+            lock (gzipper)
+                return gzipper.CompressData(data);
+        }
+
+        /// <summary>Extracts all the files of the zip file into the folder (existing files are overwritten); false if the zip component fails.</summary>
+        public static bool ExtractZipFile(string zip, string dir)
+        {
+            lock (unzipper)
+            {
+                try
+                {
+                    unzipper.ArchiveFile = zip;
+                    unzipper.ExtractToPath = dir;
+                    unzipper.ExtractAll();
+                    return true;
+                }
+                catch (IPWorksZipException)
+                {
+                    return false;
+                }
+            }
+        }
     }
 }

@@ -1,23 +1,17 @@
-using System;
+// Stands in for the IP*Works ZIP list helper, written from the wrappers' calls.
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public class IPWorksZipEnumerator : IEnumerator
-    {
-        public object Current { get { throw new NotImplementedException(); } }
-        public bool MoveNext() { throw new NotImplementedException(); }
-        public void Reset() { throw new NotImplementedException(); }
-        public IPWorksZipEnumerator(IEnumerator e, wfc_unwrap_method m) { }
-    }
+	/// <summary>Enumerates an engine list, giving each item as its public object.</summary>
+	internal class IPWorksZipEnumerator : IEnumerator
+	{
+		readonly IEnumerator inner;
+		readonly wfc_unwrap_method wrap;
+
+		public IPWorksZipEnumerator(IEnumerator inner, wfc_unwrap_method wrap) { this.inner = inner; this.wrap = wrap; }
+		public object Current { get { return wrap(inner.Current); } }
+		public bool MoveNext() { return inner.MoveNext(); }
+		public void Reset() { inner.Reset(); }
+	}
 }

@@ -1,21 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP engine interface, written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public interface IPWorksZipEventRaiser
-    {
-        string[] GetEnabledEvents();
-        bool IsSecurityError();
-    }
+	/// <summary>An entry object that reports events itself (ZIPFile asks its engine entry for it; the entries here don't).</summary>
+	internal interface IPWorksZipEventRaiser
+	{
+		string[] GetEnabledEvents();
+		bool IsSecurityError();
+	}
 }

@@ -1,24 +1,15 @@
+// Stands in for the IP*Works ZIP library's public exception, written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
 using nsoftware.core;
 
 namespace nsoftware.IPWorksZip
 {
-    public class IPWorksZipException : System.Exception
-    {
-        public IPWorksZipException() { }
-        public IPWorksZipException(string msg) { }
-        public IPWorksZipException(string msg, Exception e) { }
-        public IPWorksZipException(ZIPException e) { }
-        public IPWorksZipException(ipz80d e) { }
-    }
+	/// <summary>Base of the components' exceptions; the engine's underlying .NET exception, if any, is the InnerException.</summary>
+	public class IPWorksZipException : Exception
+	{
+		public IPWorksZipException() { }
+		public IPWorksZipException(string msg) : base(msg) { }
+		public IPWorksZipException(string msg, Exception e) : base(msg, e) { }
+		internal IPWorksZipException(ZIPException e) : base(e.getMessage(), e.InnerException) { }
+	}
 }

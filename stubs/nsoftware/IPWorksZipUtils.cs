@@ -1,20 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP runtime licence check (readable generation), written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public static class IPWorksZipUtils
-    {
-        public static bool CheckIPWorksZipRuntimeS() { throw new NotImplementedException(); }
-    }
+	internal static class IPWorksZipUtils
+	{
+		/// <summary>Whether an IP*Works ZIP runtime licence is installed: this build has none, so each component
+		/// checks its licence key per method call (LicenseManager), where it is refused.</summary>
+		public static bool CheckIPWorksZipRuntimeS() { return false; }
+	}
 }

@@ -1,20 +1,11 @@
-using System;
+// Stands in for the IP*Works ZIP entry list of the Jar component, written from the wrappers' calls (not from the vendor's code).
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.IPWorksZip
 {
-    public class JARFileList
-    {
-        public JARFileList(object list, bool readOnly) { }
-    }
+	/// <summary>The entries of a Jar archive (Files), each as a ZIPFile.</summary>
+	public class JARFileList : ArchiveFileList
+	{
+		internal JARFileList(IList list, bool readOnly) : base(list, readOnly) { }
+	}
 }

@@ -1,20 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
+// Stands in for the IP*Works ZIP threading helper (readable generation), written from the wrappers' calls.
 using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public static class ThreadUtils
-    {
-        public static void Sleep(object o, int ms) { throw new NotImplementedException(); }
-    }
+	internal static class ThreadUtils
+	{
+		/// <summary>Waits between two polls of an event marshalled to the InvokeThrough control.</summary>
+		public static void Sleep(object component, int milliseconds) { Thread.Sleep(milliseconds); }
+	}
 }

@@ -1,22 +1,15 @@
+// Stands in for the IP*Works ZIP engine's error (readable generation, used by Gzip and ZIPFile), written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public class ZIPException : System.Exception
-    {
-        public ZIPException(Exception e, int code, string msg) { }
-        public int getCode() { throw new NotImplementedException(); }
-        public string getMessage() { throw new NotImplementedException(); }
-    }
+	/// <summary>An engine error: code and message; the wrappers turn it into an IPWorksZip...Exception.</summary>
+	internal class ZIPException : Exception
+	{
+		readonly int code;
+
+		public ZIPException(Exception inner, int code, string message) : base(message, inner) { this.code = code; }
+		public int getCode() { return code; }
+		public string getMessage() { return Message; }
+	}
 }

@@ -1,44 +1,46 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
+// Stands in for the IP*Works ZIP engine's archive entry, written from the wrappers' calls (nsoftware.IPWorksZip.ZIPFile wraps it).
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public class ZIPFile
-    {
-        public ZIPFile() { }
-        public ZIPFile(string decompressedName) { }
-        public ZIPFile(string compressedName, string decompressedName) { }
-        public ZIPFile(string compressedName, object inputStream) { }
-        public bool getPasswordRequired() { throw new NotImplementedException(); }
-        public int getAttributes() { throw new NotImplementedException(); }
-        public long getCompressedDate() { throw new NotImplementedException(); }
-        public long getCompressedSize() { throw new NotImplementedException(); }
-        public long getCRC() { throw new NotImplementedException(); }
-        public long getDecompressedSize() { throw new NotImplementedException(); }
-        public object getInputStream() { throw new NotImplementedException(); }
-        public int getEncryptionAlgorithm() { throw new NotImplementedException(); }
-        public object clone() { throw new NotImplementedException(); }
-        public string getComment() { throw new NotImplementedException(); }
-        public string getCompressedName() { throw new NotImplementedException(); }
-        public string getDecompressedName() { throw new NotImplementedException(); }
-        public string getPassword() { throw new NotImplementedException(); }
-        public void setAttributes(int i) { throw new NotImplementedException(); }
-        public void setComment(string s) { throw new NotImplementedException(); }
-        public void setCompressedDate(long l) { throw new NotImplementedException(); }
-        public void setCompressedName(string s) { throw new NotImplementedException(); }
-        public void setDecompressedName(string s) { throw new NotImplementedException(); }
-        public void setEncryptionAlgorithm(int i) { throw new NotImplementedException(); }
-        public void setInputStream(object s) { throw new NotImplementedException(); }
-        public void setPassword(string s) { throw new NotImplementedException(); }
-    }
+	/// <summary>One entry of an archive: the local file (or stream) and the name, sizes, CRC and date in the archive.
+	/// Dates are milliseconds since 1970-01-01 UTC.</summary>
+	internal class ZIPFile
+	{
+		internal int attributes, encryption;
+		internal string comment = "", compressedName = "", decompressedName = "", password = "";
+		internal long compressedDate, compressedSize = -1, crc, decompressedSize = -1;
+		internal Stream inputStream;
+		internal bool passwordRequired;
+
+		public ZIPFile() { }
+		public ZIPFile(string decompressedName) { this.decompressedName = decompressedName; }
+		public ZIPFile(string compressedName, string decompressedName) { this.compressedName = compressedName; this.decompressedName = decompressedName; }
+		public ZIPFile(string compressedName, Stream inputStream) { this.compressedName = compressedName; this.inputStream = inputStream; }
+
+		public int getAttributes() { return attributes; }
+		public void setAttributes(int value) { attributes = value; }
+		public string getComment() { return comment; }
+		public void setComment(string value) { comment = value; }
+		public long getCompressedDate() { return compressedDate; }
+		public void setCompressedDate(long value) { compressedDate = value; }
+		public string getCompressedName() { return compressedName; }
+		public void setCompressedName(string value) { compressedName = value; }
+		public long getCompressedSize() { return compressedSize; }
+		public long getCRC() { return crc; }
+		public string getDecompressedName() { return decompressedName; }
+		public void setDecompressedName(string value) { decompressedName = value; }
+		public long getDecompressedSize() { return decompressedSize; }
+		public int getEncryptionAlgorithm() { return encryption; }
+		public void setEncryptionAlgorithm(int value) { encryption = value; }
+		public Stream getInputStream() { return inputStream; }
+		public void setInputStream(Stream value) { inputStream = value; }
+		public string getPassword() { return password; }
+		public void setPassword(string value) { password = value; }
+		public bool getPasswordRequired() { return passwordRequired; }
+		public object clone() { return MemberwiseClone(); }
+
+		/// <summary>The name in the archive: CompressedName, else the local file's name.</summary>
+		internal string EntryName { get { return compressedName != "" ? compressedName : Path.GetFileName(decompressedName); } }
+	}
 }

@@ -1,21 +1,11 @@
+// Stands in for the IP*Works ZIP licence manager (obfuscated generation), written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public static class ipz80a3
-    {
-        public static string v(int a, Type t, ref int l) { throw new NotImplementedException(); }
-        public static void b(int a, Type t, string s) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80a3
+	{
+		public static string v(int product, Type component, ref int status) { return LicenseManager.getLicenseKey(product, component, ref status); }
+		public static void b(int product, Type component, string key) { LicenseManager.setLicenseKey(product, component, key); }
+	}
 }

@@ -1,34 +1,83 @@
+// Stands in for the IP*Works ZIP engine of the Zipstream component, written from the wrappers' calls (not from the vendor's code);
+// deflate, zlib and gzip are SharpZipLib's.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
+using ICSharpCode.SharpZipLib.GZip;
+using ICSharpCode.SharpZipLib.Zip.Compression;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
 namespace nsoftware.core
 {
-    public class ipz80at
-    {
-        public ipz80at(object owner, object sink) { }
-        public bool bh() { throw new NotImplementedException(); }
-        public byte[] cp(byte[] b) { throw new NotImplementedException(); }
-        public byte[] cq(byte[] b) { throw new NotImplementedException(); }
-        public int bb() { throw new NotImplementedException(); }
-        public int be() { throw new NotImplementedException(); }
-        public object cg() { throw new NotImplementedException(); }
-        public string a1(string s) { throw new NotImplementedException(); }
-        public Stream cn(Stream s) { throw new NotImplementedException(); }
-        public Stream co(Stream s) { throw new NotImplementedException(); }
-        public void a8(object o) { throw new NotImplementedException(); }
-        public void b(bool b) { throw new NotImplementedException(); }
-        public void Dispose() { throw new NotImplementedException(); }
-        public void w(int i) { throw new NotImplementedException(); }
-        public void x(int i) { throw new NotImplementedException(); }
-    }
+	/// <summary>Compresses and decompresses data and streams in the StreamFormat: 0 raw deflate, 1 zlib, 2 gzip;
+	/// CompressionLevel 0-9; CloseBaseStream: closing a returned stream closes the base stream.</summary>
+	internal class ipz80at
+	{
+		object sync = new object();
+		bool closeBase = true;
+		int level = 4, format;
+
+		public ipz80at(object owner, object sink) { }
+
+		public void b(bool value) { closeBase = value; }
+		public bool bh() { return closeBase; }
+		public void w(int value) { level = value; }
+		public int bb() { return level; }
+		public void x(int value) { format = value; }
+		public int be() { return format; }
+		public object cg() { return sync; }
+		public void a8(object value) { sync = value; }
+		public string a1(string setting) { return ZipEngine.NoConfig(setting); }
+
+		public byte[] cq(byte[] data)
+		{
+			return Guard(() =>
+			{
+				MemoryStream result = new MemoryStream();
+				using (Stream z = Compressor(result, false)) z.Write(data, 0, data.Length);
+				return result.ToArray();
+			});
+		}
+
+		public byte[] cp(byte[] data)
+		{
+			return Guard(() =>
+			{
+				MemoryStream result = new MemoryStream();
+				using (Stream z = Decompressor(new MemoryStream(data), false)) z.CopyTo(result);
+				return result.ToArray();
+			});
+		}
+
+		public Stream cn(Stream baseStream) { return Guard(() => Compressor(baseStream, closeBase)); }
+		public Stream co(Stream baseStream) { return Guard(() => Decompressor(baseStream, closeBase)); }
+
+		/// <summary>Holds nothing between calls.</summary>
+		public void Dispose() { }
+
+		Stream Compressor(Stream s, bool owner)
+		{
+			DeflaterOutputStream z;
+			if (format == 2) { GZipOutputStream gz = new GZipOutputStream(s); gz.SetLevel(level); z = gz; }
+			else z = new DeflaterOutputStream(s, new Deflater(level, format == 0));
+			z.IsStreamOwner = owner;
+			return z;
+		}
+
+		Stream Decompressor(Stream s, bool owner)
+		{
+			InflaterInputStream z = format == 2 ? new GZipInputStream(s) : new InflaterInputStream(s, new Inflater(format == 0));
+			z.IsStreamOwner = owner;
+			return z;
+		}
+
+		/// <summary>Runs one method under the lock; any failure comes out as an ipz80d.</summary>
+		T Guard<T>(Func<T> work)
+		{
+			lock (sync)
+			{
+				try { return work(); }
+				catch (Exception ex) { throw new ipz80d(ex, ex is IOException ? ZipEngine.ErrFile : ZipEngine.ErrData, ex.Message); }
+			}
+		}
+	}
 }

@@ -1,51 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
+// Stands in for the IP*Works ZIP engine of the Jar component, written from the wrappers' calls (not from the vendor's code).
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace nsoftware.core
 {
-    public class ipz80bg
-    {
-        public ipz80bg(object owner, object sink) { }
-        public bool b0() { throw new NotImplementedException(); }
-        public bool b2() { throw new NotImplementedException(); }
-        public int b4() { throw new NotImplementedException(); }
-        public object bp() { throw new NotImplementedException(); }
-        public object cg() { throw new NotImplementedException(); }
-        public string a1(string s) { throw new NotImplementedException(); }
-        public string b1() { throw new NotImplementedException(); }
-        public string b6() { throw new NotImplementedException(); }
-        public string bh() { throw new NotImplementedException(); }
-        public string bz() { throw new NotImplementedException(); }
-        public void a4(object s) { throw new NotImplementedException(); }
-        public void a5(object s) { throw new NotImplementedException(); }
-        public void a8(object o) { throw new NotImplementedException(); }
-        public void aa(int i) { throw new NotImplementedException(); }
-        public void af(string s) { throw new NotImplementedException(); }
-        public void ag(string s) { throw new NotImplementedException(); }
-        public void am(string s) { throw new NotImplementedException(); }
-        public void ao(string s) { throw new NotImplementedException(); }
-        public void ap(string s) { throw new NotImplementedException(); }
-        public void aq(string s) { throw new NotImplementedException(); }
-        public void ba(string s) { throw new NotImplementedException(); }
-        public void bc() { throw new NotImplementedException(); }
-        public void bd() { throw new NotImplementedException(); }
-        public void bj() { throw new NotImplementedException(); }
-        public void bt() { throw new NotImplementedException(); }
-        public void bx() { throw new NotImplementedException(); }
-        public void Dispose() { throw new NotImplementedException(); }
-        public void e(bool b) { throw new NotImplementedException(); }
-        public void f(bool b) { throw new NotImplementedException(); }
-        public void m(ipz80d e) { throw new NotImplementedException(); }
-        public void x() { throw new NotImplementedException(); }
-    }
+	/// <summary>Jar archives: zip archives whose first entry is the manifest, META-INF/MANIFEST.MF, taken from
+	/// ManifestFile when it is set (else a bare "Manifest-Version: 1.0" one). No encryption.</summary>
+	internal class ipz80bg : ipz80ce
+	{
+		const string manifestName = "META-INF/MANIFEST.MF";
+		string manifest = "";
+
+		public ipz80bg(object owner, object sink) : base(owner, sink) { }
+
+		public void af(string value) { manifest = value; }
+		public string bh() { return manifest; }
+
+		protected override void Reset()
+		{
+			base.Reset();
+			manifest = "";
+		}
+
+		protected override void Begin(ZipOutputStream zip)
+		{
+			byte[] text = manifest != "" ? File.ReadAllBytes(manifest) : Encoding.ASCII.GetBytes("Manifest-Version: 1.0\r\n\r\n");
+			zip.PutNextEntry(new ZipEntry(manifestName));
+			zip.Write(text, 0, text.Length);
+			zip.CloseEntry();
+		}
+	}
 }

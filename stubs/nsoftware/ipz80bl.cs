@@ -1,19 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP engine interface, written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public interface ipz80bl
-    {
-    }
+	/// <summary>Marks the Zipstream component as the owner of its engine; it asks nothing of it.</summary>
+	internal interface ipz80bl
+	{
+	}
 }

@@ -1,20 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP threading helper (obfuscated generation), written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public static class ipz80bx
-    {
-        public static void d(object component, int n) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80bx
+	{
+		public static void d(object component, int milliseconds) { ThreadUtils.Sleep(component, milliseconds); }
+	}
 }

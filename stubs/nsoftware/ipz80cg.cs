@@ -1,19 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for an IP*Works ZIP engine type, written from the code that names it.
 namespace nsoftware.core
 {
-    public class ipz80cg
-    {
-    }
+	/// <summary>Named only by IZipConnection.Attach (src/ThirdPartyDll/shared/ipn80m.cs), which nothing implements or calls.</summary>
+	internal class ipz80cg
+	{
+	}
 }

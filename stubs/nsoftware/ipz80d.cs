@@ -1,22 +1,13 @@
+// Stands in for the IP*Works ZIP engine's error (obfuscated generation, used by Zip, Tar, Jar, Zipstream), written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public class ipz80d : System.Exception
-    {
-        public ipz80d(Exception e, int code, string msg) { }
-        public int b() { throw new NotImplementedException(); }
-        public string a() { throw new NotImplementedException(); }
-    }
+	/// <summary>The same error as ZIPException under the other generation's names: b() is the code, a() the message.</summary>
+	internal class ipz80d : ZIPException
+	{
+		public ipz80d(Exception inner, int code, string message) : base(inner, code, message) { }
+		public int b() { return getCode(); }
+		public string a() { return getMessage(); }
+	}
 }

@@ -1,20 +1,16 @@
+// Stands in for the IP*Works ZIP byte helper, written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public static class ipz80j
-    {
-        public static byte[] e(byte[] b, int off, int len) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80j
+	{
+		/// <summary>A copy of length bytes of data from offset.</summary>
+		public static byte[] e(byte[] data, int offset, int length)
+		{
+			byte[] part = new byte[length];
+			Array.Copy(data, offset, part, 0, length);
+			return part;
+		}
+	}
 }

@@ -1,20 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP runtime licence check (obfuscated generation), written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public static class ipz80o
-    {
-        public static bool bb() { throw new NotImplementedException(); }
-    }
+	internal static class ipz80o
+	{
+		public static bool bb() { return IPWorksZipUtils.CheckIPWorksZipRuntimeS(); }
+	}
 }

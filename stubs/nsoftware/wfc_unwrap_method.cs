@@ -1,17 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works ZIP list helper, written from the wrappers' calls.
 namespace nsoftware.core
 {
-    public delegate object wfc_unwrap_method(object o);
+	/// <summary>Turns an engine item into the public object that stands for it (ZIPFileList.Wrap).</summary>
+	internal delegate object wfc_unwrap_method(object item);
 }

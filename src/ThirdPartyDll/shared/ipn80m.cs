@@ -126,13 +126,13 @@ namespace nsoftware.core
 	#endregion
 
 	#region IZipEntrySink
-	internal interface IZipEntrySink
+	internal interface ipz80ap
 	{
-		void Handle(byte[] data, string text, long position, int number);
-		void Handle(string[] texts, bool[] flags);
-		void Handle(string text1, int number1, int number2, string text2, bool[] flags);
-		void Handle(int number, bool[] flags);
-		void Handle(int number);
+		void q(byte[] data, string text, long position, int number);
+		void r(string[] texts, bool[] flags);
+		void s(string text1, int number1, int number2, string text2, bool[] flags);
+		void t(int number, bool[] flags);
+		void u(int number);
 	}
 	#endregion
 
@@ -184,9 +184,9 @@ namespace nsoftware.core
 	#endregion
 
 	#region IZipExtendedEntrySink
-	internal interface IZipExtendedEntrySink : IZipEntrySink
+	internal interface ipz80bu : ipz80ap
 	{
-		void Handle(int number, string[] texts);
+		void k(int number, string[] texts);
 	}
 	#endregion
 

@@ -1,16 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-
+// Stands in for the IP*Works ZIP list type, written from the wrappers' calls.
 namespace nsoftware.core.j2cs
 {
-    public class ArrayList : System.Collections.ArrayList
-    {
-    }
+	/// <summary>The list the engines hand the wrappers (ZIPFileList.Clone builds one).</summary>
+	internal class ArrayList : System.Collections.ArrayList
+	{
+	}
 }

@@ -1,17 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for the IP*Works ZIP byte helper (readable generation), written from the wrappers' calls.
 using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 
 namespace nsoftware.core.j2cs
 {
-    public class JavaUtils
-    {
-        public static string bytesToString(byte[] b) { throw new NotImplementedException(); }
-    }
+	internal static class JavaUtils
+	{
+		/// <summary>One character per byte (ISO-8859-1), so binary data goes through a string unchanged.</summary>
+		internal static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
+
+		public static string bytesToString(byte[] bytes) { return bytes == null ? null : Latin1.GetString(bytes); }
+	}
 }

@@ -1,18 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
+// Stands in for the IP*Works ZIP stream helper (readable generation), written from the wrappers' calls.
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 
 namespace nsoftware.core.j2cs
 {
-    public class StreamConverter
-    {
-        public static object System2JavaStream(Stream s) { throw new NotImplementedException(); }
-        public static Stream Java2SystemStream(object s) { throw new NotImplementedException(); }
-    }
+	/// <summary>The engines here work on .NET streams themselves: the stream is handed on as it is.</summary>
+	internal static class StreamConverter
+	{
+		public static Stream System2JavaStream(Stream stream) { return stream; }
+		public static Stream Java2SystemStream(Stream stream) { return stream; }
+	}
 }

@@ -1,18 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-
+// Stands in for the IP*Works ZIP threading helper (readable generation), written from the wrappers' calls.
 namespace nsoftware.core.j2cs
 {
-    public class ThreadSync
-    {
-        public static void BeginWait(object o) { throw new NotImplementedException(); }
-        public static void EndWait(object o) { throw new NotImplementedException(); }
-    }
+	/// <summary>Brackets the wait for an event marshalled to the InvokeThrough control: the engine's lock
+	/// is let go meanwhile, so that the handler may call the component from the control's thread.</summary>
+	internal static class ThreadSync
+	{
+		public static void BeginWait(object component) { ZipEngine.Of(component)?.BeginWait(); }
+		public static void EndWait(object component) { ZipEngine.Of(component)?.EndWait(); }
+	}
 }

@@ -1,18 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-
+// Stands in for the IP*Works ZIP byte helper (obfuscated generation), written from the wrappers' calls.
 namespace nsoftware.core.j2cs
 {
-    public class ipz80b
-    {
-        public static byte[] a(string s) { throw new NotImplementedException(); }
-        public static string b(byte[] b) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80b
+	{
+		public static byte[] a(string text) { return text == null ? null : JavaUtils.Latin1.GetBytes(text); }
+		public static string b(byte[] bytes) { return JavaUtils.bytesToString(bytes); }
+	}
 }

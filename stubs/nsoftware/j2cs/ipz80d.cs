@@ -1,17 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
+// Stands in for the IP*Works ZIP stream helper (obfuscated generation), written from the wrappers' calls.
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 
 namespace nsoftware.core.j2cs
 {
-    public class ipz80d
-    {
-        public static object p(Stream s) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80d
+	{
+		public static Stream p(Stream stream) { return StreamConverter.System2JavaStream(stream); }
+	}
 }

@@ -1,18 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-
+// Stands in for the IP*Works ZIP threading helper (obfuscated generation), written from the wrappers' calls.
 namespace nsoftware.core.j2cs
 {
-    public class ipz80f
-    {
-        public static void c(object component) { throw new NotImplementedException(); }
-        public static void d(object component) { throw new NotImplementedException(); }
-    }
+	internal static class ipz80f
+	{
+		public static void d(object component) { ThreadSync.BeginWait(component); }
+		public static void c(object component) { ThreadSync.EndWait(component); }
+	}
 }
