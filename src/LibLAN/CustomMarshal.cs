@@ -1,49 +1,28 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
+using System.Runtime.InteropServices;
 
 namespace Minenor.LibLAN
 {
+    // reads the fields of the native structures (IP_ADDR_STRING...) at their offset
     public static class CustomMarshal
     {
-        public static IntPtr GetIntPtr(IntPtr p, int off) { throw new NotImplementedException(); }
-        public static int GetInt32(IntPtr p, int off) { throw new NotImplementedException(); }
-        public static string PtrToStringAscii(IntPtr p, int off, int len) { throw new NotImplementedException(); }
+        public static IntPtr GetIntPtr(IntPtr baseAddress, int offset)
+        {
+            return Marshal.ReadIntPtr(baseAddress, offset);
+        }
+
+        public static int GetInt32(IntPtr baseAddress, int offset)
+        {
+            return Marshal.ReadInt32(baseAddress, offset);
+        }
+
+        // a zero-terminated ASCII string in a buffer of len bytes
+        public static string PtrToStringAscii(IntPtr baseAddress, int offset, int len)
+        {
+            byte[] bytes = new byte[len];
+            Marshal.Copy(new IntPtr(baseAddress.ToInt64() + offset), bytes, 0, len);
+            int end = Array.IndexOf(bytes, (byte)0);
+            return System.Text.Encoding.ASCII.GetString(bytes, 0, end < 0 ? len : end);
+        }
     }
 }

@@ -1,55 +1,20 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
 using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibLAN
 {
+    // the wanted network configuration; ApplyChanges writes it in the TCP/IP settings of the adapter and rebinds it
     public class NetworkConfig
     {
-        public NetworkConfig(MinenorMonitoringGlobals g) { }
-        public NetworkConfig.NetworkMode myNetworkMode;
-        public bool WantedDhcpEnabled;
-        public string WantedIpAddress;
-        public string WantedSubNetMask;
-        public string WantedDefaultGateway;
-        public string WantedDNS;
-        public void ApplyChanges() { throw new NotImplementedException(); }
+        private MinenorMonitoringGlobals minenorMonitoringGlobals;
+
+        public NetworkMode myNetworkMode = NetworkMode.auto;
+        public bool WantedDhcpEnabled = false;
+        public string WantedIpAddress = "192.168.45.2";
+        public string WantedSubNetMask = "255.255.255.0";
+        public string WantedDefaultGateway = "192.168.45.1";
+        public string WantedDNS = "192.168.45.1";
+
         public enum NetworkMode
         {
             auto,
@@ -57,6 +22,32 @@ namespace Minenor.LibLAN
             full_10M,
             half_100M,
             half_10M
+        }
+
+        public NetworkConfig(MinenorMonitoringGlobals _minenorMonitoringGlobals)
+        {
+            minenorMonitoringGlobals = _minenorMonitoringGlobals;
+        }
+
+        public void ApplyChanges()
+        {
+            try
+            {
+                string adapter = MinenorStaticVars.EthChipName;
+                string tcpip = "Comm\\" + adapter + "\\Parms\\TcpIp";
+                WINCE_API.SetRegistryValue(tcpip, "EnableDHCP", WantedDhcpEnabled ? 1 : 0);
+                WINCE_API.SetRegistryValue(tcpip, "IpAddress", WantedIpAddress);
+                WINCE_API.SetRegistryValue(tcpip, "Subnetmask", WantedSubNetMask);
+                WINCE_API.SetRegistryValue(tcpip, "DefaultGateway", WantedDefaultGateway);
+                WINCE_API.SetRegistryValue(tcpip, "DNS", WantedDNS);
+                WINCE_API.SetRegistryValue("Comm\\" + adapter + "\\Parms", "MediaMode", myNetworkMode.ToString());
+                if (!WINCE_API.RebindAdapter(adapter))
+                    minenorMonitoringGlobals.debug.AddToList_Debug("Network: the adapter " + adapter + " could not be rebound");
+            }
+            catch (Exception e)
+            {
+                minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
+            }
         }
     }
 }

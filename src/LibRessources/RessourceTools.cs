@@ -1,47 +1,32 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
+using System.Reflection;
 using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibRessources
 {
     public static class RessourceTools
     {
-        public static void ExtractResourceToFile(string resource, string file, MinenorDebug debug) { throw new NotImplementedException(); }
+        // writes the embedded resource (e.g. Minenor.LibRessources.minenor_libscpp.dll) into the file
+        public static void ExtractResourceToFile(string resourceName, string filename, MinenorDebug debug)
+        {
+            try
+            {
+                using (Stream resource = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
+                {
+                    if (resource == null)
+                    {
+                        debug.AddToList_Exceptions("Resource not found: " + resourceName);
+                        return;
+                    }
+                    using (FileStream file = new FileStream(filename, FileMode.Create, FileAccess.Write))
+                        resource.CopyTo(file);
+                }
+            }
+            catch (Exception e)
+            {
+                debug.AddToList_Exceptions(e);
+            }
+        }
     }
 }

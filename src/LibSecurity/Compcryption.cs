@@ -1,48 +1,39 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
+using System.Security.Cryptography;
 using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibSecurity
 {
+    // encryption of the stored passwords: AES (CBC) with a key derived from the key text (SHA-256) and a 16 characters IV, text in base64
     public static class Compcryption
     {
-        public static string EncryptString(string s, string key, string iv) { throw new NotImplementedException(); }
-        public static string DecryptString(string s, string key, string iv) { throw new NotImplementedException(); }
+        static SymmetricAlgorithm GetAes(string key, string iv)
+        {
+            Aes aes = Aes.Create();
+            using (SHA256 sha = SHA256.Create())
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
+            aes.IV = Encoding.UTF8.GetBytes(iv);
+            return aes;
+        }
+
+        public static string EncryptString(string plainText, string key, string iv)
+        {
+            using (SymmetricAlgorithm aes = GetAes(key, iv))
+            using (ICryptoTransform t = aes.CreateEncryptor())
+            {
+                byte[] data = Encoding.UTF8.GetBytes(plainText);
+                return Convert.ToBase64String(t.TransformFinalBlock(data, 0, data.Length));
+            }
+        }
+
+        public static string DecryptString(string cipherText, string key, string iv)
+        {
+            using (SymmetricAlgorithm aes = GetAes(key, iv))
+            using (ICryptoTransform t = aes.CreateDecryptor())
+            {
+                byte[] data = Convert.FromBase64String(cipherText);
+                return Encoding.UTF8.GetString(t.TransformFinalBlock(data, 0, data.Length));
+            }
+        }
     }
 }

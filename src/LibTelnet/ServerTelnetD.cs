@@ -1,48 +1,45 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibTelnet
 {
+    // Telnet console of the emulator: each client gets its TelnetConnection on its own thread
     public class ServerTelnetD
     {
-        public ServerTelnetD(MinenorMonitoringGlobals g) { }
-        public void InitServer() { throw new NotImplementedException(); }
+        private MinenorMonitoringGlobals minenorMonitoringGlobals;
+        public int port = 23;
+
+        public ServerTelnetD(MinenorMonitoringGlobals _minenorMonitoringGlobals)
+        {
+            minenorMonitoringGlobals = _minenorMonitoringGlobals;
+        }
+
+        public void InitServer()
+        {
+            TcpListener listener = null;
+            try
+            {
+                listener = new TcpListener(IPAddress.Any, port);
+                listener.Start();
+                while (true)
+                {
+                    TelnetConnection connection = new TelnetConnection(minenorMonitoringGlobals, listener.AcceptTcpClient());
+                    Thread thread = new Thread(new ThreadStart(connection.Run));
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+            catch (Exception e)
+            {
+                minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
+            }
+            finally
+            {
+                if (listener != null)
+                    listener.Stop();
+            }
+        }
     }
 }

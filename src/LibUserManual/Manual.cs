@@ -1,48 +1,26 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
 using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibUserManual
 {
+    // the user manual in XML (manual*.xml): the tables of every equipment of the site with their help, as manual.html shows them
     public class Manual
     {
-        public Manual(MinenorMonitoringGlobals g) { }
-        public XmlDocument GetXmlmanual(string s) { throw new NotImplementedException(); }
+        private MinenorMonitoringGlobals minenorMonitoringGlobals;
+
+        public Manual(MinenorMonitoringGlobals _minenorMonitoringGlobals)
+        {
+            minenorMonitoringGlobals = _minenorMonitoringGlobals;
+        }
+
+        public XmlDocument GetXmlmanual(string file)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement manual = doc.CreateElement("manual");
+            doc.AppendChild(manual);
+            manual.AppendChild(minenorMonitoringGlobals.site.GetXMLStandardNode("", doc, int.MaxValue,
+                true, true, false, true, false, true, true, true, 0, 0, true, true));
+            return doc;
+        }
     }
 }

@@ -1,55 +1,34 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
 using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor
 {
+    // the timers of the refresh loop (MinenorMonitoring.DoRefreshJob), which runs every 20 ms
     public class WaitTicks
     {
         public WaitForTicks Wait_AskCANOpenRefresh;
         public WaitForTicks Wait_CheckNodes;
         public WaitForTicks Wait_SlowRefresh;
         public WaitForTicks Wait_SendPostEvents;
-        public uint period_SendPostEvents_second;
-        public void Reset_AskCanOpenRefresh() { throw new NotImplementedException(); }
-        public void Reset_CheckNodes() { throw new NotImplementedException(); }
-        public void Reset_SlowRefresh() { throw new NotImplementedException(); }
-        public void Reset_SendPostEvents() { throw new NotImplementedException(); }
+        public uint period_SendPostEvents_second = 2;
+
+        public WaitTicks()
+        {
+            Reset_AskCanOpenRefresh();
+            Reset_CheckNodes();
+            Reset_SlowRefresh();
+            Reset_SendPostEvents();
+        }
+
+        // basical refresh: CANopen refresh requests and the blinking of the status led
+        public void Reset_AskCanOpenRefresh() { Wait_AskCANOpenRefresh = new WaitForTicks(TimeSpan.FromMilliseconds(500)); }
+
+        // removal of the nodes whose heartbeat is lost
+        public void Reset_CheckNodes() { Wait_CheckNodes = new WaitForTicks(TimeSpan.FromSeconds(1)); }
+
+        // slow refresh of the equipments and their alarms, emulated heartbeats
+        public void Reset_SlowRefresh() { Wait_SlowRefresh = new WaitForTicks(TimeSpan.FromSeconds(1)); }
+
+        public void Reset_SendPostEvents() { Wait_SendPostEvents = new WaitForTicks(TimeSpan.FromSeconds(period_SendPostEvents_second)); }
     }
 }

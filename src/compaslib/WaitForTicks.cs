@@ -2,7 +2,7 @@ using System;
 
 namespace Minenor.LibTime
 {
-	public partial class WaitForTicks
+	public class WaitForTicks
 	{
 		private readonly int startTicks;
 		private readonly UInt32 maxTicks;
@@ -23,6 +23,11 @@ namespace Minenor.LibTime
 					"time", "Cannot wait for more than Int32.MaxValue milliseconds");
 			maxTicks = (UInt32)ms;
 			startTicks = Environment.TickCount;
+		}
+
+		// time already up
+		public WaitForTicks() : this(TimeSpan.Zero)
+		{
 		}
 
 		public Boolean TimeIsUp
