@@ -53,7 +53,7 @@ namespace Minenor.LibCE
         public static MemoryStream GetXmlFiles(MinenorMonitoringGlobals minenorMonitoringGlobals)
         {
             MemoryStream stream = new MemoryStream();
-            XmlTextWriter writer = new XmlTextWriter(stream, Encoding.UTF8);
+            XmlTextWriter writer = new XmlTextWriter(stream, new UTF8Encoding(false));
             writer.WriteStartDocument();
             writer.WriteStartElement("files");
             foreach (KeyValuePair<string, FileInfo> file in GetFlashDiskFiles())

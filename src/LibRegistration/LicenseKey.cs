@@ -65,7 +65,16 @@ namespace Minenor.LibRegistration
             {
                 rsa.FromXmlString(IssuerPublicKey);
                 byte[] signed = Encoding.UTF8.GetBytes(MAC_Address + ";" + Options);
-                return rsa.VerifyData(signed, "SHA256", signature);
+                if (signature.Length != rsa.KeySize / 8)
+                    return false;
+                try
+                {
+                    return rsa.VerifyData(signed, "SHA256", signature);
+                }
+                catch (CryptographicException)
+                {
+                    return false;
+                }
             }
         }
     }

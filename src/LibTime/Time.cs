@@ -32,10 +32,15 @@ namespace Minenor.LibTime
         }
 
         // syntax: 2007-11-19T13:02:34
+        static bool ParseTime(string s, out DateTime t)
+        {
+            return DateTime.TryParseExact(s, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out t);
+        }
+
         public bool SetLocalTimeFromString(string s)
         {
             DateTime t;
-            if (!DateTime.TryParseExact(s, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out t))
+            if (!ParseTime(s, out t))
                 return false;
             WIN32_API_TIME.SetLocalTime(t);
             return true;
@@ -44,7 +49,7 @@ namespace Minenor.LibTime
         public bool SetUTCTimeFromString(string s)
         {
             DateTime t;
-            if (!DateTime.TryParseExact(s, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out t))
+            if (!ParseTime(s, out t))
                 return false;
             WIN32_API_TIME.SetUTCTime(t);
             return true;

@@ -186,21 +186,21 @@ namespace Minenor.Tests
             }
         }
 
-        // xunit runs a shadow copy of Minenor.exe: Mono looks for the device stand-in beside that copy
-        static void DeviceStandInBesideMinenor()
+        // xunit runs a shadow copy of Minenor.exe: Mono looks for the CAN driver stand-in beside that copy
+        static void CanDriverBesideMinenor()
         {
             Assembly minenor = typeof(CANDriver).Assembly;
-            string from = Path.GetDirectoryName(new Uri(minenor.CodeBase).LocalPath), to = Path.GetDirectoryName(minenor.Location);
-            foreach (string lib in new string[] { "minenor_libscpp.dll", "coredll.dll", "kernel32.dll" })
-                if (!File.Exists(Path.Combine(to, lib)))
-                    File.Copy(Path.Combine(from, lib), Path.Combine(to, lib));
+            string from = Path.Combine(Path.GetDirectoryName(new Uri(minenor.CodeBase).LocalPath), "minenor_libscpp.dll");
+            string to = Path.Combine(Path.GetDirectoryName(minenor.Location), "minenor_libscpp.dll");
+            if (!File.Exists(to))
+                File.Copy(from, to);
         }
 
         [Fact]
         public void CanDriverSendsThroughTheDeviceStandInWhichCountsTheFrame()
         {
             TestFolder.Enter();
-            DeviceStandInBesideMinenor();
+            CanDriverBesideMinenor();
             bool emulator = MinenorStaticVars.mode_emulator;
             try
             {
