@@ -1,23 +1,17 @@
+// Stands in for the public exception class of IP*Works! S/SNMP (nsoftware, not available), base of the components'
+// exceptions; written from the constructors they call. Code is the engine's error code.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
 using nsoftware.core;
 
 namespace nsoftware.IPWorksSSNMP
 {
-    public class IPWorksSSNMPException : System.Exception
+    public class IPWorksSSNMPException : Exception
     {
+        public int Code { get; private set; }
+
         public IPWorksSSNMPException() { }
-        public IPWorksSSNMPException(string msg) { }
-        public IPWorksSSNMPException(string msg, Exception e) { }
-        public IPWorksSSNMPException(ipn80t e) { }
+        public IPWorksSSNMPException(string msg) : base(msg) { }
+        public IPWorksSSNMPException(string msg, Exception e) : base(msg, e) { }
+        internal IPWorksSSNMPException(ipn80t e) : base(e.a(), e) { Code = e.b(); }
     }
 }

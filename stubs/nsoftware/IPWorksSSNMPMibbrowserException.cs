@@ -1,20 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
+// Stands in for the Mibbrowser exception of IP*Works! S/SNMP (nsoftware, not available), written from mibbrowser.cs.
 using nsoftware.core;
 
 namespace nsoftware.IPWorksSSNMP
 {
-    public class IPWorksSSNMPMibbrowserException : nsoftware.IPWorksSSNMP.IPWorksSSNMPException
+    public class IPWorksSSNMPMibbrowserException : IPWorksSSNMPException
     {
-        public IPWorksSSNMPMibbrowserException(ipn80t e) { }
+        internal IPWorksSSNMPMibbrowserException(ipn80t e) : base(e) { }
     }
 }

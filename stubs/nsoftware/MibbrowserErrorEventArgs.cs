@@ -1,21 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for an event-args class of IP*Works! S/SNMP (nsoftware, not available), written from mibbrowser.cs in
+// the pattern of mibbrowsertrapnodeeventargs.cs.
 namespace nsoftware.IPWorksSSNMP
 {
     public class MibbrowserErrorEventArgs : System.EventArgs
     {
-        public int _ErrorCode;
-        public string _Description;
+        public int ErrorCode { get { return _ErrorCode; } }
+        internal int _ErrorCode = 0;
+        public string Description { get { return _Description; } }
+        internal string _Description = null;
     }
 }

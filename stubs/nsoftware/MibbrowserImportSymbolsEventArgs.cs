@@ -1,21 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for an event-args class of IP*Works! S/SNMP (nsoftware, not available), written from mibbrowser.cs in
+// the pattern of mibbrowsertrapnodeeventargs.cs.
 namespace nsoftware.IPWorksSSNMP
 {
     public class MibbrowserImportSymbolsEventArgs : System.EventArgs
     {
-        public string _ModuleName;
-        public string _Symbols;
+        public string Symbols { get { return _Symbols; } }
+        internal string _Symbols = null;
+        public string ModuleName { get { return _ModuleName; } }
+        internal string _ModuleName = null;
     }
 }

@@ -1,22 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for the public SNMPObject class of IP*Works! S/SNMP (nsoftware, not available): an SNMP object (variable
+// binding) over the engine's object (ipn80w), written from its uses (src/trunk/lib/LibEquipment/Equipment.cs, SNMP.cs).
 using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
 using nsoftware.core;
 
 namespace nsoftware.IPWorksSSNMP
 {
     public class SNMPObject
     {
-        public SNMPObjectTypes ObjectType;
-        public string Oid;
-        public string Value;
+        internal ipn80w obj;
+
+        public SNMPObject() { obj = new ipn80w(); }
+        internal SNMPObject(ipn80w o) { obj = o; }
+
+        public string Oid
+        {
+            get { return obj.GetIdent(); }
+            set { obj.SetIdent(value); }
+        }
+
+        // The value as text: a number, an OID, an IP address, or the string itself.
+        public string Value
+        {
+            get { return Encoding.UTF8.GetString(obj.GetValue()); }
+            set { obj.SetValue(Encoding.UTF8.GetBytes(value ?? "")); }
+        }
+
+        public SNMPObjectTypes ObjectType
+        {
+            get { return (SNMPObjectTypes)obj.GetType(); }
+            set { obj.SetType((int)value); }
+        }
     }
 }

@@ -1,20 +1,41 @@
+// Stands in for the public SNMPObjectList class of IP*Works! S/SNMP (nsoftware, not available): the live view of an
+// engine's object list (the components' Objects property), written from the wrappers' calls and SNMP.cs.
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
 using nsoftware.core;
 
 namespace nsoftware.IPWorksSSNMP
 {
-    public class SNMPObjectList
+    public class SNMPObjectList : IEnumerable
     {
-        public SNMPObjectList(object list, bool readOnly) { }
+        private ArrayList list;
+        private bool readOnly;
+
+        internal SNMPObjectList(object list, bool readOnly)
+        {
+            this.list = (ArrayList)list;
+            this.readOnly = readOnly;
+        }
+
+        public int Count { get { return list.Count; } }
+
+        public SNMPObject this[int index] { get { return new SNMPObject((ipn80w)list[index]); } }
+
+        public void Add(SNMPObject o)
+        {
+            if (readOnly) throw new InvalidOperationException("The collection is read-only.");
+            list.Add(o.obj);
+        }
+
+        public void Clear()
+        {
+            if (readOnly) throw new InvalidOperationException("The collection is read-only.");
+            list.Clear();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; i < list.Count; i++) yield return this[i];
+        }
     }
 }

@@ -1,23 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
-
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): shared constants and the runtime licence
+// check, written from the wrappers' calls.
 namespace nsoftware.core
 {
     public static class ipn80ap
     {
-        public static bool a9() { throw new NotImplementedException(); }
-        public static byte[] EmptyBytes;
-        public static string EmptyString;
-        public static string d;
+        public static byte[] EmptyBytes = new byte[0];
+        public static string EmptyString = "";
+        public static string d = "";
+
+        // Runtime licence of the deployed product: no licence is installed with this stand-in.
+        public static bool a9() { return false; }
     }
 }

@@ -1,62 +1,223 @@
+// Stands in for the IP*Works! S/SNMP agent engine (nsoftware, not available), with src/Source/LanbeZo/
+// nsoftware.NET.2.0.IPWorks_SNMP/ipn80u.cs: the members Snmpagent calls, written from the wrapper's calls and docs.
+// It answers Get, GetNext, GetBulk and Set requests through the wrapper's events, and sends responses and traps.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
     internal partial class ipn80au
     {
-        public int m_TrapPort;
-        public string GetTrapAgentAddress() { throw new NotImplementedException(); }
-        public void SetTrapAgentAddress(string s) { throw new NotImplementedException(); }
-        public string GetTrapCommunity() { throw new NotImplementedException(); }
-        public void SetTrapCommunity(string s) { throw new NotImplementedException(); }
-        public string GetTrapEnterprise() { throw new NotImplementedException(); }
-        public void SetTrapEnterprise(string s) { throw new NotImplementedException(); }
-        public int GetAuthenticationProtocol() { throw new NotImplementedException(); }
-        public void SetAuthenticationProtocol(int p) { throw new NotImplementedException(); }
-        public bool cc() { throw new NotImplementedException(); }
-        public bool co() { throw new NotImplementedException(); }
-        public byte[] b5() { throw new NotImplementedException(); }
-        public object by() { throw new NotImplementedException(); }
-        public int bv() { throw new NotImplementedException(); }
-        public int bw() { throw new NotImplementedException(); }
-        public int cs() { throw new NotImplementedException(); }
-        public int bd() { throw new NotImplementedException(); }
-        public object de() { throw new NotImplementedException(); }
-        public string a7(string s) { throw new NotImplementedException(); }
-        public string ay(string s) { throw new NotImplementedException(); }
-        public string cd() { throw new NotImplementedException(); }
-        public void a(bool b) { throw new NotImplementedException(); }
-        public void e(bool b) { throw new NotImplementedException(); }
-        public void a4(string s) { throw new NotImplementedException(); }
-        public void aw(string s) { throw new NotImplementedException(); }
-        public void ag(int i) { throw new NotImplementedException(); }
-        public void ak(int i) { throw new NotImplementedException(); }
-        public void aq(int i) { throw new NotImplementedException(); }
-        public void n(int i) { throw new NotImplementedException(); }
-        public void b8() { throw new NotImplementedException(); }
-        public void b9() { throw new NotImplementedException(); }
-        public void bg() { throw new NotImplementedException(); }
-        public void bn() { throw new NotImplementedException(); }
-        public void c1() { throw new NotImplementedException(); }
-        public void Dispose() { throw new NotImplementedException(); }
-        public void dl(object o) { throw new NotImplementedException(); }
-        public void dp(ipn80t e) { throw new NotImplementedException(); }
-        public void @do(string a, string b, string c, int d, string e, int f, string g) { throw new NotImplementedException(); }
-        public void dv(string a, int b, string c, int d, string e) { throw new NotImplementedException(); }
-        public void i(string a, int b, int c, string d, int e, int f) { throw new NotImplementedException(); }
-        public void w(string a, int b, int c, int d, int e, string f, int g, string h, int i, string j) { throw new NotImplementedException(); }
-        public void x(string a, string b) { throw new NotImplementedException(); }
-        public void s(byte[] b) { throw new NotImplementedException(); }
+        public int m_TrapPort = 162;
+        public byte[] m_Packets = ipn80ap.EmptyBytes;        // the last trap sent
+        private string trapAgentAddress = "", trapCommunity = "public", trapEnterprise = "", trapOid = "";
+        private int authProtocol = 1, trapId;
+        private long upTimeBase = ipn80a9.GetHighLimit();
+
+        public string GetTrapAgentAddress() { return trapAgentAddress; }
+        public void SetTrapAgentAddress(string s) { trapAgentAddress = s ?? ""; }
+        public string GetTrapCommunity() { return trapCommunity; }
+        public void SetTrapCommunity(string s) { trapCommunity = s ?? ""; }
+        public string GetTrapEnterprise() { return trapEnterprise; }
+        public void SetTrapEnterprise(string s) { trapEnterprise = ipn80a9.NormalizeString(s); }
+        // The protocol of users added with an authentication password but no protocol.
+        public int GetAuthenticationProtocol() { return authProtocol; }
+        public void SetAuthenticationProtocol(int p) { authProtocol = p; }
+
+        // SysUpTime, in hundredths of a second.
+        public int bw() { return (int)(ipn80a9.GetHighLimit() - upTimeBase); }
+        public void ak(int v) { upTimeBase = ipn80a9.GetHighLimit() - v; }
+
+        // AddUser / RemoveUser
+        public void dv(string user, int authenticationProtocol, string authenticationPassword, int encryptionAlgorithm, string encryptionPassword)
+        {
+            CacheEntry u = new CacheEntry();
+            u.Name = user ?? "";
+            u.AuthPassword = authenticationPassword ?? "";
+            u.AuthProto = authenticationProtocol == 0 && u.AuthPassword != "" ? authProtocol : authenticationProtocol;
+            u.PrivAlgo = encryptionAlgorithm;
+            u.PrivPassword = encryptionPassword ?? "";
+            AddEntry(u);
+        }
+
+        public void aw(string user) { lock (Sync) cache.RemoveAll(x => x.Name == user); }
+
+        protected override void Process(SnmpMessage m, string addr, int port)
+        {
+            int t = m.PduType;
+            if (t != SnmpCoder.GET && t != SnmpCoder.GETNEXT && t != SnmpCoder.SET && t != SnmpCoder.GETBULK) return;
+            if (m.Version != 3 && !cache.Exists(x => x.Name == "")) return;    // v1/v2c are served to the "other" user
+            objects.Clear();
+            foreach (ipn80w w in m.Bindings) objects.Add(w);
+            requestId = m.RequestId;
+            version = m.ApiVersion;
+            int[] ei = { 0 }, es = { 0 };
+            bool[] respond = { false };
+            if (t == SnmpCoder.GET) OnGetRequest(m.RequestId, version, m.Community, m.User, m.SecurityLevel, addr, port, ei, es, "", respond);
+            else if (t == SnmpCoder.GETNEXT) OnGetNextRequest(m.RequestId, version, m.Community, m.User, m.SecurityLevel, addr, port, ei, es, "", respond);
+            else if (t == SnmpCoder.SET) OnSetRequest(m.RequestId, version, m.Community, m.User, m.SecurityLevel, addr, port, ei, es, "", respond);
+            else OnGetBulkRequest(m.RequestId, version, m.Community, m.User, m.SecurityLevel, addr, port, m.ErrorStatus, m.ErrorIndex, ei, es, "", respond);
+            if (HandlerFailed()) { es[0] = 5; ei[0] = 0; }
+            if (respond[0] || es[0] != 0) Answer(m, es[0], ei[0], addr, port);
+        }
+
+        // SendResponse (v3: with the first user of the cache)
+        public void i(string remoteHost, int remotePort, int requestId, string community, int errorStatus, int errorIndex)
+        {
+            if (version == 3)
+            {
+                CacheEntry u = FirstUser();
+                w(remoteHost, remotePort, requestId, errorStatus, errorIndex, u.Name, u.AuthProto, u.AuthPassword, u.PrivAlgo, u.PrivPassword);
+                return;
+            }
+            SnmpMessage req = new SnmpMessage();
+            req.ApiVersion = version;
+            req.Community = community;
+            req.RequestId = requestId;
+            lock (Sync) Answer(req, errorStatus, errorIndex, remoteHost, remotePort);
+        }
+
+        // SendSecureResponse
+        public void w(string remoteHost, int remotePort, int requestId, int errorStatus, int errorIndex, string user, int authenticationProtocol, string authenticationPassword, int encryptionAlgorithm, string encryptionPassword)
+        {
+            SnmpMessage r = Secure(SnmpCoder.RESPONSE, requestId, user, authenticationProtocol, authenticationPassword, encryptionAlgorithm, encryptionPassword);
+            r.MsgId = requestId;
+            r.ErrorStatus = errorStatus;
+            r.ErrorIndex = errorIndex;
+            lock (Sync)
+            {
+                foreach (ipn80w o in objects) r.Bindings.Add(o);
+                SendSecure(r, Entry(r, authenticationProtocol, authenticationPassword, encryptionAlgorithm, encryptionPassword), remoteHost, remotePort);
+            }
+        }
+
+        // SendTrap: through ipn80u.cs SendTrap(dest) -> SendTrap(dest, NextIP()) -> SendTrapPacket
+        public void x(string remoteHost, string trapOID)
+        {
+            lock (Sync)
+            {
+                trapOid = ipn80a9.NormalizeString(trapOID);
+                SendTrap(remoteHost);
+            }
+        }
+
+        public void SendTrap(string dest, int id)
+        {
+            SendTrapPacket(dest, id, m_TrapPort, trapOid, version, trapCommunity);
+        }
+
+        public int NextIP() { return Interlocked.Increment(ref trapId) & 0x7FFFFFFF; }
+
+        // A v1 (RFC 3584 3.2 mapping of the trap OID) or v2c trap with the objects; v3 with the first user of the cache.
+        public void SendTrapPacket(string host, int id, int port, string oid, int ver, string community)
+        {
+            if (ver == 3)
+            {
+                CacheEntry u = FirstUser();
+                @do(host, oid, u.Name, u.AuthProto, u.AuthPassword, u.PrivAlgo, u.PrivPassword);
+                return;
+            }
+            SnmpMessage m = new SnmpMessage();
+            m.ApiVersion = ver;
+            m.Community = community;
+            if (ver == 1)
+            {
+                string[] p = oid.Split('.');
+                int last = int.Parse(p[p.Length - 1]);
+                m.PduType = SnmpCoder.TRAPV1;
+                if (oid.StartsWith(SnmpCoder.SnmpTraps + ".") && p.Length == 10 && last >= 1 && last <= 6)
+                {
+                    m.Generic = last - 1;
+                    m.Enterprise = trapEnterprise != "" ? trapEnterprise : SnmpCoder.SnmpTraps;
+                }
+                else
+                {
+                    m.Generic = 6;
+                    m.Specific = last;
+                    m.Enterprise = string.Join(".", p, 0, p.Length - (p.Length > 2 && p[p.Length - 2] == "0" ? 2 : 1));
+                }
+                m.AgentAddress = trapAgentAddress != "" ? trapAgentAddress : LocalAddressFor(host);
+                m.TimeStamp = bw();
+                foreach (ipn80w o in objects) m.Bindings.Add(o);
+            }
+            else
+            {
+                m.PduType = SnmpCoder.TRAP;
+                m.RequestId = id;
+                TrapBindings(m, oid);
+            }
+            m_Packets = SnmpCoder.Encode(m);
+            Send(m_Packets, host, port);
+        }
+
+        // SendSecureTrap
+        public void @do(string remoteHost, string trapOID, string user, int authenticationProtocol, string authenticationPassword, int encryptionAlgorithm, string encryptionPassword)
+        {
+            SnmpMessage m = Secure(SnmpCoder.TRAP, NextIP(), user, authenticationProtocol, authenticationPassword, encryptionAlgorithm, encryptionPassword);
+            m.MsgId = NextMsgId();
+            lock (Sync)
+            {
+                TrapBindings(m, ipn80a9.NormalizeString(trapOID));
+                m_Packets = SendSecure(m, Entry(m, authenticationProtocol, authenticationPassword, encryptionAlgorithm, encryptionPassword), remoteHost, m_TrapPort);
+            }
+        }
+
+        private void TrapBindings(SnmpMessage m, string oid)
+        {
+            m.Bindings.Add(new ipn80w(SnmpCoder.SysUpTimeOid, Encoding.ASCII.GetBytes(bw().ToString()), 67));
+            m.Bindings.Add(new ipn80w(SnmpCoder.TrapOidOid, Encoding.ASCII.GetBytes(oid), 6));
+            foreach (ipn80w o in objects) m.Bindings.Add(o);
+        }
+
+        private SnmpMessage Secure(int pdu, int id, string user, int ap, string apw, int ea, string epw)
+        {
+            SnmpMessage m = new SnmpMessage();
+            m.Version = 3;
+            m.PduType = pdu;
+            m.RequestId = id;
+            m.User = user ?? "";
+            m.SecurityLevel = ap == 0 || string.IsNullOrEmpty(apw) ? 0 : ea == 0 || string.IsNullOrEmpty(epw) ? 1 : 2;
+            return m;
+        }
+
+        private CacheEntry Entry(SnmpMessage m, int ap, string apw, int ea, string epw)
+        {
+            CacheEntry u = new CacheEntry();
+            u.Name = m.User; u.AuthProto = ap; u.AuthPassword = apw ?? ""; u.PrivAlgo = ea; u.PrivPassword = epw ?? "";
+            return u;
+        }
+
+        private CacheEntry FirstUser()
+        {
+            CacheEntry u = cache.Find(x => x.Name != "");
+            if (u == null) throw new ipn80t(null, 213, "No SNMPv3 user in the cache.");
+            return u;
+        }
+
+        // The local address a packet to that host leaves from (v1 trap agent-addr).
+        private static string LocalAddressFor(string host)
+        {
+            using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                s.Connect(Address(host), 9);
+                return ((IPEndPoint)s.LocalEndPoint).Address.ToString();
+            }
+        }
+
+        // Request id of a packet; -1 when it is not an SNMP message.
+        public int FindPacket(byte[] packet)
+        {
+            try { return SnmpCoder.Decode(packet).RequestId; }
+            catch (ipn80t) { return -1; }
+        }
+
+        // Reports a packet that went wrong (BadPacket event).
+        public void EmitDoneEvents(byte[] packet, int port, int errorCode)
+        {
+            OnBadPacket(packet, "", port, errorCode, "Invalid SNMP packet", new bool[1]);
+        }
     }
 }

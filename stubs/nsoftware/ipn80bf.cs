@@ -1,22 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): thread helpers of the event fork
+// (see ipn80k.SignalFork and DoEvents), written from the calls of the wrappers and of ipn80u/ipn80y/ipn80j.cs.
 using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
     public static class ipn80bf
     {
-        public static object GetForkThread() { throw new NotImplementedException(); }
-        public static void Finish(object o) { throw new NotImplementedException(); }
-        public static void e(object component, int n) { throw new NotImplementedException(); }
+        public static object GetForkThread() { return Thread.CurrentThread; }
+
+        // A forked callback has run: wake the engine thread waiting in SignalFork.
+        public static void Finish(object forkingControl)
+        {
+            lock (forkingControl) Monitor.PulseAll(forkingControl);
+        }
+
+        // Wait while an event marshalled through InvokeThrough completes.
+        public static void e(object component, int millis) { Thread.Sleep(millis); }
     }
 }

@@ -1,25 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the text buffer of the MIB tokenizer,
+// written from the calls in ipn80a8.cs and ipn80am.cs.
 using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
     public class ipn80d
     {
-        public int e() { throw new NotImplementedException(); }
-        public string f() { throw new NotImplementedException(); }
-        public void a(char c) { throw new NotImplementedException(); }
-        public void d(int i) { throw new NotImplementedException(); }
-        public void g(string s) { throw new NotImplementedException(); }
-        public void h(object o) { throw new NotImplementedException(); }
+        private StringBuilder sb = new StringBuilder();
+
+        public int e() { return sb.Length; }
+        public string f() { return sb.ToString(); }
+        public void a(char c) { sb.Append(c); }
+        public void d(int i) { sb.Length = i; }
+        public void g(string s) { sb.Length = 0; sb.Append(s); }
+        public void h(object o) { sb.Append(o); }
     }
 }

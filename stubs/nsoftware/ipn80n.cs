@@ -1,23 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): a file path, written from the MIB tokenizer's
+// calls (ipn80a8.cs SetFilePath).
 using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
     public class ipn80n
     {
-        public ipn80n(string s) { }
-        public string e() { throw new NotImplementedException(); }
-        public static string a() { throw new NotImplementedException(); }
-        public string f() { throw new NotImplementedException(); }
+        private string path;
+
+        public ipn80n(string s) { path = s; }
+        public string e() { return Path.GetDirectoryName(Path.GetFullPath(path)); }
+        public static string a() { return Path.DirectorySeparatorChar.ToString(); }
+        public string f() { return Path.GetFileName(path); }
     }
 }

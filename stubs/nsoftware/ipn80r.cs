@@ -1,23 +1,30 @@
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): one item of a Config() string
+// ("name=value" sets, "name" reads), written from the ConfigInternal calls in ipn80u.cs and ipn80y.cs.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
     public class ipn80r
     {
-        public bool HasCfgName(string n) { throw new NotImplementedException(); }
-        public bool IsReading() { throw new NotImplementedException(); }
-        public string StrValue() { throw new NotImplementedException(); }
-        public int IntValue() { throw new NotImplementedException(); }
+        internal string Name;
+        private string value;
+
+        internal ipn80r(string item)
+        {
+            int i = item.IndexOf('=');
+            Name = (i < 0 ? item : item.Substring(0, i)).Trim();
+            value = i < 0 ? null : item.Substring(i + 1).Trim();
+        }
+
+        public bool HasCfgName(string n) { return string.Compare(Name, n, StringComparison.OrdinalIgnoreCase) == 0; }
+        public bool IsReading() { return value == null; }
+        public string StrValue() { return value; }
+
+        public int IntValue()
+        {
+            int r;
+            if (!int.TryParse(value, out r)) throw new ipn80t(null, 302, "Invalid value for " + Name + ": " + value);
+            return r;
+        }
     }
 }

@@ -1,22 +1,15 @@
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the engine's exception (code and message),
+// wrapped by the components into IPWorksSSNMP*Exception; written from the wrappers' calls.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using nsoftware.IPWorksSSNMP;
-using nsoftware.IPWorksZip;
-using nsoftware.core;
 
 namespace nsoftware.core
 {
-    public class ipn80t : System.Exception
+    public class ipn80t : Exception
     {
-        public ipn80t(Exception e, int code, string msg) { }
-        public int b() { throw new NotImplementedException(); }
-        public string a() { throw new NotImplementedException(); }
+        private int code;
+
+        public ipn80t(Exception e, int code, string msg) : base(msg, e) { this.code = code; }
+        public int b() { return code; }
+        public string a() { return Message; }
     }
 }

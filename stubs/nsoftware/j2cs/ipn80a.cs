@@ -1,18 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): brackets around an event that the
+// wrapper marshals to its InvokeThrough control, written from the wrappers' calls.
 namespace nsoftware.core.j2cs
 {
     public class ipn80a
     {
-        public static void c(object component) { throw new NotImplementedException(); }
-        public static void d(object component) { throw new NotImplementedException(); }
+        // The engines of this stand-in hold no lock while they raise an event, so the wait for the GUI thread
+        // (BeginInvoke ... EndInvoke in the wrapper) has nothing to release or take back.
+        public static void d(object component) { }
+        public static void c(object component) { }
     }
 }

@@ -1,20 +1,12 @@
-using System;
+// Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the engine's object list
+// (SNMP variable bindings), written from the calls of the wrappers and of ipn80y.cs.
 using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 
 namespace nsoftware.core.j2cs
 {
-    public class ipn80j
+    public class ipn80j : ArrayList
     {
-        public void Add(object o) { throw new NotImplementedException(); }
-        public void AddAll(ipn80j l) { throw new NotImplementedException(); }
-        public void Clear() { throw new NotImplementedException(); }
-        public object Get(int i) { throw new NotImplementedException(); }
+        public void AddAll(ipn80j l) { AddRange(l); }
+        public object Get(int i) { return this[i]; }
     }
 }

@@ -3,7 +3,7 @@ using nsoftware.core.j2cs;
 
 namespace nsoftware.core
 {
-    internal partial class ipn80c
+    internal class ipn80c
     {
         internal static byte[] ber_ipv4_date_time_ = new byte[12];
         internal static byte[] ber_ipv6_date_time_ = new byte[8];

@@ -1,7 +1,7 @@
 using System.Net.Sockets;
 
 namespace nsoftware.core {
-    internal partial class ipn80j
+    internal class ipn80j
     {
         private const int m_IPNCallbackCompleted = 0;
         private const int m_IPNCallbackDiscoveryRequest = 1;

@@ -103,7 +103,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(user, value1, value2, value3, value4);
+                _Module.e(user, value1, value2, value3, value4);
             }
         }
 
@@ -117,7 +117,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(packet, direction, remoteAddress, remotePort);
+                _Module.e(packet, direction, remoteAddress, remotePort);
             }
         }
 
@@ -130,7 +130,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(user, engineId, securityLevel);
+                _Module.e(user, engineId, securityLevel);
             }
         }
 
@@ -144,7 +144,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(passwordType, user, password, algorithm);
+                _Module.e(passwordType, user, password, algorithm);
             }
         }
 
@@ -161,7 +161,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(messageId, version, community, user, securityLevel,
+                _Module.e(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, nonRepeaters, maxRepetitions,
                     errorIndex, errorStatus, errorDescription, respond);
             }
@@ -180,7 +180,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(messageId, version, community, user, securityLevel,
+                _Module.g(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -198,7 +198,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireGetRequest(messageId, version, community, user, securityLevel,
+                _Module.e(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -216,7 +216,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireSetRequest(messageId, version, community, user, securityLevel,
+                _Module.f(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -230,7 +230,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(errorCode, errorDescription);
+                _Module.e(errorCode, errorDescription);
             }
         }
 
@@ -245,7 +245,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(packet, remoteAddress, remotePort, errorCode,
+                _Module.e(packet, remoteAddress, remotePort, errorCode,
                     errorDescription, respond);
             }
         }
@@ -261,7 +261,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user,
+                _Module.e(engineId, engineBoots, engineTime, user,
                     securityLevel, remoteAddress, remotePort, respond);
             }
         }
@@ -277,7 +277,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user,
+                _Module.e(engineId, engineBoots, engineTime, user,
                     securityLevel, remoteAddress, remotePort, respond);
             }
         }
@@ -291,7 +291,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(name, type, result);
+                _Module.e(name, type, result);
             }
         }
     }

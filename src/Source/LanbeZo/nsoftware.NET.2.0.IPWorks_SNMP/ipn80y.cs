@@ -170,7 +170,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(packet, direction, remoteAddress, remotePort);
+                _Module.m(packet, direction, remoteAddress, remotePort);
             }
         }
 
@@ -185,7 +185,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort);
             }
         }
@@ -201,7 +201,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort);
             }
         }
@@ -215,7 +215,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(errorCode, errorDescription);
+                _Module.m(errorCode, errorDescription);
             }
         }
 
@@ -230,7 +230,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(packet, remoteAddress, remotePort, errorCode,
+                _Module.m(packet, remoteAddress, remotePort, errorCode,
                     errorDescription, respond);
             }
         }
@@ -248,7 +248,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(messageId, version, community, user, securityLevel,
+                _Module.m(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -266,7 +266,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(messageId, version, community, user, securityLevel,
+                _Module.m(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription);
             }
         }
@@ -284,7 +284,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(messageId, version, community, user, securityLevel,
+                _Module.m(messageId, version, community, user, securityLevel,
                     trapOid, timeStamp, remoteAddress, remotePort);
             }
         }
@@ -300,7 +300,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort, respond);
             }
         }
@@ -316,7 +316,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort, respond);
             }
         }
@@ -330,7 +330,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.FireEvent(name, type, result);
+                _Module.m(name, type, result);
             }
         }
     }

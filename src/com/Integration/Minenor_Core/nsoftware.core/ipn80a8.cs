@@ -1,7 +1,7 @@
 using System.Collections;
 using System.IO;
 using nsoftware.core.j2cs;
-namespace nsoftware.core
+namespace nsoftware.core.mib
 {
 	internal class MibTokenizer
 	{

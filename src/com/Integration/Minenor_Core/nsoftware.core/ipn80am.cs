@@ -1,7 +1,7 @@
 using nsoftware.core.j2cs;
 using System;
 using System.IO;
-namespace nsoftware.core
+namespace nsoftware.core.mib
 {
 	internal class MibNode
 	{

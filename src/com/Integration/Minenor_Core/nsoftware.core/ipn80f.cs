@@ -1,4 +1,4 @@
-namespace nsoftware.core
+namespace nsoftware.core.mib
 {
 	internal class MibGroupNode : MibNode
 	{
