@@ -196,14 +196,15 @@ namespace Minenor.LibSNMP
                 : version == 2 ? SNMPSecurityLevel.V2c_Community : SNMPSecurityLevel.V3;
             int id = version == 3 ? (securityLevel > 0 ? Authenticator.GetUserNameID(user) : -1)
                 : Authenticator.AuthenticateSNMPLogPass(community);
-            if (id < 0 && minimum == SNMPSecurityLevel.No_Authentication)
-                id = 0;
+            if (id >= 0)
+                Authenticator.MinenorUsers[id].LastSNMPRequest = DateTime.Now;
+            else if (minimum == SNMPSecurityLevel.No_Authentication)
+                id = 0;          // no authentication asked: the rights of the administrator
             if (id < 0 || level < minimum)
             {
                 AuthenticationFailure = true;
                 return -1;
             }
-            Authenticator.MinenorUsers[id].LastSNMPRequest = DateTime.Now;
             return id;
         }
 
@@ -245,25 +246,6 @@ namespace Minenor.LibSNMP
             return 0;
         }
 
-        private void snmpagent_OnGetRequest(object sender, SnmpagentGetRequestEventArgs e)
-        {
-            int id = Authenticate(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, GET_SecurityLevel);
-            if (id < 0)
-                return;
-            for (int i = 0; i < snmpagent.Objects.Count; i++)
-            {
-                SNMPObject o = snmpagent.Objects[i];
-                int status = Get(o, Relative(o.Oid), id, e.SNMPVersion);
-                if (status != 0)
-                {
-                    e.ErrorStatus = status;
-                    e.ErrorIndex = i + 1;
-                    break;
-                }
-            }
-            e.Respond = true;
-        }
-
         private static int Compare(string a, string b)
         {
             string[] x = a.Split('.'), y = b.Split('.');
@@ -302,70 +284,84 @@ namespace Minenor.LibSNMP
             return next;
         }
 
+        // A GETNEXT object: the next readable object of the site.
+        private int GetNext(SNMPObject o, int id, int version)
+        {
+            string rel = NextRelative(o.Oid);
+            for (int n = 0; rel != "" && n < 100000; n++)
+            {
+                int status = Get(o, rel, id, 1);
+                if (status == 0 || status == 5)
+                    return status;
+                rel = NextRelative(MinenorOID + "." + rel);  // nothing readable there: the one after
+            }
+            if (version == 1)
+                return 2;
+            o.ObjectType = SNMPObjectTypes.otEndOfMibView;
+            o.Value = "";
+            return 0;
+        }
+
+        private int Set(SNMPObject o, int id)
+        {
+            string rel = Relative(o.Oid);
+            try
+            {
+                return rel == null || rel == "" ? 2 : minenorMonitoringGlobals.site.SNMP_Set(rel, o.Value, id);
+            }
+            catch (FormatException)
+            {
+                return 2;
+            }
+            catch (Exception ex)
+            {
+                minenorMonitoringGlobals.debug.AddToList_Exceptions(ex);
+                return 5;
+            }
+        }
+
+        // Serves each object of a request, up to the first error; false when the request is refused (no answer).
+        private bool Serve(int version, string community, string user, int securityLevel, SNMPSecurityLevel minimum,
+            Func<SNMPObject, int, int> serve, out int status, out int index)
+        {
+            status = 0;
+            index = 0;
+            int id = Authenticate(version, community, user, securityLevel, minimum);
+            if (id < 0)
+                return false;
+            for (int i = 0; i < snmpagent.Objects.Count && status == 0; i++)
+            {
+                status = serve(snmpagent.Objects[i], id);
+                index = status == 0 ? 0 : i + 1;
+            }
+            return true;
+        }
+
+        private void snmpagent_OnGetRequest(object sender, SnmpagentGetRequestEventArgs e)
+        {
+            int status, index;
+            e.Respond = Serve(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, GET_SecurityLevel,
+                (o, id) => Get(o, Relative(o.Oid), id, e.SNMPVersion), out status, out index);
+            e.ErrorStatus = status;
+            e.ErrorIndex = index;
+        }
+
         private void snmpagent_OnGetNextRequest(object sender, SnmpagentGetNextRequestEventArgs e)
         {
-            int id = Authenticate(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, GET_SecurityLevel);
-            if (id < 0)
-                return;
-            for (int i = 0; i < snmpagent.Objects.Count; i++)
-            {
-                SNMPObject o = snmpagent.Objects[i];
-                int status = -1;     // -1: the end of the site
-                string rel = NextRelative(o.Oid);
-                for (int n = 0; rel != "" && n < 100000; n++)
-                {
-                    status = Get(o, rel, id, 1);
-                    if (status == 0 || status == 5)
-                        break;
-                    status = -1;
-                    rel = NextRelative(MinenorOID + "." + rel);  // nothing readable there: the one after
-                }
-                if (status == 0)
-                    continue;
-                if (status == -1 && e.SNMPVersion != 1)
-                {
-                    o.ObjectType = SNMPObjectTypes.otEndOfMibView;
-                    o.Value = "";
-                    continue;
-                }
-                e.ErrorStatus = status == -1 ? 2 : status;
-                e.ErrorIndex = i + 1;
-                break;
-            }
-            e.Respond = true;
+            int status, index;
+            e.Respond = Serve(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, GET_SecurityLevel,
+                (o, id) => GetNext(o, id, e.SNMPVersion), out status, out index);
+            e.ErrorStatus = status;
+            e.ErrorIndex = index;
         }
 
         private void snmpagent_OnSetRequest(object sender, SnmpagentSetRequestEventArgs e)
         {
-            int id = Authenticate(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, SET_SecurityLevel);
-            if (id < 0)
-                return;
-            for (int i = 0; i < snmpagent.Objects.Count; i++)
-            {
-                SNMPObject o = snmpagent.Objects[i];
-                string rel = Relative(o.Oid);
-                int status;
-                try
-                {
-                    status = rel == null || rel == "" ? 2 : minenorMonitoringGlobals.site.SNMP_Set(rel, o.Value, id);
-                }
-                catch (FormatException)
-                {
-                    status = 2;
-                }
-                catch (Exception ex)
-                {
-                    minenorMonitoringGlobals.debug.AddToList_Exceptions(ex);
-                    status = 5;
-                }
-                if (status != 0)
-                {
-                    e.ErrorStatus = status;
-                    e.ErrorIndex = i + 1;
-                    break;
-                }
-            }
-            e.Respond = true;
+            int status, index;
+            e.Respond = Serve(e.SNMPVersion, e.Community, e.User, e.SecurityLevel, SET_SecurityLevel,
+                (o, id) => Set(o, id), out status, out index);
+            e.ErrorStatus = status;
+            e.ErrorIndex = index;
         }
         #endregion
 

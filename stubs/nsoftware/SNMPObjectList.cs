@@ -6,7 +6,7 @@ using nsoftware.core;
 
 namespace nsoftware.IPWorksSSNMP
 {
-    public class SNMPObjectList : IEnumerable
+    public class SNMPObjectList
     {
         private ArrayList list;
         private bool readOnly;
@@ -31,11 +31,6 @@ namespace nsoftware.IPWorksSSNMP
         {
             if (readOnly) throw new InvalidOperationException("The collection is read-only.");
             list.Clear();
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            for (int i = 0; i < list.Count; i++) yield return this[i];
         }
     }
 }

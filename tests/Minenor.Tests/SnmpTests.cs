@@ -174,8 +174,8 @@ namespace Minenor.Tests
 				m.Walk(Oid + ".10");                         // the description table of the site
 				Assert.Equal(Oid + ".10.1.0", m.Objects[0].Oid);
 				Assert.Equal(g.site.TableDescription.Count.ToString(), m.Objects[0].Value);
-				foreach (SNMPObject o in m.Objects)
-					Assert.StartsWith(Oid + ".10.", o.Oid);
+				for (int i = 0; i < m.Objects.Count; i++)
+					Assert.StartsWith(Oid + ".10.", m.Objects[i].Oid);
 
 				g.snmp.theAuthAlgorithm = SNMPV3_AuthAlgorithm.SHA;
 				g.snmp.RefreshUsers();
