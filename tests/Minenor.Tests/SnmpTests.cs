@@ -36,21 +36,18 @@ namespace Minenor.Tests
 		{
 			TestFolder.Enter();
 			MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
-			if (Authenticator.MinenorUsers.Count == 0)
+			Authenticator.MinenorUsers.Clear();          // admin/user1..5 with the default password
+			try { g.authenticator.Init(); }
+			catch (NotImplementedException)          // no Compcryption yet: the same users, built without it
 			{
-				try { g.authenticator.Init(); }
-				catch (NotImplementedException)      // no Compcryption yet: the same users, built without it
+				for (int i = 0; i < 6; i++)
 				{
-					Authenticator.MinenorUsers.Clear();
-					for (int i = 0; i < 6; i++)
-					{
-						UserInfo u = (UserInfo)FormatterServices.GetUninitializedObject(typeof(UserInfo));
-						u.id = i;
-						u.username = i == 0 ? "admin" : "user" + i;
-						u.hash = Authenticator.md5.ComputeHash(Encoding.UTF8.GetBytes("minenor"));
-						typeof(UserInfo).GetField("password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u, "minenor");
-						Authenticator.MinenorUsers.Add(u);
-					}
+					UserInfo u = (UserInfo)FormatterServices.GetUninitializedObject(typeof(UserInfo));
+					u.id = i;
+					u.username = i == 0 ? "admin" : "user" + i;
+					u.hash = Authenticator.md5.ComputeHash(Encoding.UTF8.GetBytes("minenor"));
+					typeof(UserInfo).GetField("password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u, "minenor");
+					Authenticator.MinenorUsers.Add(u);
 				}
 			}
 			try { g.site = new Site(g, 1, true); }
