@@ -42,7 +42,6 @@ namespace Minenor.LibElements
 {
     public class ElementConfig
     {
-        public ElementConfig(ElementConfig.MyGetDelegate get, ElementConfig.U16StrSetDelegate set) { }
         public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set) { }
         public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range) { }
         public ElementConfig(List<ElementConfig> table, int id, string name, string group, string subgroup, SomeEnum.Unit unit, ElementConfig.MyGetDelegate get, ElementConfig.MySetDelegate set, string help, string help_range, SomeEnum.LicOptions lic) { }
@@ -67,6 +66,5 @@ namespace Minenor.LibElements
         public void addXMLText(XmlTextWriter w, bool gethelp, bool getLicInfo) { throw new NotImplementedException(); }
         public delegate string MyGetDelegate();
         public delegate SomeEnum.SetValueCode MySetDelegate(string value);
-        public delegate SomeEnum.SetValueCode U16StrSetDelegate(U16Str x);
     }
 }

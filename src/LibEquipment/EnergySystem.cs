@@ -1,62 +1,173 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
+
 using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
 using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
+
+using static Minenor.LibElements.SomeEnum;
 
 namespace Minenor.LibEquipment
 {
-    public class EnergySystem : Minenor.LibEquipment.Equipment
+    public class EnergySystem : Equipment
     {
-        public EnergySystem(MinenorMonitoringGlobals g, Site site, int id) : base(g, null, "", "", 0, 0, "", "", "", "") { }
-        public Dictionary<uint, DC_System> dicoDCSystems;
-        public Dictionary<uint, DC_System_Cordex> dicoDCSystemsCordex;
-        public Dictionary<uint, ModbusDevice_PM9C> dicoModbusPM9C;
+        // Sub Equipments (created by the system definition of the site when their nodes appear)
+        public Dictionary<uint, DC_System> dicoDCSystems = new Dictionary<uint, DC_System>();
+        public Dictionary<uint, DC_System_Cordex> dicoDCSystemsCordex = new Dictionary<uint, DC_System_Cordex>();
         public Inverter_System myInverterSystem;
         public Remote_Power_Feeding_System myRemotePowerFeedingSystem;
-        public void UpdateListOfRS485PM9C(List<byte> addresses) { throw new NotImplementedException(); }
-        public override void UpdateAlarmTableAndStatus() { throw new NotImplementedException(); }
-        public override void RefreshSlow() { throw new NotImplementedException(); }
-        public override void InitTableDescription() { throw new NotImplementedException(); }
-        public override void InitTableAlarm() { throw new NotImplementedException(); }
-        public override void InitTableData() { throw new NotImplementedException(); }
-        public override void InitTableConfig() { throw new NotImplementedException(); }
-        public override void InitTableControl() { throw new NotImplementedException(); }
-        public override void RefreshSubElements(bool recursive) { throw new NotImplementedException(); }
-        public override void ExecuteOnSubEquipmentListChanged() { throw new NotImplementedException(); }
+
+        // PM9C power meters on the RS485 bus, by RS485 address (site configuration "PM9C(n);...")
+        public Dictionary<uint, ModbusDevice_PM9C> dicoModbusPM9C = new Dictionary<uint, ModbusDevice_PM9C>();
+
+        // The elements of the meter number n take the ids from PM9C_FirstId + 100 * (n - 1)
+        const int PM9C_FirstId = 2000;
+
+        private string customerDescription;
+        private string customerReference;
+
+        public EnergySystem(MinenorMonitoringGlobals _minenorMonitoringGlobals, Site _mySite, int anid)
+            : base(_minenorMonitoringGlobals, _mySite, "Energy System", "energy_system", (uint)anid, _mySite.myLevel + 1,
+                _mySite.SNMP_relOID + "20." + anid.ToString() + ".", _mySite.GetAbolutePath(), _mySite.GetAboluteXPath(), "es")
+        {
+            LoadMyXMLFileConfig();
+            LoadMyFileXMLEvents();
+            LoadMyFileXMLDataRecords();
+        }
+
+        public void UpdateListOfRS485PM9C(List<byte> addresses)
+        {
+            Dictionary<uint, ModbusDevice_PM9C> aNewDico = new Dictionary<uint, ModbusDevice_PM9C>();
+            foreach (byte address in addresses)
+            {
+                if (dicoModbusPM9C.ContainsKey(address))
+                    aNewDico[address] = dicoModbusPM9C[address];
+                else
+                    aNewDico[address] = new ModbusDevice_PM9C(address, minenorMonitoringGlobals);
+            }
+            dicoModbusPM9C = aNewDico;
+
+            InitTableAll();
+            if (dicoModbusPM9C.Count > 0)
+                LoadMyConfigFromXMLFileWithRange(PM9C_FirstId, PM9C_FirstId + 100 * dicoModbusPM9C.Count - 1);
+        }
+
+        public override void ExecuteOnSubEquipmentListChanged()
+        {
+            UpdateDicoOfType(ref dicoDCSystems);
+            UpdateDicoOfType(ref dicoDCSystemsCordex);
+        }
+
+        public override void RefreshSubElements(bool recursive)
+        {
+            RefreshSubElements_Default(recursive);
+        }
+
+        public override void InitTableDescription()
+        {
+            TableDescription.Clear();
+
+            new ElementDescription(TableDescription, 1, "Description", "Customer", "", () => { return customerDescription; },
+                (string value) => { customerDescription = value; return SetValueCode.OK; },
+                "A free text zone to write a system description");
+
+            new ElementDescription(TableDescription, 2, "Reference", "Customer", "", () => { return customerReference; },
+                (string value) => { customerReference = value; return SetValueCode.OK; },
+                "A free text zone to write the customer reference of the system");
+        }
+
+        public override void InitTableAlarm()
+        {
+            TableAlarm.Clear();
+        }
+
+        public override void InitTableData()
+        {
+            TableData.Clear();
+            uint number = 1;
+            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
+            {
+                pm.AddToDataTable(TableData, PM9C_FirstId + 100 * (int)(number - 1), number);
+                number++;
+            }
+        }
+
+        public override void InitTableConfig()
+        {
+            TableConfig.Clear();
+            uint number = 1;
+            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
+            {
+                pm.AddToConfigTable(TableConfig, PM9C_FirstId + 100 * (int)(number - 1), number);
+                number++;
+            }
+            AddStandardEquipmentConfig();
+        }
+
+        public override void InitTableControl()
+        {
+            TableControl.Clear();
+            uint number = 1;
+            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
+            {
+                pm.AddToControlTable(TableControl, PM9C_FirstId + 100 * (int)(number - 1), number);
+                number++;
+            }
+            AddStandardEquipmentControl();
+        }
+
+        public override void RefreshSlow()
+        {
+            if (myRemotePowerFeedingSystem != null)
+            {
+                myRemotePowerFeedingSystem.RefreshSlow();
+            }
+            if (needRefreshSub)
+            {
+                RefreshSubElements(false);
+            }
+        }
+
+        public override void UpdateAlarmTableAndStatus()
+        {
+            // the DC systems and the sensors are updated by the refresh job, these two here
+            if (myRemotePowerFeedingSystem != null)
+                myRemotePowerFeedingSystem.UpdateAlarmTableAndStatus();
+            if (myInverterSystem != null)
+                myInverterSystem.UpdateAlarmTableAndStatus();
+
+            foreach (ElementAlarm ea in TableAlarm)
+            {
+                if (ea.myActivationRules != null)
+                {
+                    try
+                    {
+                        DecideOfAlarmState(ea.myActivationRules(), ea);
+                    }
+                    catch (Exception e)
+                    {
+                        minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
+                    }
+                }
+            }
+            myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(TableAlarm);
+            myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(TableAlarm);
+
+            // pick up the highest alarm state of the sub equipments
+            foreach (Equipment equip in ListOfSubEquipment)
+            {
+                if (equip.myStatus == Status.alarms)
+                {
+                    if (equip.myAlarmSeverityType > myAlarmSeverityType)
+                        myAlarmSeverityType = equip.myAlarmSeverityType;
+                    if (equip.myAlarmSeverityLevel > myAlarmSeverityLevel)
+                        myAlarmSeverityLevel = equip.myAlarmSeverityLevel;
+                }
+            }
+
+            if (myAlarmSeverityType != severity_type.none)
+                myStatus = Status.alarms;
+            else
+                myStatus = Status.normal;
+        }
     }
 }

@@ -1,53 +1,66 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 using System.IO;
-using System.Xml;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
+
 using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
 
 namespace Minenor.LibEquipment
 {
+    // Downloads a file by HTTP GET (with a login and a password if given) into the user upload folder, in a thread
     public class HttpFileDownloader
     {
-        public HttpFileDownloader(MinenorMonitoringGlobals g) { }
-        public string url;
-        public string username;
-        public string password;
-        public string destination_file_name;
-        public bool logInEvents;
-        public bool StartDownloadInThread() { throw new NotImplementedException(); }
+        MinenorMonitoringGlobals minenorMonitoringGlobals;
+
+        public string url = "";
+        public string username = "";
+        public string password = "";
+        public string destination_file_name = "";
+        public bool logInEvents = false;
+
+        public HttpFileDownloader(MinenorMonitoringGlobals _minenorMonitoringGlobals)
+        {
+            minenorMonitoringGlobals = _minenorMonitoringGlobals;
+        }
+
+        public bool StartDownloadInThread()
+        {
+            if (!Uri.IsWellFormedUriString(url, UriKind.Absolute) || destination_file_name == "")
+                return false;
+
+            Thread threadDownload = new Thread(new ThreadStart(Download));
+            threadDownload.Priority = ThreadPriority.BelowNormal;
+            threadDownload.IsBackground = true;
+            threadDownload.Start();
+            return true;
+        }
+
+        void Download()
+        {
+            string path = MinenorStaticVars.FlashPath + "\\user\\upload";
+            if (MinenorStaticVars.mode_emulator)
+                path = "user\\upload";
+
+            try
+            {
+                if (!Directory.Exists(path))
+                    Directory.CreateDirectory(path);
+
+                using (WebClient client = new WebClient())
+                {
+                    if (username != "")
+                        client.Credentials = new NetworkCredential(username, password);
+                    client.DownloadFile(url, path + "\\" + destination_file_name);
+                }
+                if (logInEvents)
+                    minenorMonitoringGlobals.site.AddEvent(new ElementEvent(minenorMonitoringGlobals.site.GetUniqueEventID(), "File Downloaded : " + destination_file_name));
+            }
+            catch (Exception e)
+            {
+                minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
+                if (logInEvents)
+                    minenorMonitoringGlobals.site.AddEvent(new ElementEvent(minenorMonitoringGlobals.site.GetUniqueEventID(), "File Download Error : " + url, SomeEnum.severity_type.minor));
+            }
+        }
     }
 }

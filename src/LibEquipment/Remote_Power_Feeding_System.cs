@@ -36,6 +36,18 @@ namespace Minenor.LibEquipment
 
         private bool needRefreshSub;
 
+        public Remote_Power_Feeding_System(MinenorMonitoringGlobals _minenorMonitoringGlobals, EnergySystem _myParentEnergySystem)
+            : base(_minenorMonitoringGlobals, _myParentEnergySystem, "Remote Power Feeding System", "remote_power_feeding_system", 1, _myParentEnergySystem.myLevel + 1,
+                _myParentEnergySystem.SNMP_relOID + "24.1.", _myParentEnergySystem.GetAbolutePath(), _myParentEnergySystem.GetAboluteXPath(), "rpfs")
+        {
+            myParentEnergySystem = _myParentEnergySystem;
+            ListOfMonitoredSites = new List<uint>();
+            ListOfPoweredSiteId = new List<uint>();
+            ListOfAllSites = new List<uint>();
+            ListOfPoweredSiteIdWithPossibleFeedProblem = new List<uint>();
+            ExecuteOnSubEquipmentListChanged();
+        }
+
 
         public override void ExecuteOnSubEquipmentListChanged()
         {

@@ -1,55 +1,136 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
+
 using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
 using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
+
+using static Minenor.LibElements.SomeEnum;
 
 namespace Minenor.LibEquipment
 {
-    public class SensorsAndActuators : Minenor.LibEquipment.Equipment
+    // Equipment of an extension node of the CAN bus (inputs, relays, sensors): its tables are the ones of the node
+    public class SensorsAndActuators : Equipment
     {
-        public override void UpdateAlarmTableAndStatus() { throw new NotImplementedException(); }
-        public override void RefreshSlow() { throw new NotImplementedException(); }
-        public override void InitTableDescription() { throw new NotImplementedException(); }
-        public override void InitTableAlarm() { throw new NotImplementedException(); }
-        public override void InitTableData() { throw new NotImplementedException(); }
-        public override void InitTableConfig() { throw new NotImplementedException(); }
-        public override void InitTableControl() { throw new NotImplementedException(); }
-        public override void RefreshSubElements(bool recursive) { throw new NotImplementedException(); }
-        public override void ExecuteOnSubEquipmentListChanged() { throw new NotImplementedException(); }
+        protected uint myNodeId;
+        string startedEventName;
+
+        // The sensors and actuators n are the extension node 110 + n
+        public SensorsAndActuators(MinenorMonitoringGlobals _minenorMonitoringGlobals, Site _mySite, uint anid, uint aNodeId)
+            : this(_minenorMonitoringGlobals, _mySite, "Sensors And Actuators", "sensors_and_actuators", anid, "28.", "sa", aNodeId)
+        {
+        }
+
+        protected SensorsAndActuators(MinenorMonitoringGlobals _minenorMonitoringGlobals, Equipment _myParent, string aDisplayName, string aTagName,
+            uint anid, string aSNMP_type, string _shortname, uint aNodeId)
+            : base(_minenorMonitoringGlobals, _myParent, aDisplayName, aTagName, anid, _myParent.myLevel + 1,
+                _myParent.SNMP_relOID + aSNMP_type + anid.ToString() + ".", _myParent.GetAbolutePath(), _myParent.GetAboluteXPath(), _shortname)
+        {
+            myNodeId = aNodeId;
+            startedEventName = aDisplayName + " Started";
+            Present = false;
+        }
+
+        public override void ExecuteOnSubEquipmentListChanged()
+        {
+        }
+
+        public override void RefreshSubElements(bool recursive)
+        {
+        }
+
+        public override void InitTableDescription()
+        {
+            TableDescription.Clear();
+            if (myCanOpen != null)
+                myCanOpen.AddToDescriptionTable(TableDescription);
+        }
+
+        public override void InitTableAlarm()
+        {
+            TableAlarm.Clear();
+            if (myCanOpen != null)
+                myCanOpen.AddToAlarmTable(TableAlarm);
+        }
+
+        public override void InitTableData()
+        {
+            TableData.Clear();
+            if (myCanOpen != null)
+                myCanOpen.AddToDataTable(TableData);
+        }
+
+        public override void InitTableConfig()
+        {
+            TableConfig.Clear();
+            if (myCanOpen != null)
+                myCanOpen.AddToConfigTable(TableConfig);
+            AddStandardEquipmentConfig();
+        }
+
+        public override void InitTableControl()
+        {
+            TableControl.Clear();
+            if (myCanOpen != null)
+                myCanOpen.AddToControlTable(TableControl);
+            AddStandardEquipmentControl();
+        }
+
+        public override void RefreshSlow()
+        {
+            CanOpenNode aNode = null;
+            lock (minenorMonitoringGlobals.cANOpen.DicoCanOpenNode)
+            {
+                minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.TryGetValue(myNodeId, out aNode);
+            }
+
+            if (aNode == null)
+            {
+                Present = false;
+                return;
+            }
+            if (aNode != myCanOpen)
+            {
+                // (new) node of the equipment: its elements make the tables
+                bool first = (myCanOpen == null);
+                myCanOpen = aNode;
+                aNode.myEquipmentLink = this;
+                InitTableAll();
+                LoadMyXMLFileConfig();
+                if (first)
+                {
+                    LoadMyFileXMLEvents();
+                    LoadMyFileXMLDataRecords();
+                    AddEvent(new ElementEvent(GetUniqueEventID(), startedEventName, severity_type.major, EventType.cold_start));
+                }
+            }
+            Present = true;
+            myCanOpen.RefreshSlow();
+        }
+
+        public override void UpdateAlarmTableAndStatus()
+        {
+            foreach (ElementAlarm ea in TableAlarm)
+            {
+                if (ea.myActivationRules != null)
+                {
+                    try
+                    {
+                        DecideOfAlarmState(ea.myActivationRules(), ea);
+                    }
+                    catch (Exception e)
+                    {
+                        minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
+                    }
+                }
+            }
+            myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(TableAlarm);
+            myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(TableAlarm);
+
+            if (!Present)
+                myStatus = Status.absent;
+            else if (myAlarmSeverityType != severity_type.none)
+                myStatus = Status.alarms;
+            else
+                myStatus = Status.normal;
+        }
     }
 }

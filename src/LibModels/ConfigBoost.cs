@@ -1,52 +1,21 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
-
 namespace Minenor.LibModels
 {
     public class ConfigBoost
     {
-        public ConfigBoost(bool automatic, float a, float b, int c, int d, int e) { }
         public bool BoostAutomatic;
         public float ActivationLowVoltage;
         public float TerminationVoltage;
         public float TerminationCurrent;
         public uint TerminationTime;
+
+        // same order as the MCU object 0x2024; the last value of the models (boost period) is not used by the monitoring
+        public ConfigBoost(bool _BoostAutomatic, float _ActivationLowVoltage, float _TerminationVoltage, int _TerminationCurrent, int _TerminationTime, int _Period)
+        {
+            BoostAutomatic = _BoostAutomatic;
+            ActivationLowVoltage = _ActivationLowVoltage;
+            TerminationVoltage = _TerminationVoltage;
+            TerminationCurrent = _TerminationCurrent;
+            TerminationTime = (uint)_TerminationTime;
+        }
     }
 }

@@ -1,54 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
-using System.IO;
-using System.Xml;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using Minenor;
-using Minenor.LibCanOpen;
-using Minenor.LibEquipment;
-using Minenor.LibEmulation;
-using Minenor.LibWeb.SoapModule;
-using Minenor.LibSNMP;
-using Minenor.LibElements;
-using Minenor.LibTime;
-using Minenor.LibWeb.CompactListener;
-using Minenor.LibWeb;
-using Minenor.LibCan;
-using Minenor.LibSecurity;
-using Minenor.LibRegistration;
-using Minenor.LibModbus.Utility;
-using Minenor.LibModbus.Message;
-using Minenor.LibModbus.Device;
-using Minenor.LibModbus.Data;
-using Minenor.LibLAN;
-using Minenor.Languages;
-using Minenor.ExpressionEvaluation;
-using Minenor.LibModels;
-using Minenor.LibModbusDevice;
-using Minenor.LibModbus.IO;
-using Minenor.LibDebug;
-using Minenor.LibCE;
-using Minenor.LibTelnet;
-using Minenor.LibUseful;
-using Minenor.LibZip;
-using Minenor.LibRessources;
-using Minenor.LibUserManual;
-
 namespace Minenor.LibModels
 {
     public class ConfigTestBat
     {
-        public ConfigTestBat(int a, int b, float c, float d, float e, int f, int g) { }
         public uint DaysPeriod;
-        public uint TimeOut_InMinutes;
-        public uint Only_After_NoACfail_Minutes;
         public float Discharge_RatioCapacity;
         public float End_Voltage;
         public float Discharge_Current;
         public float Discharge_Current_Min;
+        public uint TimeOut_InMinutes;
+        public uint Only_After_NoACfail_Minutes;
+
+        // same order as the MCU object 0x2025, then the minutes without mains failure required before a test
+        public ConfigTestBat(int _DaysPeriod, int _Discharge_RatioCapacity, float _End_Voltage, float _Discharge_Current, float _Discharge_Current_Min, int _TimeOut_InMinutes, int _Only_After_NoACfail_Minutes)
+        {
+            DaysPeriod = (uint)_DaysPeriod;
+            Discharge_RatioCapacity = _Discharge_RatioCapacity;
+            End_Voltage = _End_Voltage;
+            Discharge_Current = _Discharge_Current;
+            Discharge_Current_Min = _Discharge_Current_Min;
+            TimeOut_InMinutes = (uint)_TimeOut_InMinutes;
+            Only_After_NoACfail_Minutes = (uint)_Only_After_NoACfail_Minutes;
+        }
     }
 }

@@ -42,7 +42,6 @@ namespace Minenor.LibElements
 {
     public partial class ElementAlarm
     {
-        public ElementAlarm(ref __GapscanLoggedAlarm alarm, string name) { }
         public ElementAlarm(List<ElementAlarm> mylist, int anID, string aName, SomeEnum.severity_type aSeverityType, ElementAlarm.ActivationRules rules) { }
         public ElementAlarm(List<ElementAlarm> mylist, int anID, string aName, SomeEnum.severity_type aSeverityType, ElementAlarm.ActivationRules rules, string ahelp) { }
     }

@@ -7,7 +7,7 @@ using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibEquipment
 {
-    public partial class Up_Converter_System : Equipment
+    public class Up_Converter_System : Equipment
     {
 
         Remote_Power_Feeding_System myParentConverterSystem;
@@ -54,6 +54,14 @@ namespace Minenor.LibEquipment
         public List<uint> ListOfPoweredSiteId = new List<uint>();
         public List<uint> ListOfPoweredSiteIdWithPossibleFeedProblem = new List<uint>();
         uint relays_override = 0;
+
+        // The rack id gives the CAN node id of its master central: 100 - 4 * (id - 1)
+        public Up_Converter_System(MinenorMonitoringGlobals _minenorMonitoringGlobals, Remote_Power_Feeding_System _myParentConverterSystem, uint anid)
+            : base(_minenorMonitoringGlobals, _myParentConverterSystem, "Up Converter System", "up_converter_system", anid, _myParentConverterSystem.myLevel + 1,
+                _myParentConverterSystem.SNMP_relOID + "25." + anid.ToString() + ".", _myParentConverterSystem.GetAbolutePath(), _myParentConverterSystem.GetAboluteXPath(), "ucs")
+        {
+            myParentConverterSystem = _myParentConverterSystem;
+        }
 
         public override void ExecuteOnSubEquipmentListChanged()
         {

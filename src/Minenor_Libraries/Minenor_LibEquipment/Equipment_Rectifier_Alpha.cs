@@ -189,6 +189,16 @@ namespace Minenor.LibEquipment
         #endregion
 
         #region Base Method
+        // The rectifier id is its CAN node id
+        public Rectifier_Alpha(MinenorMonitoringGlobals _minenorMonitoringGlobals, DC_System_Cordex _myDCSystem, Node_Rectifier_Alpha aNode)
+            : base(_minenorMonitoringGlobals, _myDCSystem, "Rectifier", "rectifier", aNode.myNodeId, _myDCSystem.myLevel + 1,
+                _myDCSystem.SNMP_relOID + "23." + aNode.myNodeId.ToString() + ".", _myDCSystem.GetAbolutePath(), _myDCSystem.GetAboluteXPath(), "rect")
+        {
+            myDCSystem = _myDCSystem;
+            myCANRectifier = aNode;
+            cordex_boolean_settings = new Cordex_Boolean_Settings();
+        }
+
         public override void ExecuteOnSubEquipmentListChanged()
         {
 

@@ -102,11 +102,11 @@ namespace Minenor.LibEquipment
         public SomeEnum.severity_type myAlarmSeverityType;
         public int myAlarmSeverityLevel;
 
-        List<ElementDescription> _TableDescription;
+        List<ElementDescription> _TableDescription = new List<ElementDescription>();
 
 
-        List<ElementAlarm> _TableAlarm;
-        List<ElementEvent> _TableEvent;
+        List<ElementAlarm> _TableAlarm = new List<ElementAlarm>();
+        List<ElementEvent> _TableEvent = new List<ElementEvent>();
 
         //a equipment that got marked as mustBeRemoved will be removed the next time
         // a sub-equipment check is done
@@ -120,10 +120,10 @@ namespace Minenor.LibEquipment
         int PostPrimaryUpToId;
         int PostSecondaryUpToId;
 
-        List<ElementData> _TableData;
-        List<ElementConfig> _TableConfig;
-        List<ElementControl> _TableControl;
-        List<Equipment> _ListOfSubEquipment;
+        List<ElementData> _TableData = new List<ElementData>();
+        List<ElementConfig> _TableConfig = new List<ElementConfig>();
+        List<ElementControl> _TableControl = new List<ElementControl>();
+        List<Equipment> _ListOfSubEquipment = new List<Equipment>();
 
         
 

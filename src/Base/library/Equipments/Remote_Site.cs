@@ -8,7 +8,7 @@ using static Minenor.LibElements.SomeEnum;
 
 namespace Minenor.LibEquipment
 {
-  public partial class Remote_Site : Equipment
+  public class Remote_Site : Equipment
   {
     #region RemoteUPConverter System thigs
 
@@ -42,6 +42,13 @@ namespace Minenor.LibEquipment
 
 
     #region Functions equipment specific
+
+    public Remote_Site(MinenorMonitoringGlobals _minenorMonitoringGlobals, Remote_Power_Feeding_System _myUPConverterSystem, uint anid)
+      : base(_minenorMonitoringGlobals, _myUPConverterSystem, "Remote DC System", "remote_site", anid, _myUPConverterSystem.myLevel + 1,
+        _myUPConverterSystem.SNMP_relOID + "26." + anid.ToString() + ".", _myUPConverterSystem.GetAbolutePath(), _myUPConverterSystem.GetAboluteXPath(), "rs")
+    {
+      myUPConverterSystem = _myUPConverterSystem;
+    }
 
     public override void ExecuteOnSubEquipmentListChanged()
     {

@@ -28,6 +28,17 @@ namespace Minenor.LibEquipment
 
         #endregion AllFields
 
+        // The DC system id is the MCU node id - 100; the DC system is present when its MCU is found (RefreshSlow)
+        public DC_System(MinenorMonitoringGlobals _minenorMonitoringGlobals, EnergySystem _myParentEnergySystem, uint anid)
+            : base(_minenorMonitoringGlobals, _myParentEnergySystem, "DC System", "dc_system", anid, _myParentEnergySystem.myLevel + 1,
+                _myParentEnergySystem.SNMP_relOID + "21." + anid.ToString() + ".", _myParentEnergySystem.GetAbolutePath(), _myParentEnergySystem.GetAboluteXPath(), "dc")
+        {
+            myParentEnergySystem = _myParentEnergySystem;
+            ElectronicNodeIdList = new List<uint>();
+            Present = false;
+            InitVOD_DC();
+        }
+
         #region MyRegion
 
         public bool MCUMasterType(string astring)
