@@ -117,11 +117,11 @@ namespace Minenor.LibEquipment
                 "The number of Cordex rectifiers found on the CAN bus in the node id range of the system");
 
             new ElementData(TableData, elementDataRecords, 2, "Output Current", "Output", "", Unit.Ampere,
-                () => { return OutputCurrent.ToString("F1", MinenorStaticVars.theNumberFormat); }, () => { return OutputCurrent; }, true,
+                () => { return Sum(node => node.OD_IOUT.value).ToString("F1", MinenorStaticVars.theNumberFormat); }, () => { return Sum(node => node.OD_IOUT.value); }, true,
                 "The current delivered by all the rectifiers");
 
             new ElementData(TableData, elementDataRecords, 3, "Output Power", "Output", "", Unit.Watt,
-                () => { return OutputPower.ToString("F1", MinenorStaticVars.theNumberFormat); }, () => { return OutputPower; }, true,
+                () => { return Sum(node => node.OD_POUT.value).ToString("F1", MinenorStaticVars.theNumberFormat); }, () => { return Sum(node => node.OD_POUT.value); }, true,
                 "The power delivered by all the rectifiers");
         }
 
@@ -163,26 +163,12 @@ namespace Minenor.LibEquipment
             AddStandardEquipmentControl();
         }
 
-        float OutputCurrent
+        float Sum(Func<Node_Rectifier_Alpha, float> value)
         {
-            get
-            {
-                float current = 0;
-                foreach (Rectifier_Alpha rect in DicoOfRectifiersAlpha.Values)
-                    current += rect.myCANRectifier.OD_IOUT.value;
-                return current;
-            }
-        }
-
-        float OutputPower
-        {
-            get
-            {
-                float power = 0;
-                foreach (Rectifier_Alpha rect in DicoOfRectifiersAlpha.Values)
-                    power += rect.myCANRectifier.OD_POUT.value;
-                return power;
-            }
+            float sum = 0;
+            foreach (Rectifier_Alpha rect in DicoOfRectifiersAlpha.Values)
+                sum += value(rect.myCANRectifier);
+            return sum;
         }
 
         public override void RefreshSlow()
@@ -223,29 +209,7 @@ namespace Minenor.LibEquipment
 
         public override void UpdateAlarmTableAndStatus()
         {
-            foreach (ElementAlarm ea in TableAlarm)
-            {
-                if (ea.myActivationRules != null)
-                {
-                    try
-                    {
-                        DecideOfAlarmState(ea.myActivationRules(), ea);
-                    }
-                    catch (Exception e)
-                    {
-                        minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
-                    }
-                }
-            }
-            myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(TableAlarm);
-            myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(TableAlarm);
-
-            if (!Present)
-                myStatus = Status.absent;
-            else if (myAlarmSeverityType != severity_type.none)
-                myStatus = Status.alarms;
-            else
-                myStatus = Status.normal;
+            UpdateAlarmTableAndStatus_Default();
         }
     }
 }

@@ -22,9 +22,6 @@ namespace Minenor.LibEquipment
         // The elements of the meter number n take the ids from PM9C_FirstId + 100 * (n - 1)
         const int PM9C_FirstId = 2000;
 
-        private string customerDescription;
-        private string customerReference;
-
         public EnergySystem(MinenorMonitoringGlobals _minenorMonitoringGlobals, Site _mySite, int anid)
             : base(_minenorMonitoringGlobals, _mySite, "Energy System", "energy_system", (uint)anid, _mySite.myLevel + 1,
                 _mySite.SNMP_relOID + "20." + anid.ToString() + ".", _mySite.GetAbolutePath(), _mySite.GetAboluteXPath(), "es")
@@ -51,6 +48,16 @@ namespace Minenor.LibEquipment
                 LoadMyConfigFromXMLFileWithRange(PM9C_FirstId, PM9C_FirstId + 100 * dicoModbusPM9C.Count - 1);
         }
 
+        void ForEachPM9C(Action<ModbusDevice_PM9C, int, uint> add)
+        {
+            uint number = 1;
+            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
+            {
+                add(pm, PM9C_FirstId + 100 * (int)(number - 1), number);
+                number++;
+            }
+        }
+
         public override void ExecuteOnSubEquipmentListChanged()
         {
             UpdateDicoOfType(ref dicoDCSystems);
@@ -65,14 +72,6 @@ namespace Minenor.LibEquipment
         public override void InitTableDescription()
         {
             TableDescription.Clear();
-
-            new ElementDescription(TableDescription, 1, "Description", "Customer", "", () => { return customerDescription; },
-                (string value) => { customerDescription = value; return SetValueCode.OK; },
-                "A free text zone to write a system description");
-
-            new ElementDescription(TableDescription, 2, "Reference", "Customer", "", () => { return customerReference; },
-                (string value) => { customerReference = value; return SetValueCode.OK; },
-                "A free text zone to write the customer reference of the system");
         }
 
         public override void InitTableAlarm()
@@ -83,35 +82,20 @@ namespace Minenor.LibEquipment
         public override void InitTableData()
         {
             TableData.Clear();
-            uint number = 1;
-            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
-            {
-                pm.AddToDataTable(TableData, PM9C_FirstId + 100 * (int)(number - 1), number);
-                number++;
-            }
+            ForEachPM9C((pm, start_id, number) => pm.AddToDataTable(TableData, start_id, number));
         }
 
         public override void InitTableConfig()
         {
             TableConfig.Clear();
-            uint number = 1;
-            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
-            {
-                pm.AddToConfigTable(TableConfig, PM9C_FirstId + 100 * (int)(number - 1), number);
-                number++;
-            }
+            ForEachPM9C((pm, start_id, number) => pm.AddToConfigTable(TableConfig, start_id, number));
             AddStandardEquipmentConfig();
         }
 
         public override void InitTableControl()
         {
             TableControl.Clear();
-            uint number = 1;
-            foreach (ModbusDevice_PM9C pm in dicoModbusPM9C.Values)
-            {
-                pm.AddToControlTable(TableControl, PM9C_FirstId + 100 * (int)(number - 1), number);
-                number++;
-            }
+            ForEachPM9C((pm, start_id, number) => pm.AddToControlTable(TableControl, start_id, number));
             AddStandardEquipmentControl();
         }
 
@@ -135,22 +119,7 @@ namespace Minenor.LibEquipment
             if (myInverterSystem != null)
                 myInverterSystem.UpdateAlarmTableAndStatus();
 
-            foreach (ElementAlarm ea in TableAlarm)
-            {
-                if (ea.myActivationRules != null)
-                {
-                    try
-                    {
-                        DecideOfAlarmState(ea.myActivationRules(), ea);
-                    }
-                    catch (Exception e)
-                    {
-                        minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
-                    }
-                }
-            }
-            myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(TableAlarm);
-            myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(TableAlarm);
+            UpdateAlarmTableAndStatus_Default();
 
             // pick up the highest alarm state of the sub equipments
             foreach (Equipment equip in ListOfSubEquipment)
@@ -161,13 +130,9 @@ namespace Minenor.LibEquipment
                         myAlarmSeverityType = equip.myAlarmSeverityType;
                     if (equip.myAlarmSeverityLevel > myAlarmSeverityLevel)
                         myAlarmSeverityLevel = equip.myAlarmSeverityLevel;
+                    myStatus = Status.alarms;
                 }
             }
-
-            if (myAlarmSeverityType != severity_type.none)
-                myStatus = Status.alarms;
-            else
-                myStatus = Status.normal;
         }
     }
 }

@@ -108,29 +108,7 @@ namespace Minenor.LibEquipment
 
         public override void UpdateAlarmTableAndStatus()
         {
-            foreach (ElementAlarm ea in TableAlarm)
-            {
-                if (ea.myActivationRules != null)
-                {
-                    try
-                    {
-                        DecideOfAlarmState(ea.myActivationRules(), ea);
-                    }
-                    catch (Exception e)
-                    {
-                        minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
-                    }
-                }
-            }
-            myAlarmSeverityType = Alarms.GetHighestAlarmSeverityType(TableAlarm);
-            myAlarmSeverityLevel = Alarms.GetHighestAlarmSeverityLevel(TableAlarm);
-
-            if (!Present)
-                myStatus = Status.absent;
-            else if (myAlarmSeverityType != severity_type.none)
-                myStatus = Status.alarms;
-            else
-                myStatus = Status.normal;
+            UpdateAlarmTableAndStatus_Default();
         }
     }
 }

@@ -85,39 +85,30 @@ namespace Minenor.LibModels
             return best;
         }
 
-        // efficiency curves (x: load in % of the nominal power, y: efficiency in %) of one model (RectModel) or of all
+        // efficiency curves (XML/SWF charts: load in % of the nominal power, efficiency in %) of one model (RectModel) or of all
         public static XmlDocument BuildXMLforChart(Hashtable hash, string language)
         {
             XmlDocument doc = new XmlDocument();
             XmlElement chart = doc.CreateElement("chart");
             doc.AppendChild(chart);
-            XmlElement series = doc.CreateElement("series");
-            chart.AppendChild(series);
+            chart.AppendChild(doc.CreateElement("chart_type")).InnerText = "line";
+            XmlElement chartData = doc.CreateElement("chart_data");
+            chart.AppendChild(chartData);
+
+            XmlElement row = doc.CreateElement("row");
+            row.AppendChild(doc.CreateElement("null"));
             for (int load = 10; load <= 100; load += 10)
-            {
-                XmlElement value = doc.CreateElement("value");
-                value.SetAttribute("xid", load.ToString());
-                value.InnerText = load.ToString();
-                series.AppendChild(value);
-            }
-            XmlElement graphs = doc.CreateElement("graphs");
-            chart.AppendChild(graphs);
-            int gid = 0;
+                row.AppendChild(doc.CreateElement("string")).InnerText = load.ToString() + "%";
+            chartData.AppendChild(row);
             foreach (RectifierModel2 model in listOfRectifierModels.Values)
             {
-                if (hash != null && hash.ContainsKey("RectModel") && (string)hash["RectModel"] != model.name)
+                if (hash != null && hash["RectModel"] != null && hash["RectModel"].ToString() != model.name)
                     continue;
-                XmlElement graph = doc.CreateElement("graph");
-                graph.SetAttribute("gid", (++gid).ToString());
-                graph.SetAttribute("title", model.name);
+                row = doc.CreateElement("row");
+                row.AppendChild(doc.CreateElement("string")).InnerText = model.name;
                 for (int load = 10; load <= 100; load += 10)
-                {
-                    XmlElement value = doc.CreateElement("value");
-                    value.SetAttribute("xid", load.ToString());
-                    value.InnerText = model.GetEfficiency(load / 100f).ToString("F2", MinenorStaticVars.theNumberFormat);
-                    graph.AppendChild(value);
-                }
-                graphs.AppendChild(graph);
+                    row.AppendChild(doc.CreateElement("number")).InnerText = model.GetEfficiency(load / 100f).ToString("F2", MinenorStaticVars.theNumberFormat);
+                chartData.AppendChild(row);
             }
             return doc;
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Minenor.LibElements;
 using Minenor.LibCanOpen;
 using Minenor.LibModels;
+using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibEquipment
 {
@@ -35,6 +36,10 @@ namespace Minenor.LibEquipment
         {
             myParentEnergySystem = _myParentEnergySystem;
             ElectronicNodeIdList = new List<uint>();
+            eval_AC_Phase1Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            eval_AC_Phase2Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            eval_AC_Phase3Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            SmartRectOffCondition = new ExpressionEval("False", minenorMonitoringGlobals);
             Present = false;
             InitVOD_DC();
         }
