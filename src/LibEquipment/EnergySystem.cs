@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Minenor.LibElements;
 using Minenor.LibModbusDevice;
 
 using static Minenor.LibElements.SomeEnum;

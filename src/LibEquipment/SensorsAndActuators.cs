@@ -1,5 +1,3 @@
-using System;
-
 using Minenor.LibCanOpen;
 using Minenor.LibElements;
 
