@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Minenor.LibElements;
 using Minenor.LibCanOpen;
 using Minenor.LibModels;
+using Minenor.ExpressionEvaluation;
 
 namespace Minenor.LibEquipment
 {
@@ -27,6 +28,21 @@ namespace Minenor.LibEquipment
         private ElementControl ECO_SetCounterValue; //Controle field to set the dig input counter id # 4 value. This field is part of the counter Dashboard.
 
         #endregion AllFields
+
+        // The DC system id is the MCU node id - 100; the DC system is present when its MCU is found (RefreshSlow)
+        public DC_System(MinenorMonitoringGlobals _minenorMonitoringGlobals, EnergySystem _myParentEnergySystem, uint anid)
+            : base(_minenorMonitoringGlobals, _myParentEnergySystem, "DC System", "dc_system", anid, _myParentEnergySystem.myLevel + 1,
+                _myParentEnergySystem.SNMP_relOID + "21." + anid.ToString() + ".", _myParentEnergySystem.GetAbolutePath(), _myParentEnergySystem.GetAboluteXPath(), "dc")
+        {
+            myParentEnergySystem = _myParentEnergySystem;
+            ElectronicNodeIdList = new List<uint>();
+            eval_AC_Phase1Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            eval_AC_Phase2Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            eval_AC_Phase3Voltage = new ExpressionEval("", minenorMonitoringGlobals);
+            SmartRectOffCondition = new ExpressionEval("False", minenorMonitoringGlobals);
+            Present = false;
+            InitVOD_DC();
+        }
 
         #region MyRegion
 
