@@ -131,7 +131,8 @@ namespace Minenor
 					settings.ConformanceLevel = ConformanceLevel.Fragment;
 					settings.IgnoreWhitespace = true;
 					settings.IgnoreComments = true;
-					reader = XmlReader.Create( filepath, settings);
+					settings.CloseInput = true;
+					reader = XmlReader.Create( File.OpenRead(filepath), settings);
 					
 					if(xpath.StartsWith("/")) {
 						xpath = xpath.Substring(1);
@@ -168,6 +169,7 @@ namespace Minenor
 								}
 							}
 							else {
+								reader.Close();
 								return null;
 							}
 						} //end while

@@ -17,7 +17,6 @@ namespace Minenor.Tests
 	{
 		// Site's constructor and saves go through the services and snmp parts (NetworkConfig.ApplyChanges, Time, SNMP traps
 		// and ToString_* , WINCE_API) and MinenorMonitoringGlobals.GetXMLReaderAndGoToXpath (see the site report)
-		const string NeedsServices = "needs the services and snmp parts: enable when they are merged";
 
 		// the site as the program builds it, with the node of the MCU 101 (4 rectifiers) as the emulator makes it,
 		// after one slow refresh of the site (which creates the DC system) and of the DC system (which finds its MCU)
@@ -35,7 +34,7 @@ namespace Minenor.Tests
 			return dc;
 		}
 
-		[Fact(Skip = NeedsServices)]
+		[Fact]
 		public void DcSystemAppearsWithItsMcuAndRectifiers()
 		{
 			MinenorMonitoringGlobals g;
@@ -49,7 +48,7 @@ namespace Minenor.Tests
 			Assert.Contains(dc.TableEvent, e => e.Name == "DC System Started");
 		}
 
-		[Fact(Skip = NeedsServices)]
+		[Fact]
 		public void RectifierFailureRaisesItsAlarmAnEventAndTheSiteStatus()
 		{
 			MinenorMonitoringGlobals g;
@@ -80,7 +79,7 @@ namespace Minenor.Tests
 			Assert.Equal(dc.EA_10_OneRectifierFailure.SeverityType, g.site.myAlarmSeverityType);
 		}
 
-		[Fact(Skip = NeedsServices)]
+		[Fact]
 		public void SavedConfigurationIsLoadedAgainAtTheNextStart()
 		{
 			MinenorMonitoringGlobals g;
