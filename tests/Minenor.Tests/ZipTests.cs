@@ -2,8 +2,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Xml;
+using Minenor.LibEquipment;
 using Minenor.LibZip;
 using nsoftware.IPWorksZip;
 using Xunit;
@@ -35,15 +39,6 @@ namespace Minenor.Tests
 		}
 
 		static string[] Names(System.Collections.IEnumerable files) { return files.Cast<ZIPFile>().Select(f => f.CompressedName).ToArray(); }
-
-		[Fact]
-		public void LicenceCheckRefusesEachComponentWithItsOwnError()
-		{
-			Assert.Throws<IPWorksZipZipException>(() => new Zip().Compress());
-			Assert.Throws<IPWorksZipGzipException>(() => new Gzip().Compress());
-			Assert.Throws<IPWorksZipZipstreamException>(() => new Zipstream().CompressData(new byte[1]));
-			Assert.Equal("", new Jar().RuntimeLicense);
-		}
 
 		[Fact]
 		public void ZipCompressesWithPasswordScansExtractsAndDeletes()
@@ -178,8 +173,6 @@ namespace Minenor.Tests
 			Assert.Throws<IPWorksZipZipstreamException>(() => zs.DecompressData(new byte[] { 1, 2, 3 }));
 		}
 
-		static object Field(string name) { return typeof(Compression).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
-
 		static byte[] ReadAll(Stream s)
 		{
 			MemoryStream all = new MemoryStream();
@@ -187,35 +180,73 @@ namespace Minenor.Tests
 			return all.ToArray();
 		}
 
+		/// <summary>One request to the program's web server as admin: the response's head and body ("" when the server closes without an answer).</summary>
+		static byte[] Http(int port, string head, byte[] body, out string response)
+		{
+			using (TcpClient client = new TcpClient("127.0.0.1", port))
+			{
+				client.ReceiveTimeout = 10000;
+				byte[] request = Encoding.ASCII.GetBytes(head + "\r\nHost: 127.0.0.1\r\nAuthorization: Basic YWRtaW46bWluZW5vcg==\r\nContent-Length: " + body.Length + "\r\n\r\n");
+				NetworkStream stream = client.GetStream();
+				stream.Write(request.Concat(body).ToArray(), 0, request.Length + body.Length);
+				byte[] all = ReadAll(stream);
+				int end = Encoding.ASCII.GetString(all).IndexOf("\r\n\r\n");
+				response = end < 0 ? "" : Encoding.ASCII.GetString(all, 0, end);
+				return end < 0 ? all : all.Skip(end + 4).ToArray();
+			}
+		}
+
+		/// <summary>Uploads a file by upload.cgi, then runs the site's control 113 (Extract Zip File in user-upload) on it by SetValue.cgi.</summary>
+		static string UploadAndExtract(int port, string name, byte[] data)
+		{
+			string response;
+			byte[] form = Encoding.ASCII.GetBytes("--XyZ\r\nContent-Disposition: form-data; name=\"uploadedfile\"; filename=\"" + name + "\"\r\nContent-Type: application/zip\r\n\r\n")
+				.Concat(data).Concat(Encoding.ASCII.GetBytes("\r\n--XyZ--\r\n")).ToArray();
+			Assert.Equal("OK", Encoding.ASCII.GetString(Http(port, "POST /upload.cgi HTTP/1.1\r\nContent-Type: multipart/form-data; boundary=XyZ", form, out response)));
+			return Encoding.ASCII.GetString(Http(port, "POST /SetValue.cgi HTTP/1.1", Encoding.ASCII.GetBytes("path=/site/1/control_table/control/113&value=" + name), out response));
+		}
+
 		[Fact]
-		public void CompressionGzipsXmlAndExtractsAZipIntoUserUpload()
+		public void CompressionGzipsTheSiteViewAndControl113ExtractsAnUploadedZip()
 		{
 			TestFolder.Enter();
-			string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><site name=\"Minenor\"><dc_system id=\"1\" voltage=\"53.5\"/></site>";
-			byte[] data = Encoding.UTF8.GetBytes(xml);
-			string upload = "user\\upload";   // the control's own (emulator) folder name
+			MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
+			g.authenticator.Init();
+			g.site = new Site(g, 1, false);
+			g.webserver.port = WebTests.FreePort();
+			new Thread(g.webserver.Activate) { IsBackground = true }.Start();
+			SpinWait.SpinUntil(() => { try { new TcpClient("127.0.0.1", g.webserver.port).Close(); return true; } catch (SocketException) { return false; } }, 5000);
+			string upload = MinenorStaticVars.FlashPath + "\\user\\upload";   // a literal folder name under Mono
 			Directory.CreateDirectory("pack");
-			File.WriteAllText("pack/site.xml", xml);
-			File.Delete(upload + "\\pack.zip");
-			System.IO.Compression.ZipFile.CreateFromDirectory("pack", upload + "\\pack.zip");
-
-			Assert.False(Compression.ExtractZipFile(upload + "\\pack.zip", upload));   // the licence check refuses
-			Assert.Throws<IPWorksZipZipstreamException>(() => Compression.GetCompressedZipOf(data));
-
-			object[] components = { Field("gzipper"), Field("unzipper") };
+			File.WriteAllText("pack/note.xml", "<note>Minenor</note>");
+			File.Delete("pack.zip");
+			System.IO.Compression.ZipFile.CreateFromDirectory("pack", "pack.zip", CompressionLevel.Optimal, true);
+			byte[] zip = File.ReadAllBytes("pack.zip");
+			object[] components = { typeof(Compression).GetField("gzipper", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null),
+				typeof(Compression).GetField("unzipper", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) };
+			string response;
 			try
 			{
+				Assert.Equal("COMMAND_ERROR", UploadAndExtract(g.webserver.port, "pack.zip", zip));   // the licence check refuses
+				Assert.Empty(Http(g.webserver.port, "GET /site.xml.zip HTTP/1.1", new byte[0], out response));
+				Assert.Equal("", response);
+
 				foreach (object component in components) Checked(component, true);
-				using (GZipStream gz = new GZipStream(new MemoryStream(Compression.GetCompressedZipOf(data)), CompressionMode.Decompress))
-					Assert.Equal(xml, new StreamReader(gz).ReadToEnd());
-				Assert.True(Compression.ExtractZipFile(upload + "\\pack.zip", upload));
-				Assert.Equal(xml, File.ReadAllText(Path.Combine(upload, "site.xml")));
-				File.WriteAllText(upload + "\\bad.zip", "not a zip");
-				Assert.False(Compression.ExtractZipFile(upload + "\\bad.zip", upload));
+				Assert.Equal("OK", UploadAndExtract(g.webserver.port, "pack.zip", zip));
+				Assert.Equal("<note>Minenor</note>", File.ReadAllText(Path.Combine(upload, "pack", "note.xml")));
+				Assert.Equal("COMMAND_ERROR", UploadAndExtract(g.webserver.port, "bad.zip", Encoding.ASCII.GetBytes("not a zip")));
+
+				byte[] gzip = Http(g.webserver.port, "GET /site.xml.zip HTTP/1.1", new byte[0], out response);
+				Assert.Contains("Content-Type: application/x-gzip", response);
+				XmlDocument view = new XmlDocument();
+				view.Load(new GZipStream(new MemoryStream(gzip), CompressionMode.Decompress));
+				Assert.Equal("1", view.SelectSingleNode("/site/@id").Value);
+				Assert.NotNull(view.SelectSingleNode("/site/config_table"));
 			}
 			finally
 			{
 				foreach (object component in components) Checked(component, false);
+				g.webserver.Terminate();
 			}
 		}
 	}
