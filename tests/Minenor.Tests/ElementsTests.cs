@@ -6,6 +6,8 @@ using System.Xml;
 using Minenor.ExpressionEvaluation;
 using Minenor.LibDebug;
 using Minenor.LibElements;
+using Minenor.LibEmulation;
+using Minenor.LibEquipment;
 using Minenor.LibRegistration;
 using Xunit;
 
@@ -13,102 +15,88 @@ namespace Minenor.Tests
 {
 	public class ElementsTests
 	{
-		static MyLicence Licence(string options)
+		// the site as StartApplication builds it, with the licence options the licence file gave (decoded by MyLicence)
+		static MinenorMonitoringGlobals SiteWithLicence(string options)
 		{
-			MyLicence lic = new MyLicence(null);
-			lic.options = options;
-			lic.decodeOptions();
-			return lic;
+			TestFolder.Enter();
+			MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
+			g.authenticator.Init();
+			g.site = new Site(g, 1, false);
+			g.myLicense.options = options;
+			g.myLicense.decodeOptions();
+			return g;
+		}
+
+		static string Get(MinenorMonitoringGlobals g, string path)
+		{
+			string value = "";
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.GetValue(path, ref value, 0));
+			return value;
 		}
 
 		[Fact]
-		public void ConfigSetGetAndXmlRoundTripThroughTheTable()
+		public void ConfigurationWrittenByItsPathIsReadBackAndLoggedOnce()
 		{
-			// built as Equipment.AddStandardEquipmentConfig builds "Minimal Event Severity For Traps"
-			SomeEnum.severity_type minimal = SomeEnum.severity_type.none;
-			List<ElementConfig> table = new List<ElementConfig>();
-			new ElementConfig(table, 612, "Minimal Event Severity For Traps", "Event", "", SomeEnum.Unit.None,
-				delegate { return SomeEnum.severity_typeToString(minimal); },
-				delegate(string value) { minimal = SomeEnum.ParseSeverityType(value); return SomeEnum.SetValueCode.OK; },
-				SomeEnum.EC_Type.sev_type, "This is the minimal severity of the event to send a SNMP trap", "(none)");
-			ElementConfig ec = table.Find(e => e.id == 612);
+			// SetValue.cgi, SOAP and SNMP set go through Site.SetValue(path, value, user)
+			MinenorMonitoringGlobals g = SiteWithLicence("battery,asset,plc");
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/config/612", "major", 0));
+			Assert.Equal("major", Get(g, "site/config/612"));
+			Assert.Equal(SomeEnum.severity_type.major, g.site.MinimalSeverityForTraps);
 
-			Assert.Equal(SomeEnum.SetValueCode.OK, ec.SetIfLicenceIsOk("major", Licence("none")));
-			Assert.Equal(SomeEnum.severity_type.major, minimal);
-			Assert.Equal("major", ec.get());
-
-			// configuration.xml: <config id name>value</config>, read back by id, name and inner text
-			StringWriter sw = new StringWriter();
-			XmlTextWriter w = new XmlTextWriter(sw);
-			ec.addXMLText(w, false, false);
-			w.Flush();
-			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(sw.ToString());
-			XmlNode node = doc.DocumentElement;
-			Assert.Equal("config", node.Name);
-			Assert.Equal("612", node.Attributes["id"].Value);
-			Assert.Equal("Minimal Event Severity For Traps", node.Attributes["name"].Value);
-			Assert.Equal(node.OuterXml, ec.getXML(new XmlDocument(), false, false).OuterXml);
-			minimal = SomeEnum.severity_type.none;
-			ec.SetIfLicenceIsOk(node.InnerText, Licence("none"));
-			Assert.Equal(SomeEnum.severity_type.major, minimal);
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/config/612", "major", 0));    // unchanged: no second event
+			Assert.Single(g.site.TableEvent, e => e.Name == "Configuration Changed : Minimal Event Severity For Traps = major");
+			g.site.SetValue("site/config/81", "False", 0);                                              // Generate Event On Configuration Changes
+			g.site.SetValue("site/config/612", "minor", 0);
+			g.site.SetValue("site/config/81", "True", 0);
+			Assert.DoesNotContain(g.site.TableEvent, e => e.Name.EndsWith("Traps = minor"));
 		}
 
 		[Fact]
-		public void LicenceAwareCallsRefuseWhatTheOptionsDoNotGrant()
+		public void WhatTheLicenceOptionsDoNotGrantIsRefused()
 		{
-			MyLicence plcOnly = Licence("plc");
-			bool executed = false;
-			string serial = "A1";
-			List<ElementControl> controls = new List<ElementControl>();
-			ElementControl startTest = new ElementControl(controls, 2, "Start Battery Test", "DC Mode", "",
-				delegate(string value) { executed = true; return SomeEnum.SetValueCode.COMMAND_EXECUTED; },
-				"The dc system must start a battery test.", false, null, SomeEnum.LicOptions.Battery);
-			List<ElementDescription> descriptions = new List<ElementDescription>();
-			ElementDescription asset = new ElementDescription(descriptions, 10, "Serial Number", "Asset", "",
-				() => serial, (value) => { serial = value; return SomeEnum.SetValueCode.OK; }, "", SomeEnum.LicOptions.Asset);
-			ElementDescription basic = new ElementDescription(descriptions, 1, "Site Name", "Site", "",
-				() => "site", null, "", SomeEnum.LicOptions.Basic);
+			// no option: what an invalid licence key leaves ("none, invalid key")
+			MinenorMonitoringGlobals g = SiteWithLicence("none, invalid key");
+			Emulated_MCU0948 mcu = new Emulated_MCU0948(g, new List<EmulatedNode>(), 101);
+			g.cANOpen.AddCanOpenNode(mcu.myNode);
+			g.site.RefreshSlow();                                                   // creates the DC system of the MCU,
+			g.site.EnergySystem1.dicoDCSystems[1].RefreshSlow();                   // which finds its MCU
+			string resetBatteryTest = "site/energy_system/1/dc_system/1/control/41";  // LicOptions.Battery
 
-			Assert.Equal(SomeEnum.SetValueCode.NEED_LICENSE, startTest.ExecuteIfLicenceIsOk("1", plcOnly));
-			Assert.False(executed);
-			Assert.Equal("Not Available", asset.GetIfLicenceIsOk(plcOnly));
-			Assert.Equal(SomeEnum.SetValueCode.NEED_LICENSE, asset.SetIfLicenceIsOk("B2", plcOnly));
-			Assert.Equal("A1", serial);
-			Assert.Equal("site", basic.GetIfLicenceIsOk(Licence("none")));       // Basic needs no option
-			Assert.Equal(SomeEnum.SetValueCode.READ_ONLY_VARIABLE, basic.SetIfLicenceIsOk("x", plcOnly));
+			Assert.Equal(SomeEnum.SetValueCode.NEED_LICENSE, g.site.SetValue(resetBatteryTest, "1", 0));
+			Assert.Equal(SomeEnum.SetValueCode.NEED_LICENSE, g.site.SetValue("site/config/901", "1", 0));    // Number Of PLC Data: Plc
+			Assert.Equal("0", Get(g, "site/config/901"));
+			Assert.Equal(SomeEnum.SetValueCode.NEED_LICENSE, g.site.SetValue("site/description/31", "45.5", 0));  // Latitude: Asset
+			Assert.Equal("Not Available", Get(g, "site/description/31"));
+			Assert.Equal(SomeEnum.SetValueCode.READ_ONLY_VARIABLE, g.site.SetValue("site/description/91", "2.0", 0));
 
-			MyLicence emulator = Licence("battery,asset,plc");
-			Assert.Equal(SomeEnum.SetValueCode.COMMAND_EXECUTED, startTest.ExecuteIfLicenceIsOk("1", emulator));
-			Assert.True(executed);
-			Assert.Equal(SomeEnum.SetValueCode.OK, asset.SetIfLicenceIsOk("B2", emulator));
-			Assert.Equal("B2", asset.GetIfLicenceIsOk(emulator));
+			g.myLicense.options = "battery,asset";                                  // asset brings plc
+			g.myLicense.decodeOptions();
+			Assert.Equal(SomeEnum.SetValueCode.COMMAND_EXECUTED, g.site.SetValue(resetBatteryTest, "1", 0));
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/config/901", "1", 0));
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/description/31", "45.5", 0));
+			Assert.Equal("45.5", Get(g, "site/description/31"));
 		}
 
 		[Fact]
-		public void ExpressionUsesVariablesAndAdditionalFunctions()
+		public void PlcDataAndAlarmExpressionsAreEvaluatedOnTheSiteElements()
 		{
-			// variables as Equipment.RefreshVarsExpressionEval sets them: data objects, alarms "True"/"False", severity names
-			ExpressionEval eval = new ExpressionEval("(@(dc1data3) * 2 + twice(@(data7)) > 100) && @(alarm5) && @(severity_type) == \"major\"", null);
-			eval.SetVariable("dc1data3", 48.5f);
-			eval.SetVariable("data7", 2u);
-			eval._variables["alarm5"] = "True";
-			eval._variables["severity_type"] = "major";
-			eval.AdditionalFunction += (sender, e) =>
-			{
-				if (e.Name == "twice")
-					e.ReturnValue = 2 * Convert.ToDouble(e.Parameters[0]);
-			};
+			MinenorMonitoringGlobals g = SiteWithLicence("plc");
+			g.site.SetValue("site/config/901", "1", 0);                             // PLC Data 1: data 351, its expression config 1302
+			g.site.SetValue("site/config/902", "1", 0);                             // PLC Alarm 1: alarm 101, its expression config 1002
+			float fifo = float.Parse(Get(g, "site/data/41"));                       // Total Fifo Size Of Second Records
 
-			Assert.True(eval.EvaluateBool());
-			eval._variables["alarm5"] = "False";
-			Assert.False(eval.EvaluateBool());
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/config/1302", "(@(data41) - 1) * 2 / 4", 0));
+			Assert.Equal((fifo - 1) / 2, (float)g.site.GetElementDataByID(351).getObject(), 3);
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("site/config/1002", "@(data351) < @(data41) && !@(alarm101) || False", 0));
+			ElementAlarm plcAlarm = g.site.GetElementAlarmByID(101);
+			Assert.True(plcAlarm.myActivationRules());
+			plcAlarm.is_on = true;
+			Assert.False(plcAlarm.myActivationRules());
 
-			eval.Expression = "(@(dc1data3) - 0.5) / 4 + twice(1)";
-			Assert.Equal(14.0, eval.Evaluate());
-			eval.Expression = "unknown(1)";
-			Assert.ThrowsAny<Exception>(() => eval.Evaluate());
-			Assert.False(new ExpressionEval("False", null).EvaluateBool());
+			// what the expression cannot evaluate is refused
+			Assert.Equal(SomeEnum.SetValueCode.BAD_ARGUMENT, g.site.SetValue("site/config/1002", "@(data351) <", 0));
+			Assert.Equal(SomeEnum.SetValueCode.BAD_ARGUMENT, g.site.SetValue("site/config/1002", "@(data4999) > 1", 0));
+			Assert.Equal(SomeEnum.SetValueCode.BAD_ARGUMENT, g.site.SetValue("site/config/1002", "twice(2) > 1", 0));
 		}
 
 		[Fact]
