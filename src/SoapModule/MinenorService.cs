@@ -5,8 +5,8 @@ using Minenor.LibElements;
 namespace Minenor.LibWeb.SoapModule
 {
 	/// <summary>
-	/// The SOAP web service of the site (the Class of the WebService directive of an .asmx file in the web root):
-	/// reads and writes the values of the site tree, with the rights of the user of the request.
+	/// The SOAP web service of the site: the Class that an .asmx file in the web root names (WebService directive),
+	/// for the SOAP module to describe (WSDL) and call; it reads a value of the site tree with the rights of the user of the request.
 	/// </summary>
 	public class MinenorService
 	{
@@ -27,12 +27,6 @@ namespace Minenor.LibWeb.SoapModule
 			if (code != SomeEnum.SetValueCode.OK)
 				throw new InvalidOperationException(SomeEnum.SetValueCodeToString(code));
 			return value;
-		}
-
-		[WebMethod]
-		public string SetValue(string path, string value)
-		{
-			return SomeEnum.SetValueCodeToString(minenorMonitoringGlobals.site.SetValue(path, value, auth_id));
 		}
 	}
 }

@@ -725,7 +725,7 @@ namespace Minenor.LibWeb
                         int begindata = datastr.IndexOf( "\r\n\r\n" ) + 4;
                         int enddata = datastr.IndexOf( pattern, nLenTemp );
                         String thehead = datastr.Substring( nLenTemp, enddata - nLenTemp - 2 );
-                        int datalen = enddata - begindata;
+                        int datalen = enddata - begindata - 2;
 
                         // extract binary data 
                         byte[] datafile = new byte[ datalen ];
