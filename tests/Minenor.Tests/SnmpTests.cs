@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Text;
+using Minenor.LibElements;
 using Minenor.LibEquipment;
 using Minenor.LibSecurity;
 using Minenor.LibSNMP;
@@ -31,45 +32,15 @@ namespace Minenor.Tests
 				return ((IPEndPoint)u.Client.LocalEndPoint).Port;
 		}
 
-		// The program's globals with a site and the users; the agent (SNMP.Init) on a free port when asked.
+		// The globals, users and site as StartApplication sets them up; then, when asked, SNMP.Init on a free port
+		// (behind the runtime licence check).
 		static MinenorMonitoringGlobals Globals(bool init)
 		{
 			TestFolder.Enter();
 			MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
-			Authenticator.MinenorUsers.Clear();          // admin/user1..5 with the default password
-			try { g.authenticator.Init(); }
-			catch (NotImplementedException)          // no Compcryption yet: the same users, built without it
-			{
-				for (int i = 0; i < 6; i++)
-				{
-					UserInfo u = (UserInfo)FormatterServices.GetUninitializedObject(typeof(UserInfo));
-					u.id = i;
-					u.username = i == 0 ? "admin" : "user" + i;
-					u.hash = Authenticator.md5.ComputeHash(Encoding.UTF8.GetBytes("minenor"));
-					typeof(UserInfo).GetField("password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u, "minenor");
-					Authenticator.MinenorUsers.Add(u);
-				}
-			}
-			try { g.site = new Site(g, 1, true); }
-			catch (Exception)                        // the site model is not complete yet: the site alone, empty
-			{
-				g.site = (Site)FormatterServices.GetUninitializedObject(typeof(Site));
-				g.site.minenorMonitoringGlobals = g;
-				g.site.TableDescription = new List<Minenor.LibElements.ElementDescription>();
-				g.site.TableAlarm = new List<Minenor.LibElements.ElementAlarm>();
-				g.site.TableEvent = new List<Minenor.LibElements.ElementEvent>();
-				g.site.TableData = new List<Minenor.LibElements.ElementData>();
-				g.site.TableConfig = new List<Minenor.LibElements.ElementConfig>();
-				g.site.TableControl = new List<Minenor.LibElements.ElementControl>();
-				g.site.ListOfSubEquipment = new List<Equipment>();
-				g.site.AllowedReadUsers = new bool[] { true, true, true, true, true };
-				g.site.AllowedWriteUsers = new bool[5];
-				g.site.SNMP_relOID = "";
-				g.site.shortname = "s";
-				g.site.mySNMP_name = "undefined";
-			}
-			g.site.TrapTargetIPs = "127.0.0.1";
-			g.site.myAlarmSeverityLevel = 7;
+			Authenticator.MinenorUsers.Clear();          // the static list: fresh default users for each test
+			g.authenticator.Init();
+			g.site = new Site(g, 1, false);
 			if (init)
 			{
 				Licensed(Agent(g));
@@ -77,6 +48,12 @@ namespace Minenor.Tests
 				g.snmp.Init();
 			}
 			return g;
+		}
+
+		// A setting of the site, as the web pages and the configuration file write it.
+		static void Config(MinenorMonitoringGlobals g, int id, string value)
+		{
+			Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("/site/1/config_table/config/" + id, value, 0));
 		}
 
 		static Snmpagent Agent(MinenorMonitoringGlobals g)
@@ -98,6 +75,7 @@ namespace Minenor.Tests
 		public void AgentServesGetGetNextAndSetOfTheSite()
 		{
 			MinenorMonitoringGlobals g = Globals(true);
+			g.site.myAlarmSeverityLevel = 7;
 			try
 			{
 				// GET siteGlobalAlarmSeverityLevel.0, a v2c packet as net-snmp's snmpget sends it
@@ -120,12 +98,29 @@ namespace Minenor.Tests
 				Assert.Equal(SNMPObjectTypes.otInteger, m.Objects[0].ObjectType);
 
 				m.Objects.Clear();
-				m.Objects.Add(new SNMPObject { Oid = Oid + ".1.0", Value = "x", ObjectType = SNMPObjectTypes.otOctetString });
+				m.Objects.Add(new SNMPObject { Oid = Oid + ".10.3.2.0", Value = "Paris Nord", ObjectType = SNMPObjectTypes.otOctetString });
+				m.SendSetRequest();                          // the site's name
+				Assert.Equal(0, m.ErrorStatus);
+				m.Objects[0].Value = "";
+				m.SendGetRequest();
+				Assert.Equal("Paris Nord", m.Objects[0].Value);
+
+				m.Objects[0].Oid = Oid + ".1.0";
 				m.SendSetRequest();                          // the site's status is read-only (Equipment.SNMP_Set)
 				Assert.Equal(4, m.ErrorStatus);
 				Assert.Equal(1, m.ErrorIndex);
 			}
 			finally { Agent(g).Active = false; }
+		}
+
+		// The first trap received (within 2 s each) whose text "version trapOID value,value,..." starts with start.
+		static string Received(BlockingCollection<string> traps, string start)
+		{
+			string t;
+			while (traps.TryTake(out t, 2000))
+				if (t.StartsWith(start))
+					return t;
+			return null;
 		}
 
 		[Fact]
@@ -135,34 +130,39 @@ namespace Minenor.Tests
 			int trapPort = FreePort();
 			Agent(g).Config("TrapPort=" + trapPort);
 			Snmptrapmgr traps = Licensed(new Snmptrapmgr());
-			List<string> received = new List<string>();
-			System.Threading.AutoResetEvent got = new System.Threading.AutoResetEvent(false);
-			traps.OnTrap += (s, e) => { received.Add(e.SNMPVersion + " " + e.TrapOID + " " + (traps.Objects.Count > 0 ? traps.Objects[0].Value : "")); got.Set(); };
+			BlockingCollection<string> received = new BlockingCollection<string>();
+			traps.OnTrap += (s, e) =>
+			{
+				List<string> values = new List<string>();
+				for (int i = 0; i < traps.Objects.Count; i++) values.Add(traps.Objects[i].Value);
+				received.Add(e.SNMPVersion + " " + e.TrapOID + " " + string.Join(",", values.ToArray()));
+			};
 			traps.LocalHost = "127.0.0.1";
 			traps.LocalPort = trapPort;
 			traps.Active = true;
 			try
 			{
+				Config(g, 611, "127.0.0.1");                 // "SNMP Trap Targets IP"
 				Snmpmgr m = Manager(g, "admin:wrong");
 				m.Timeout = 1;
 				m.Objects.Add(new SNMPObject { Oid = Oid + ".3.0" });
 				Assert.Throws<IPWorksSSNMPSnmpmgrException>(() => m.SendGetRequest());    // no answer
 				Assert.True(g.snmp.AuthenticationFailure);
+				g.snmp.SendTrapAuthenticationfailure();      // as the main loop does
+				Assert.Equal("2 1.3.6.1.6.3.1.1.5.5 ", Received(received, "2 1.3.6.1.6.3.1.1.5.5"));
 
-				g.snmp.SendTrapAuthenticationfailure();
-				Assert.True(got.WaitOne(2000));
-				Assert.Equal("2 1.3.6.1.6.3.1.1.5.5 ", received[0]);
-
-				g.snmp.SNMPVersion = "V1";
-				g.snmp.SendAlarmTrap("18.0.1", new List<SNMPObject> { new SNMPObject { Oid = Oid + ".12.2.1.2", Value = "Mains failure", ObjectType = SNMPObjectTypes.otOctetString } }, "127.0.0.1");
-				Assert.True(got.WaitOne(2000));
-				Assert.Equal("1 " + Oid + ".18.0.1 Mains failure", received[1]);
+				Config(g, 63, "V1");                         // "SNMP Trap Version"
+				g.site.AddEvent(new ElementEvent(g.site.GetUniqueEventID(), "Mains failure", SomeEnum.severity_type.major));
+				string trap = Received(received, "1 " + Oid + ".18.0.1 ");
+				while (trap != null && !trap.Contains(",Mains failure,"))   // the configuration changes are events too
+					trap = Received(received, "1 " + Oid + ".18.0.1 ");
+				Assert.Contains(",major,", trap);
 			}
 			finally { traps.Active = false; Agent(g).Active = false; }
 		}
 
 		[Fact]
-		public void ManagerWalksTheAgentAndGetsWithSnmpV3()
+		public void ManagerWalksTheAgentAndGetsWithSnmpV3AuthAndPrivacy()
 		{
 			MinenorMonitoringGlobals g = Globals(true);
 			try
@@ -174,16 +174,23 @@ namespace Minenor.Tests
 				for (int i = 0; i < m.Objects.Count; i++)
 					Assert.StartsWith(Oid + ".10.", m.Objects[i].Oid);
 
-				g.snmp.theAuthAlgorithm = SNMPV3_AuthAlgorithm.SHA;
-				g.snmp.RefreshUsers();
+				Config(g, 66, "SHA");                        // "SNMP V3 Auth Algorithm"
 				m.SNMPVersion = SnmpmgrSNMPVersions.snmpverV3;
 				m.User = "admin";
 				m.AuthenticationProtocol = SnmpmgrAuthenticationProtocols.authpHMACSHA96;
 				m.AuthenticationPassword = "minenor";
 				m.Objects.Clear();
-				m.Objects.Add(new SNMPObject { Oid = Oid + ".3.0" });
+				m.Objects.Add(new SNMPObject { Oid = Oid + ".10.3.1.0" });
 				m.SendGetRequest();                          // discovery, then the authenticated request
-				Assert.Equal("7", m.Objects[0].Value);
+				Assert.Equal("1", m.Objects[0].Value);      // the site number
+
+				Config(g, 67, "AES");                        // "SNMP V3 Privacy Algorithm"
+				Config(g, 68, "privpass1");                  // "SNMP V3 Privacy Password", common to all users
+				m.EncryptionAlgorithm = SnmpmgrEncryptionAlgorithms.encraAES;
+				m.EncryptionPassword = "privpass1";
+				m.Objects[0].Value = "";
+				m.SendGetRequest();
+				Assert.Equal("1", m.Objects[0].Value);
 
 				m.AuthenticationPassword = "wrong-password";
 				Assert.Throws<IPWorksSSNMPSnmpmgrException>(() => m.SendGetRequest());    // usmStatsWrongDigests report
@@ -210,18 +217,21 @@ namespace Minenor.Tests
 			Assert.StartsWith("The alarm severity level (0-9)", mib.NodeDescription);
 			mib.SelectNode(Oid);
 			Assert.Equal("site", mib.NodeLabel);
+			mib.SelectNode("siteEs1GlobalStatus");           // the energy system, named after its short name and id
+			Assert.Equal(Oid + ".20.1.1", mib.NodeOid);
 			mib.ListTraps();
 			Assert.Contains("siteNotificationOfEvent 1 " + Oid + ".18", traps);
 		}
 
 		[Fact]
-		public void WithoutRuntimeLicenceInitRefusesAndTrapsAreNotSent()
+		public void WithoutRuntimeLicenceInitRefusesAndNothingListensOrSends()
 		{
 			MinenorMonitoringGlobals g = Globals(false);
 			g.snmp.AgentPort = FreePort();
 			Assert.Throws<IPWorksSSNMPSnmpagentException>(() => g.snmp.Init());
+			Config(g, 611, "127.0.0.1");
 			g.snmp.SendTrapColdStart();                      // the program goes on: nothing is sent
-			Assert.False(Agent(g).Active);
+			using (new UdpClient(new IPEndPoint(IPAddress.Loopback, g.snmp.AgentPort))) { }      // the port stays free
 		}
 
 		static byte[] HexBytes(string hex)
