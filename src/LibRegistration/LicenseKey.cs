@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
@@ -32,7 +33,8 @@ namespace Minenor.LibRegistration
             doc.XmlResolver = null;
             try
             {
-                doc.Load(filename);
+                using (FileStream file = File.OpenRead(filename))   // the literal file name (no URI)
+                    doc.Load(file);
             }
             catch (XmlException)
             {

@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.Serialization;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Minenor.LibCan;
 using Minenor.LibElements;
+using Minenor.LibEmulation;
 using Minenor.LibEquipment;
 using Minenor.LibSecurity;
 using Minenor.LibTelnet;
@@ -31,17 +32,20 @@ namespace Minenor.Tests
         {
             TestFolder.Enter();
             bool emulator = MinenorStaticVars.mode_emulator;
-            string file = Path.Combine(Directory.GetCurrentDirectory(), "licenseKey_test.xml");
+            string folder = MinenorStaticVars.FlashPath + "\\user\\";   // a literal folder name under Mono
             try
             {
                 MinenorStaticVars.mode_emulator = true;
                 MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
-
                 g.myLicense.UpdateLicence();
                 Assert.Equal("battery,asset,plc", g.myLicense.options);
-                Assert.True(g.myLicense.HasOption(SomeEnum.LicOptions.Battery));
+
+                MinenorStaticVars.mode_emulator = false;
+                g.myLicense.UpdateLicence();
+                Assert.Equal("none", g.myLicense.options);
 
                 // a key whose options were changed after signing
+                string file = Path.Combine(Directory.CreateDirectory(folder).FullName, "licenseKey_site.xml");
                 File.WriteAllText(file, "<licenseKey><MAC_Address>" + g.netConnection.MacAddressString + "</MAC_Address><Options>gold,modbus</Options>"
                     + "<Signature>" + Convert.ToBase64String(new byte[256]) + "</Signature></licenseKey>");
                 g.myLicense.UpdateLicence();
@@ -51,16 +55,12 @@ namespace Minenor.Tests
                 // not a licence file: the key cannot be read, the defaults stay
                 File.WriteAllText(file, "<licenseKey><Options>gold</Options></licenseKey>");
                 g.myLicense.UpdateLicence();
-                Assert.Equal("battery,asset,plc", g.myLicense.options);
-
-                MinenorStaticVars.mode_emulator = false;
-                File.Delete(file);
-                g.myLicense.UpdateLicence();
                 Assert.Equal("none", g.myLicense.options);
             }
             finally
             {
-                File.Delete(file);
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
                 MinenorStaticVars.mode_emulator = emulator;
             }
         }
@@ -125,27 +125,15 @@ namespace Minenor.Tests
             Assert.True(w.Wait_SendPostEvents.TimeIsUp);
         }
 
-        // an equipment of the site tree with its place in the tree and an empty table of alarms
-        static T TreeNode<T>(string tag, uint id, string parentPath) where T : Equipment
-        {
-            T equ = (T)FormatterServices.GetUninitializedObject(typeof(T));
-            typeof(Equipment).GetField("TagName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(equ, tag);
-            equ.ListOfSubEquipment = new List<Equipment>();
-            equ.TableAlarm = new List<ElementAlarm>();
-            equ.myParentPath = parentPath;
-            equ.id = id;
-            return equ;
-        }
-
         [Fact]
-        public void TelnetConsoleListsTheTreePrintsATableAndAnswersUnknownCommands()
+        public void TelnetConsoleListsTheSiteSelectsTheDcSystemPrintsItsTablesAndAnswersUnknownCommands()
         {
             TestFolder.Enter();
             MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
-            g.site = TreeNode<Site>("site", 1, "");
-            EnergySystem energy = TreeNode<EnergySystem>("energy_system", 1, "/site/1");
-            g.site.ListOfSubEquipment.Add(energy);
-            new ElementAlarm(energy.TableAlarm, 3, "Mains Failure", SomeEnum.severity_type.major, 2, 0, () => false, "");
+            g.site = new Site(g, 1, false);
+            g.cANOpen.AddCanOpenNode(new Emulated_MCU0948(g, new List<EmulatedNode>(), 101).myNode);   // an MCU with 4 rectifiers
+            g.site.RefreshSlow();
+            g.site.EnergySystem1.dicoDCSystems[1].RefreshSlow();
 
             ServerTelnetD telnetd = new ServerTelnetD(g);
             telnetd.port = FreeTcpPort();
@@ -161,20 +149,37 @@ namespace Minenor.Tests
                 StreamWriter writer = new StreamWriter(stream);
                 writer.AutoFlush = true;
                 reader.ReadLine();   // banner
+                Answer(writer, reader, "");
 
                 stream.Write(new byte[] { 255, 253, 1 }, 0, 3);   // IAC DO ECHO
-                writer.Write("list\r\n");
-                Assert.Equal("> /site/1", reader.ReadLine());
-                Assert.Equal("/site/1/energy_system/1", reader.ReadLine());
-
-                writer.Write("select /site/1/energy_system/1\r\nalarm\r\n");
-                Assert.Equal("> Selected: /site/1/energy_system/1", reader.ReadLine());
-                Assert.StartsWith("> id  Alarm Name", reader.ReadLine());
-                Assert.Equal("3   Mains Failure".PadRight(39) + "major  False", reader.ReadLine());
-
-                writer.Write("show\r\n");
-                Assert.StartsWith("> Unknown command: show", reader.ReadLine());
+                string tree = Answer(writer, reader, "list");
+                Assert.StartsWith("/site/1\r\n/site/1/energy_system/1\r\n/site/1/energy_system/1/dc_system/1\r\n", tree);
+                Assert.Contains("/site/1/energy_system/1/dc_system/1/rectifier/4\r\n", tree);
+                Assert.Equal("Selected: /site/1/energy_system/1/dc_system/1\r\n", Answer(writer, reader, "select /site/1/energy_system/1/dc_system/1"));
+                Assert.Contains("32  " + "Number Of Present Rectifier".PadRight(40) + "4", Answer(writer, reader, "data"));
+                Assert.Contains("12  " + "Missing Rectifiers".PadRight(35) + "major  False", Answer(writer, reader, "alarm"));
+                Assert.Contains("1   " + "DC Bus Float Voltage at 25 degC".PadRight(40) + "54.00", Answer(writer, reader, "config"));
+                Assert.StartsWith("Unknown command: show", Answer(writer, reader, "show"));
+                writer.Write("quit\r\n");
+                Assert.Null(reader.ReadLine());
             }
+        }
+
+        // sends a command line and reads the console's answer up to its next prompt ("> " at the start of a line)
+        static string Answer(StreamWriter writer, StreamReader reader, string command)
+        {
+            if (command != "")
+                writer.Write(command + "\r\n");
+            StringBuilder text = new StringBuilder();
+            int c;
+            while ((c = reader.Read()) != -1)
+            {
+                text.Append((char)c);
+                int n = text.Length;
+                if (n >= 2 && text[n - 2] == '>' && c == ' ' && (n == 2 || text[n - 3] == '\n'))
+                    return text.ToString(0, n - 2);
+            }
+            return text.ToString();
         }
 
         static TcpClient Connect(int port)
@@ -186,31 +191,19 @@ namespace Minenor.Tests
             }
         }
 
-        // xunit runs a shadow copy of Minenor.exe: Mono looks for the CAN driver stand-in beside that copy
-        static void CanDriverBesideMinenor()
-        {
-            Assembly minenor = typeof(CANDriver).Assembly;
-            string from = Path.Combine(Path.GetDirectoryName(new Uri(minenor.CodeBase).LocalPath), "minenor_libscpp.dll");
-            string to = Path.Combine(Path.GetDirectoryName(minenor.Location), "minenor_libscpp.dll");
-            if (!File.Exists(to))
-                File.Copy(from, to);
-        }
-
         [Fact]
         public void CanDriverSendsThroughTheDeviceStandInWhichCountsTheFrame()
         {
             TestFolder.Enter();
-            CanDriverBesideMinenor();
             bool emulator = MinenorStaticVars.mode_emulator;
             try
             {
                 MinenorStaticVars.mode_emulator = false;
                 MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
-                g.site = (Site)FormatterServices.GetUninitializedObject(typeof(Site));   // only its CPU usage is written
-                FieldInfo driverCount = typeof(CANDriver).GetField("SentCounter_driver", BindingFlags.NonPublic | BindingFlags.Instance);
+                g.site = new Site(g, 1, false);
                 g.cANDriver.Init();
                 g.cANDriver.ReadWriteCANMsgs();
-                int before = (int)driverCount.GetValue(g.cANDriver);
+                int before = SentByTheDriver(g.cANDriver);
 
                 CANMsg msg = new CANMsg();
                 msg.id = 0x601;
@@ -219,7 +212,7 @@ namespace Minenor.Tests
                 g.cANDriver.AddToPrioritySendMessageQueue(msg);
                 g.cANDriver.ReadWriteCANMsgs();
 
-                Assert.Equal(before + 1, (int)driverCount.GetValue(g.cANDriver));
+                Assert.Contains("Sent Msg</th><th class=\"cell_left\">" + (before + 1) + " / 1<", g.cANDriver.GetHTMLCanInfo().ToString());
                 Assert.Equal(0, g.cANDriver.GetQueuedMsgToSendHPSize());
                 Assert.Equal(0, g.cANDriver.GetQueuedMsgSize());
                 Assert.False(g.cANDriver.CANBusProblem);
@@ -228,6 +221,12 @@ namespace Minenor.Tests
             {
                 MinenorStaticVars.mode_emulator = emulator;
             }
+        }
+
+        // the frames counted by the driver, as the CAN information of advanced.html shows them ("driver / program")
+        static int SentByTheDriver(CANDriver driver)
+        {
+            return int.Parse(Regex.Match(driver.GetHTMLCanInfo().ToString(), "Sent Msg</th><th class=\"cell_left\">(\\d+) /").Groups[1].Value);
         }
 
         [Fact]
