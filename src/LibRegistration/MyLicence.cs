@@ -227,10 +227,12 @@ namespace Minenor.LibRegistration
                 }
 
                 options = "none, invalid key";
+                decodeOptions();
                 return;
             }
 
             options = "none, invalid key";
+            decodeOptions();
         }
 
    }
