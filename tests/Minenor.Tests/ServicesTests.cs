@@ -40,6 +40,14 @@ namespace Minenor.Tests
                 g.myLicense.UpdateLicence();
                 Assert.Equal("battery,asset,plc", g.myLicense.options);
 
+                // a reload with a key that is not valid withdraws the options granted before
+                string emulatorKey = Path.GetFullPath("licenseKey_emulator.xml");
+                File.WriteAllText(emulatorKey, "<licenseKey><MAC_Address/><Options>battery</Options><Signature/></licenseKey>");
+                g.myLicense.UpdateLicence();
+                File.Delete(emulatorKey);
+                Assert.Equal("none, invalid key", g.myLicense.options);
+                Assert.False(g.myLicense.HasOption(SomeEnum.LicOptions.Battery));
+
                 MinenorStaticVars.mode_emulator = false;
                 g.myLicense.UpdateLicence();
                 Assert.Equal("none", g.myLicense.options);
