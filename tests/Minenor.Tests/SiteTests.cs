@@ -15,9 +15,6 @@ namespace Minenor.Tests
 {
 	public class SiteTests
 	{
-		// Site's constructor and saves go through the services and snmp parts (NetworkConfig.ApplyChanges, Time, SNMP traps
-		// and ToString_* , WINCE_API) and MinenorMonitoringGlobals.GetXMLReaderAndGoToXpath (see the site report)
-
 		// the site as the program builds it, with the node of the MCU 101 (4 rectifiers) as the emulator makes it,
 		// after one slow refresh of the site (which creates the DC system) and of the DC system (which finds its MCU)
 		static DC_System SiteWithDcSystem(out MinenorMonitoringGlobals g, out Emulated_MCU0948 mcu)
@@ -77,6 +74,25 @@ namespace Minenor.Tests
 			Assert.Contains(dc.TableEvent, e => e.Name == "Alarm Set : One Rectifier Failure");
 			Assert.Equal(SomeEnum.Status.alarms, g.site.myStatus);
 			Assert.Equal(dc.EA_10_OneRectifierFailure.SeverityType, g.site.myAlarmSeverityType);
+		}
+
+		[Fact]
+		public void SlaveMcuJoinsTheDcSystemOfItsMaster()
+		{
+			MinenorMonitoringGlobals g;
+			Emulated_MCU0948 mcu;
+			DC_System dc = SiteWithDcSystem(out g, out mcu);
+			Emulated_MCU0948 slave = new Emulated_MCU0948(g, new List<EmulatedNode>(), 102);
+			slave.myNode.CO_DC_Mode.EmulValue((uint)MCU_DC_Mode.MCU_Slave);
+			g.cANOpen.AddCanOpenNode(slave.myNode);
+
+			dc.RefreshSlow();
+			g.site.RefreshSlow();
+
+			Assert.Single(g.site.EnergySystem1.dicoDCSystems);                  // no DC system 2 for the slave
+			Assert.Same(slave.myNode, dc.myNodesMCUSlave[0]);
+			Assert.Equal("MCU 4x850W", dc.GetElementDescriptionByID(501).GetIfLicenceIsOk(g.myLicense));   // MCU2 Product Name
+			Assert.Equal(new uint[] { 1, 2, 3, 4, 5, 6, 7, 8 }, new List<uint>(dc.DicoOfRectifiers.Keys).ToArray());
 		}
 
 		[Fact]
