@@ -20,8 +20,8 @@ namespace Minenor
             Reset_SendPostEvents();
         }
 
-        // basical refresh: CANopen refresh requests and the blinking of the status led
-        public void Reset_AskCanOpenRefresh() { Wait_AskCANOpenRefresh = new WaitForTicks(TimeSpan.FromMilliseconds(500)); }
+        // basical refresh: CANopen refresh requests (each node sends at most max_msg_in_10ms requests a call) and the status led
+        public void Reset_AskCanOpenRefresh() { Wait_AskCANOpenRefresh = new WaitForTicks(TimeSpan.FromMilliseconds(10)); }
 
         // removal of the nodes whose heartbeat is lost
         public void Reset_CheckNodes() { Wait_CheckNodes = new WaitForTicks(TimeSpan.FromSeconds(1)); }

@@ -119,17 +119,17 @@ namespace Minenor.Tests
             WaitTicks w = new WaitTicks();
             w.period_SendPostEvents_second = 1;
             w.Reset_SendPostEvents();
-            w.Reset_AskCanOpenRefresh();
-            Assert.False(w.Wait_AskCANOpenRefresh.TimeIsUp);
+            w.Reset_CheckNodes();
+            Assert.False(w.Wait_CheckNodes.TimeIsUp);
             Assert.False(w.Wait_SendPostEvents.TimeIsUp);
 
             Thread.Sleep(600);
-            Assert.True(w.Wait_AskCANOpenRefresh.TimeIsUp);
+            Assert.True(w.Wait_AskCANOpenRefresh.TimeIsUp);     // the basical refresh runs at each turn of the loop
+            Assert.False(w.Wait_CheckNodes.TimeIsUp);
             Assert.False(w.Wait_SendPostEvents.TimeIsUp);
-            w.Reset_AskCanOpenRefresh();
-            Assert.False(w.Wait_AskCANOpenRefresh.TimeIsUp);
 
             Thread.Sleep(500);
+            Assert.True(w.Wait_CheckNodes.TimeIsUp);
             Assert.True(w.Wait_SendPostEvents.TimeIsUp);
         }
 
