@@ -246,8 +246,8 @@ namespace Minenor.LibEquipment
 
         public Dictionary<uint, Rectifier> DicoOfRectifiers = new Dictionary<uint, Rectifier>();
 
-        string customerDescription; 
-        string customerReference; 
+        string customerDescription = ""; 
+        string customerReference = ""; 
 
         #region __ACTIVE ALARMS ______________________________________________________________________________
 

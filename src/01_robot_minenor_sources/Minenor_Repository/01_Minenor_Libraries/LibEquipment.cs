@@ -562,7 +562,7 @@ namespace Minenor.LibEquipment
                                 else
                                 {
                                     ED_PLC_1.value = (float)answer;
-                                    return SomeEnum.GetValueCode.OK.ToString();
+                                    return ObjectToString(answer);
                                 }
                             }
                             else
