@@ -21,7 +21,7 @@ namespace Minenor
         }
 
         // basical refresh: CANopen refresh requests and the blinking of the status led
-        public void Reset_AskCanOpenRefresh() { Wait_AskCANOpenRefresh = new WaitForTicks(TimeSpan.FromMilliseconds(500)); }
+        public void Reset_AskCanOpenRefresh() { Wait_AskCANOpenRefresh = new WaitForTicks(TimeSpan.FromMilliseconds(10)); }
 
         // removal of the nodes whose heartbeat is lost
         public void Reset_CheckNodes() { Wait_CheckNodes = new WaitForTicks(TimeSpan.FromSeconds(1)); }
