@@ -12,8 +12,6 @@ namespace Minenor.LibEquipment
     // whose CAN node ids are in the range given by the system definition of the site ("dc1(1-80)")
     public class DC_System_Cordex : Equipment
     {
-        EnergySystem myParentEnergySystem;
-
         public Dictionary<uint, Rectifier_Alpha> DicoOfRectifiersAlpha = new Dictionary<uint, Rectifier_Alpha>();
         public List<VODEntry> List_VOD_DCSystem = new List<VODEntry>();
 
@@ -23,8 +21,6 @@ namespace Minenor.LibEquipment
 
         // charge current control offset that the rectifiers must have (see Rectifier_Alpha.Check_Ccc_Offset)
         public int Accumulated_Offset_ccc = 0;
-
-        uint LocatedRectifierNodeId = 0;
 
         uint NumberRect_Present = 0;
         uint NumberRect_Fail = 0;
@@ -38,7 +34,6 @@ namespace Minenor.LibEquipment
             : base(_minenorMonitoringGlobals, _myParentEnergySystem, "DC System", "dc_system_cordex", anid, _myParentEnergySystem.myLevel + 1,
                 _myParentEnergySystem.SNMP_relOID + "22." + anid.ToString() + ".", _myParentEnergySystem.GetAbolutePath(), _myParentEnergySystem.GetAboluteXPath(), "dcc")
         {
-            myParentEnergySystem = _myParentEnergySystem;
             first_rect_node_id = first_node_id;
             last_rect_node_id = last_node_id;
             Present = false;
@@ -52,14 +47,13 @@ namespace Minenor.LibEquipment
             return ListForcedRectifierOffId.Contains(id);
         }
 
+        // a Cordex system holds no located rectifier: Locate only logs the event
         public void ClearLocate_Rectifiers()
         {
-            LocatedRectifierNodeId = 0;
         }
 
         public void Locate(uint id)
         {
-            LocatedRectifierNodeId = id;
             AddEvent(new ElementEvent(GetUniqueEventID(), "Locate Rectifier " + id.ToString(), severity_type.none));
         }
 

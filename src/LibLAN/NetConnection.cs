@@ -8,11 +8,8 @@ namespace Minenor.LibLAN
     // the Ethernet connection of the monitoring, as the network interfaces of the machine show it now
     public class NetConnection
     {
-        private MinenorMonitoringGlobals minenorMonitoringGlobals;
-
         public NetConnection(MinenorMonitoringGlobals _minenorMonitoringGlobals)
         {
-            minenorMonitoringGlobals = _minenorMonitoringGlobals;
         }
 
         // the first interface that is up with an IPv4 address, else the first Ethernet interface

@@ -13,7 +13,7 @@ namespace nsoftware.core
 {
     internal class ipn80aw
     {
-        private const int EOF = -1, WORD = 59, NUMBER = 129, STRING = 136;
+        private const int EOF = -1, WORD = 59, NUMBER = 129;
         private const int DEFINITIONS = 1, ASSIGN = 2, BEGIN = 3, END = 4, IMPORTS = 5, FROM = 6, SEMI = 7, OBJECT = 8,
             IDENTIFIER = 9, LBRACE = 10, RBRACE = 11, LPAREN = 12, RPAREN = 13, COMMA = 14, MACRO = 15, SEQUENCE = 16, OF = 17,
             CHOICE = 18, TC = 19, SYNTAX = 20, ACCESS = 22, STATUS = 23, ENTERPRISE = 24, DESCRIPTION = 25, REFERENCE = 26,

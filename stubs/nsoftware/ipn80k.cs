@@ -30,7 +30,7 @@ namespace nsoftware.core
         public int m_type;
         public SnmpCoder m_Coder = new SnmpCoder();
 
-        protected object m_parent, m_forkingControl;
+        protected object m_forkingControl;
         protected j2cs.ipn80j objects = new j2cs.ipn80j();
         protected List<CacheEntry> cache = new List<CacheEntry>();
         protected int version = 2, requestId, boots = 1;
@@ -47,7 +47,6 @@ namespace nsoftware.core
 
         public ipn80k(object parent, object forkingControl)
         {
-            m_parent = parent;
             m_forkingControl = forkingControl ?? this;
             m_forker = new ipn80j(this, m_forkingControl);
         }
