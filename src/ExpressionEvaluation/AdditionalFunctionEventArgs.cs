@@ -2,8 +2,17 @@ using System;
 
 namespace Minenor.ExpressionEvaluation
 {
-    // the arguments of AdditionalFunctionEventHandler; ExpressionEval raises no such event (no function is known)
+    // a function the expression calls that ExpressionEval does not know: the handler sets ReturnValue
     public class AdditionalFunctionEventArgs : EventArgs
     {
+        public string Name;
+        public object[] Parameters;
+        public object ReturnValue = null;
+
+        public AdditionalFunctionEventArgs(string name, object[] parameters)
+        {
+            Name = name;
+            Parameters = parameters;
+        }
     }
 }

@@ -1,19 +1,23 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 namespace Minenor.ExpressionEvaluation
 {
     /// <summary>
     /// Evaluates the PLC expressions of the elements, e.g. "(@(dc1data3) &lt; 47.5) &amp;&amp; @(alarm12)".
-    /// Operands: numbers, True/False, "strings", variables @(name) read from _variables (a function call name(...)
-    /// is refused: no function is known). Operators, lowest priority first: ||, &amp;&amp;,
+    /// Operands: numbers, True/False, "strings", variables @(name) read from _variables, function calls name(a, b)
+    /// (answered by the AdditionalFunction event). Operators, lowest priority first: ||, &amp;&amp;,
     /// == != &lt; &lt;= &gt; &gt;=, + -, * /, unary - and !, parentheses.
     /// Numbers are computed as double; a variable given as the text "True"/"False" or a number text is read as such.
     /// </summary>
     public class ExpressionEval : IExpression
     {
+        private MinenorMonitoringGlobals minenorMonitoringGlobals;
         private string _expression = "";
         public Hashtable _variables = new Hashtable();
+
+        public event AdditionalFunctionEventHandler AdditionalFunction;
 
         // parsing state
         private string text;
@@ -25,6 +29,7 @@ namespace Minenor.ExpressionEvaluation
 
         public ExpressionEval(MinenorMonitoringGlobals _minenorMonitoringGlobals)
         {
+            minenorMonitoringGlobals = _minenorMonitoringGlobals;
         }
 
         public ExpressionEval(string expression, MinenorMonitoringGlobals _minenorMonitoringGlobals)
@@ -196,13 +201,32 @@ namespace Minenor.ExpressionEvaluation
                     pos++;
                 string word = text.Substring(start, pos - start);
                 if (Accept("("))
-                    throw new ArgumentException("Unknown function " + word + "() in expression: " + text);
+                    return CallFunction(word);
                 bool b;
                 if (bool.TryParse(word, out b))
                     return b;
                 throw new FormatException("Unknown word '" + word + "' in expression: " + text);
             }
             throw new FormatException("Unexpected '" + c + "' in expression: " + text);
+        }
+
+        private object CallFunction(string name)
+        {
+            List<object> parameters = new List<object>();
+            if (!Accept(")"))
+            {
+                do
+                {
+                    parameters.Add(ParseOr());
+                } while (Accept(","));
+                Expect(")");
+            }
+            AdditionalFunctionEventArgs args = new AdditionalFunctionEventArgs(name, parameters.ToArray());
+            if (AdditionalFunction != null)
+                AdditionalFunction(this, args);
+            if (args.ReturnValue == null)
+                throw new ArgumentException("Unknown function " + name + "() in expression: " + text);
+            return ReadValue(args.ReturnValue);
         }
 
         private void SkipSpaces()
