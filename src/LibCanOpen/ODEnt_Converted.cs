@@ -5,7 +5,6 @@ namespace Minenor.LibCanOpen
     // entry whose value is its raw value through a converter (SomeDelegates)
     public class ODEnt_Converted<T> : ODEnt
     {
-        private T _value;
         protected ODConverter<T> conv;
 
         public ODEnt_Converted(CanOpenNode node, int index, int subIndex, int length, int refreshTimeMs, ODConverter<T> _conv)
@@ -17,24 +16,17 @@ namespace Minenor.LibCanOpen
         // a value set by the program (configuration, command) is written to the node by SDO download
         public T value
         {
-            get { return _value; }
+            get { return conv.GetDelegate(COEnt_value); }
             set
             {
-                _value = value;
                 COEnt_value = conv.SetDelegate(value);
                 WriteRaw(COEnt_value);
             }
         }
 
-        protected override void RawToValue()
-        {
-            _value = conv.GetDelegate(COEnt_value);
-        }
-
         // value an emulated node answers with
         public void EmulValue(T v)
         {
-            _value = v;
             COEnt_value = conv.SetDelegate(v);
             valid = true;
         }

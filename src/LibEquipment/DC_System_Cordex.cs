@@ -167,7 +167,10 @@ namespace Minenor.LibEquipment
 
         public override void RefreshSlow()
         {
-            // the rectifiers whose node is gone are marked by their own refresh
+            // the rectifiers whose node is gone are marked by their own refresh, those out of the node range here
+            foreach (Rectifier_Alpha rect in DicoOfRectifiersAlpha.Values)
+                if (rect.id < first_rect_node_id || rect.id > last_rect_node_id)
+                    rect.MustBeRemoved = true;
             CheckSubEquipmentToRemove();
 
             List<Node_Rectifier_Alpha> aListOfNodes = new List<Node_Rectifier_Alpha>();

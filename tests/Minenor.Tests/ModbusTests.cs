@@ -67,6 +67,11 @@ namespace Minenor.Tests
 					Assert.Equal(Get(g, path + "11"), (((registers[2] << 8) | registers[3]) / 10.0).ToString("F1", MinenorStaticVars.theNumberFormat));
 					Assert.Equal(Get(g, path + "12"), (((registers[4] << 8) | registers[5]) / 100.0).ToString("F2", MinenorStaticVars.theNumberFormat));
 
+					// input register 61: the battery current x10, negative in two's complement
+					mcu.myNode.CO_Ibat.EmulValue(-44.1f);
+					dc.RefreshSlow();
+					Assert.Equal(new byte[] { 4, 2, 0xFE, 0x47 }, Exchange(stream, 4, 0, 60, 0, 1));   // 65095 = -441
+
 					// coil 10 runs the control 11 "Open The LVD"; coil 3 the control 4 "Start Boost Mode", refused without the Battery option
 					mcu.myNode.CO_StartBoost.WriteSuccess = true;   // a write to the MCU would reset it
 					Assert.Equal(new byte[] { 5, 0, 10, 0xFF, 0 }, Exchange(stream, 5, 0, 10, 0xFF, 0));

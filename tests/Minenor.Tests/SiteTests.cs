@@ -125,6 +125,22 @@ namespace Minenor.Tests
 			Assert.False(definition.LoadFromString("dc1(1-10);dc1(11-20)", devices));
 			Assert.False(definition.LoadFromString("rect1(1-10)", devices));
 			Assert.Equal("dc1(1-40);dc2(41-80)", definition.GetConfig());          // a refused value keeps the definition
+
+			// through the site configuration 93: a narrowed node range lets go of the rectifiers outside it
+			MinenorMonitoringGlobals g = new MinenorMonitoringGlobals();
+			g.authenticator.Init();
+			g.site = new Site(g, 1, false);
+			for (uint id = 1; id <= 4; id++)
+				g.cANOpen.AddCanOpenNode(new Node_Rectifier_Alpha(g, id));
+			foreach (string config in new[] { "dc1(1-4)", "dc1(1-2);dc2(3-4)" })
+			{
+				Assert.Equal(SomeEnum.SetValueCode.OK, g.site.SetValue("/site/1/config_table/config/93", config, 0));
+				g.site.RefreshSlow();
+				foreach (DC_System_Cordex cordex in g.site.EnergySystem1.dicoDCSystemsCordex.Values)
+					cordex.RefreshSlow();
+			}
+			Assert.Equal(2, g.site.EnergySystem1.dicoDCSystemsCordex[1].DicoOfRectifiersAlpha.Count);
+			Assert.Equal(2, g.site.EnergySystem1.dicoDCSystemsCordex[2].DicoOfRectifiersAlpha.Count);
 		}
 
 		[Fact]

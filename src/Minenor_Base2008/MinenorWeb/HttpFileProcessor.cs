@@ -754,7 +754,7 @@ namespace Minenor.LibWeb
                         }                                               
                         else             
                         {                                                     
-                            path = @"user\upload\";                                       
+                            path = @"user\upload";                                       
                         }
                         if( !System.IO.Directory.Exists( path ) )
                             System.IO.Directory.CreateDirectory( path );

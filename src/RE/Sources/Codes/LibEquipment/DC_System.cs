@@ -123,17 +123,17 @@ namespace Minenor.LibEquipment
             aDataStore.InputRegisters[51] = (ushort)(the_output.power_load / (float)100);
             aDataStore.InputRegisters[52] = (ushort)(the_output.current_load * (float)10);
 
-            aDataStore.InputRegisters[61] = (ushort)(the_battery.current * (float)10);
-            aDataStore.InputRegisters[62] = (ushort)(the_battery.power / (float)100);
+            aDataStore.InputRegisters[61] = (ushort)(short)(the_battery.current * (float)10);
+            aDataStore.InputRegisters[62] = (ushort)(short)(the_battery.power / (float)100);
 
-            aDataStore.InputRegisters[71] = (ushort)(the_battery.temperature * (float)10);
+            aDataStore.InputRegisters[71] = (ushort)(short)(the_battery.temperature * (float)10);
             aDataStore.InputRegisters[72] = (ushort)myBatteryTestState;
 
             aDataStore.InputRegisters[73] = (ushort)(LastBatTest_Discharged_Capacity * (float)100);
             aDataStore.InputRegisters[74] = (ushort)LastBatTest_Discharged_Capacity_Ah;
             aDataStore.InputRegisters[75] = (ushort)(LastBatTest_FinalVoltage * (float)10);
 
-            aDataStore.InputRegisters[151] = (ushort)(Temperature_Ambient * (float)10);
+            aDataStore.InputRegisters[151] = (ushort)(short)(Temperature_Ambient * (float)10);
 
             aDataStore.InputRegisters[161] = (ushort)(VSense_1 * (float)10);
             aDataStore.InputRegisters[162] = (ushort)(VSense_2 * (float)10);

@@ -1,4 +1,4 @@
-// The part of the Prototype library that functions.js uses: $() and Ajax.Request / Ajax.Updater.
+// Stand-in for the Prototype JavaScript library (outside code): the part that functions.js uses, $() and Ajax.Request / Ajax.Updater.
 function $(id) { return document.getElementById(id); }
 
 var Ajax = {

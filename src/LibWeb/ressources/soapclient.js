@@ -1,1 +1,0 @@
-// soapclient.js: no generated page calls a SOAP client function. The SOAP service is described by <service>.asmx (WSDL on GET).
