@@ -752,7 +752,7 @@ namespace Minenor.LibCanOpen
                                         LSS_ActualDevice.last_found_serial = dicho_serial_min;
                                         LSS_ActualDevice.last_found_rev = dicho_revision_number_min;
                                         dev.really_configured = true;
-                                        lls_State = LLS_State.LSS_SettingNewNodeToOperational;
+                                        lls_State = LLS_State.LSS_ConfiguringNodeIDSuccess;
                                         ACK_BOOT_UP_MESSAGE = 1;
                                     }
                                     else
