@@ -608,7 +608,7 @@ namespace Minenor.LibEquipment
             new ElementConfig
                 (TableConfig, 61, "SNMP Activated", "SNMP", "", Unit.None,
                     () => { return minenorMonitoringGlobals.snmp.Active.ToString(); },
-                    (value) => { bool tmpValueBool = false; SomeFunctions.TryParseAndWriteBoolean(value, ref tmpValueBool); minenorMonitoringGlobals.snmp.Active = tmpValueBool; return (SetValueCode.OK); },
+                    (value) => { bool tmpValueBool = false; if (!SomeFunctions.TryParseAndWriteBoolean(value, ref tmpValueBool)) return (SetValueCode.BAD_ARGUMENT); minenorMonitoringGlobals.snmp.Active = tmpValueBool; return (SetValueCode.OK); },
                 SomeEnum.EC_Type.boolean,
                 "This is a True/False parameter used to activate or deactivate the SNMP agent.",
                     SomeFunctions.TrueFalseRange(true));
@@ -1135,6 +1135,9 @@ namespace Minenor.LibEquipment
                                 pathFinal = path;
                             }
 
+                            if (Path.GetFileName(value) != value)
+                                return SetValueCode.COMMAND_ERROR;
+
                             if (File.Exists(pathFinal + "\\" + value))
                             {
                                 File.Delete(pathFinal + "\\" + value);
@@ -1173,6 +1176,9 @@ namespace Minenor.LibEquipment
                             filenameSource = parsedArgs[0];
                             pathDest = parsedArgs[1].Replace("-", "\\");
                             filenameDest = parsedArgs[2];
+
+                            if (Path.GetFileName(filenameSource) != filenameSource || Path.GetFileName(filenameDest) != filenameDest || pathDest.Contains(".."))
+                                return (SetValueCode.BAD_ARGUMENT);
 
 
                             
