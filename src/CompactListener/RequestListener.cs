@@ -77,6 +77,15 @@ namespace Minenor.LibWeb.CompactListener
 			try
 			{
 				Dispatch(theListener.EndAcceptSocket(ar));
+			}
+			catch(Exception ex)
+			{
+				if(!listening || theListener != listener)
+					return;
+				debug.AddToList_Exceptions(ex);
+			}
+			try
+			{
 				theListener.BeginAcceptSocket(new AsyncCallback(Accepted), theListener);
 			}
 			catch(Exception ex)
