@@ -8,7 +8,7 @@ namespace Minenor.LibEquipment
     {
         public void MCUSlaveRemoveUnusedDataTable()
         {
-            var numDefaultElement = (4 + myNodesMCUSlave.Count) * 100;
+            var numDefaultElement = (5 + myNodesMCUSlave.Count) * 100;
             var tempRemovePositionIndex = new List<int>();
 
             for (var i = 0; i < TableData.Count; i++)
@@ -27,7 +27,7 @@ namespace Minenor.LibEquipment
 
         public void MCUSlaveRemoveUnusedDescriptionTable()
         {
-            var numDefaultElement = (4 + myNodesMCUSlave.Count) * 100;
+            var numDefaultElement = (5 + myNodesMCUSlave.Count) * 100;
             var tempRemovePositionIndex = new List<int>();
 
             for (var i = 0; i < TableDescription.Count; i++)
@@ -46,7 +46,7 @@ namespace Minenor.LibEquipment
 
         public void MCUSlaveRemoveUnusedConfigTable()
         {
-            var numDefaultElement = (13 + myNodesMCUSlave.Count) * 100;
+            var numDefaultElement = (15 + myNodesMCUSlave.Count) * 100;
             var tempRemovePositionIndex = new List<int>();
 
             for (var i = 0; i < TableConfig.Count; i++)
