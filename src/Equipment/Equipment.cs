@@ -89,7 +89,7 @@ namespace Minenor.LibEquipment
                     }
                 }
             }
-            return theEDRToReturn.GetArray_DateTimeDays();
+            return theEDRToReturn == null ? null : theEDRToReturn.GetArray_DateTimeDays();
         }
 
         public DateTime[] GetCompleteDateTimeArrayHour()
@@ -113,7 +113,7 @@ namespace Minenor.LibEquipment
                     }
                 }
             }
-            return theEDRToReturn.GetArray_DateTimeHours();
+            return theEDRToReturn == null ? null : theEDRToReturn.GetArray_DateTimeHours();
         }
 
         public DateTime[] GetCompleteDateTimeArrayMinute()
@@ -136,7 +136,7 @@ namespace Minenor.LibEquipment
                     }
                 }
             }
-            return theEDRToReturn.GetArray_DateTimeMinutes();
+            return theEDRToReturn == null ? null : theEDRToReturn.GetArray_DateTimeMinutes();
         }
 
         public StringBuilder GetCSVFile(string period, string type)
@@ -312,11 +312,11 @@ namespace Minenor.LibEquipment
                 }
                 TheStreamReader.Close();
 
-                if (lastread != null && lastread != "" && lastread.IndexOf("Z;") != -1)
+                if (lastread != null && lastread != "" && lastread != LastHeader && lastread.IndexOf(';') != -1)
                 {
                     try
                     {
-                        lastdatetimeofarecord = DateTime.Parse(lastread.Substring(0, lastread.IndexOf('Z')));
+                        lastdatetimeofarecord = DateTime.Parse(lastread.Substring(0, lastread.IndexOf(';')));
                     }
                     catch (Exception ex)
                     {
@@ -452,7 +452,7 @@ namespace Minenor.LibEquipment
 
                         for (int i = 0; i < DataArray.Count; i++)
                         {
-                            theLinetoSave.Append(";" + DataArray[i][j].ToString("F2", MinenorStaticVars.theNumberFormat));
+                            theLinetoSave.Append(";" + DataArray[i][j + DataArray[i].Length - MinimumSize].ToString("F2", MinenorStaticVars.theNumberFormat));
                         }
                         numberOfLines++;
                         TheStreamWriter.WriteLine(theLinetoSave);
