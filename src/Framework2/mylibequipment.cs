@@ -980,6 +980,11 @@ namespace Minenor.LibEquipment
                     if (afterpath.StartsWith("/data_record_table"))
                     {
 
+                        if (afterpath.Length < "/data_record_table/".Length)
+                        {
+                            return null;
+                        }
+
                         string str_beforeslash = afterpath.Substring("/data_record_table/".Length);
                        
                         if (str_beforeslash.IndexOf('/')!=-1)
