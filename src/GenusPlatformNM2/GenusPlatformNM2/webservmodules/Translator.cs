@@ -52,6 +52,10 @@ namespace Minenor.LibWeb.SoapModule
                 {
                     newArray = new int[AnArray.Length];
                 }
+                else if (paramType.ToLower() == "float")
+                {
+                    newArray = new float[AnArray.Length];
+                }
                 else
                 {
                     newArray = AnArray;
@@ -85,11 +89,11 @@ namespace Minenor.LibWeb.SoapModule
             }
             else if (paramType.ToLower() == "float")
             {
-                retVal = float.Parse(aValue);
+                retVal = float.Parse(aValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (paramType.ToLower() == "double")
             {
-                retVal = double.Parse(aValue);
+                retVal = double.Parse(aValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             return retVal;
         }
