@@ -340,7 +340,10 @@ namespace Minenor.LibCanOpen
         public Boolean SetRequiredNodeIdsFromString(String astring)
         {
             if (astring == "")
+            {
+                RequiredNodeId = new List<UInt32>();
                 return true;
+            }
 
             String[] splitarray = astring.Split(',');
             List<UInt32> list_temp = new List<UInt32>();
@@ -752,7 +755,7 @@ namespace Minenor.LibCanOpen
                     return false;
                 }
             }
-            if ((data != null) && (length < 4))
+            if ((data != null) && (length <= 4))
             {
                 CANMsg msgtosend = new CANMsg();
                 msgtosend.id = ID + 0x600;
@@ -1236,8 +1239,12 @@ namespace Minenor.LibCanOpen
 
         public void ManageNodes()
         {
-            uint[] tempcopy = new uint[DicoCanOpenNode.Count];
-            DicoCanOpenNode.Keys.CopyTo(tempcopy, 0);
+            uint[] tempcopy;
+            lock (DicoCanOpenNode)
+            {
+                tempcopy = new uint[DicoCanOpenNode.Count];
+                DicoCanOpenNode.Keys.CopyTo(tempcopy, 0);
+            }
             for (int i = 0; i < tempcopy.Length; i++)
             {
                 uint key = tempcopy[i];
