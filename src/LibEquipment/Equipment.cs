@@ -80,7 +80,7 @@ namespace Minenor.LibEquipment
                 if (GetEquipmentOrder(equ1) < GetEquipmentOrder(equ2))
                     return -1;
                 else if (GetEquipmentOrder(equ1) == GetEquipmentOrder(equ2))
-                    return 0;
+                    return equ1.id < equ2.id ? -1 : (equ1.id == equ2.id ? 0 : 1);
                 else
                     return 1;
             }
