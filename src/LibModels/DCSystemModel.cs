@@ -270,7 +270,7 @@ namespace Minenor.LibModels
                    ConfigTempCompensation.Std_125V, ConfigTempCompensation.Std_125V_MIN, ConfigTempCompensation.Std_125V_MAX,
                    ConfigBattery.conf_std(1000, 100, 3, 1, 250), ConfigBattery.conf_std_min, ConfigBattery.conf_std_max,
                    new ConfigTestBat(0, 0, 46 * coeff54to125, 1000, 2, 10, 1440), new ConfigTestBat(0, 0, 30 * coeff54to125, 3, 2, 1, 0), new ConfigTestBat(3000, 100, 60 * coeff54to125, 100, 90, 5000, 5000),
-                   new ConfigBoost(false, 92, 56.4f * coeff54to125, 4, 120, 20), new ConfigBoost(false, 86, 50 * coeff54to125, 0, 10, 0), new ConfigBoost(false, 100, 58 * coeff54to125, 100, 240, 240)));
+                   new ConfigBoost(false, 46 * coeff54to125, 56.4f * coeff54to125, 4, 120, 20), new ConfigBoost(false, 43 * coeff54to125, 50 * coeff54to125, 0, 10, 0), new ConfigBoost(false, 50 * coeff54to125, 58 * coeff54to125, 100, 240, 240)));
 
             }
         }
