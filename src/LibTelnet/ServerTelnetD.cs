@@ -21,7 +21,7 @@ namespace Minenor.LibTelnet
             TcpListener listener = null;
             try
             {
-                listener = new TcpListener(IPAddress.Any, port);
+                listener = new TcpListener(IPAddress.Loopback, port);
                 listener.Start();
                 while (true)
                 {
