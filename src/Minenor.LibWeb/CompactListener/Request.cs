@@ -167,6 +167,17 @@ namespace Minenor.LibWeb.CompactListener
 
 			if(uriString.Length>0)
 			{
+				//Find the first "?"
+				string [] parts=uriString.Split('?');
+				url_parameters="";
+				//Check if there are any parameters
+				if(parts.Length>1 && parts.Length==2)
+				{
+					url_parameters=parts[1];
+				}
+				uriString=parts[0];
+				url_absolutePath_noparam=parts[0];
+
 				if(uriString.IndexOf(".")<1 && uriString.EndsWith("/")==false)
 				{
 					// There are no dots in the whole string and there are no slashes
@@ -179,15 +190,7 @@ namespace Minenor.LibWeb.CompactListener
 					{
 						//This is the actual request
 
-						//Find the first "?"
-						string [] parts=uriString.Split('?');
-						url_parameters="";
-						//Check if there are any parameters
-						if(parts.Length>1 && parts.Length==2)
-						{
-							url_parameters=parts[1];
-						}
-						uriString=parts[0];
+						//The parameters have already been split off above
 
 						url_absolutePath_noparam=parts[0];						
 						
