@@ -154,7 +154,7 @@ namespace Minenor.LibEquipment {
 										int Iid = Int32.Parse(id);
 										ElementData ed = GetElementDataByID(Iid);
 										if (ed != null && ed.theElementDataRecord != null) {
-											ed.theElementDataRecord.LoadFromXML(xmlReader.ReadSubtree());
+											ed.theElementDataRecord.LoadFromXML(dataRecordTableReaderSubtree.ReadSubtree());
 										}
 									}
 								}
