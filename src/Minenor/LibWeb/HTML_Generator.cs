@@ -162,6 +162,12 @@ namespace Minenor.LibWeb
 			return result;
 		}
 		
+		private static string EncodeHtml(string s)
+		{
+			if (s==null) return "";
+			return s.Replace("&","&amp;").Replace("<","&lt;").Replace(">","&gt;").Replace("\"","&quot;").Replace("'","&#39;");
+		}
+		
         public StringBuilder GetTableDescriptionManual(System.Collections.Generic.List<ElementDescription> tableDescription,string group,string PathToAdd,string language)
         {
             StringBuilder html = new StringBuilder("");
@@ -396,7 +402,7 @@ namespace Minenor.LibWeb
                         {
                             html.Append("<form action=\"SetValueAndRefresh.cgi\" method=\"post\" enctype=\"text/plain\"><div>");
                             html.Append("<input type=\"hidden\" name=\"path\" value=\""+PathToAdd+"/config_table/config/"+tableConfiguration[i].id.ToString()+"\"/>");
-                            html.Append("<input type=\"text\" name=\"value\" size=\"15\" value=\""+tableConfiguration[i].get()+"\"/>");
+                            html.Append("<input type=\"text\" name=\"value\" size=\"15\" value=\""+EncodeHtml(tableConfiguration[i].get())+"\"/>");
                             html.Append("<input type=\"submit\" value=\""+modifyString+"\"/>");
                             html.Append("</div></form>");
                         }
@@ -579,7 +585,7 @@ namespace Minenor.LibWeb
 			path=minenorMonitoringGlobals.site.GetRelPath();
 			if (!path.StartsWith(minenorMonitoringGlobals.site.GetRelPath()))
 			{
-				html.Append("error, can't find "+path);
+				html.Append("error, can't find "+EncodeHtml(path));
 			}
 			else
 			{
@@ -603,7 +609,7 @@ namespace Minenor.LibWeb
 			path=minenorMonitoringGlobals.site.GetRelPath();
 			if (!path.StartsWith(minenorMonitoringGlobals.site.GetRelPath()))
 			{
-				html.Append("error, can't find "+path);
+				html.Append("error, can't find "+EncodeHtml(path));
 				html.Append("<br/><br/><br/>");
 				return;
 			}
@@ -661,7 +667,7 @@ namespace Minenor.LibWeb
 
 			html.Append("<div id=\"header2\">");
 			html.Append("<div id=\"header_middle2\">");
-			html.Append("<a href=\"index.html\">"+Minenor.Languages.CStr.Translate("Main Page",lang)+"</a> | <a href=\"index2.html\">"+Minenor.Languages.CStr.Translate("Main Page Without JavaScript",lang)+"</a> | <a href=\"index2.html?file=summary.html\">"+Minenor.Languages.CStr.Translate("Summary",lang)+"</a>| <a href=\"index2.html?path="+path+"\">"+Minenor.Languages.CStr.Translate("Normal Mode",lang)+"</a> | <a href=\"index2.html?path="+path+"&amp;config=true\">Edit Mode</a> | <a href=\"site.xml\">site.xml</a> | <a href=\"configuration.xml\">configuration.xml</a> | <a href=\"Minenor.mib\">SNMP MIB</a> | <a href=\"index2.html?file=advanced.html\">"+Minenor.Languages.CStr.Translate("Advanced",lang)+"</a>");
+			html.Append("<a href=\"index.html\">"+Minenor.Languages.CStr.Translate("Main Page",lang)+"</a> | <a href=\"index2.html\">"+Minenor.Languages.CStr.Translate("Main Page Without JavaScript",lang)+"</a> | <a href=\"index2.html?file=summary.html\">"+Minenor.Languages.CStr.Translate("Summary",lang)+"</a>| <a href=\"index2.html?path="+EncodeHtml(path)+"\">"+Minenor.Languages.CStr.Translate("Normal Mode",lang)+"</a> | <a href=\"index2.html?path="+EncodeHtml(path)+"&amp;config=true\">Edit Mode</a> | <a href=\"site.xml\">site.xml</a> | <a href=\"configuration.xml\">configuration.xml</a> | <a href=\"Minenor.mib\">SNMP MIB</a> | <a href=\"index2.html?file=advanced.html\">"+Minenor.Languages.CStr.Translate("Advanced",lang)+"</a>");
 			html.Append("</div>");
 			html.Append("</div>");
 			html.Append("<div id=\"lefttree\">");
