@@ -526,6 +526,7 @@ namespace Minenor.LibEmulation
                 else if (state > 120)
                 {
                     state = 0;
+                    if (Monitoring1 != null) Monitoring1.AC_FAILURE = false;
                     UpdateDCLOAD1(67);
                 }
 
