@@ -34,7 +34,6 @@ namespace Minenor.LibWeb
 			catch(Exception Ex)
 			{
 				minenorMonitoringGlobals.debug.AddToList_Exceptions(Ex);
-				Activate();
 			}
 
 		}
