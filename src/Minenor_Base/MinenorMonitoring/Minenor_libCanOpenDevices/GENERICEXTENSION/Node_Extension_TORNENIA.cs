@@ -1193,6 +1193,7 @@ namespace Minenor.LibCanOpen
                     }
                     catch (Exception)
                     {
+                        continue;
                     }
                     if (uidnumber == OD_UID1.value)
                     {
@@ -1216,6 +1217,7 @@ namespace Minenor.LibCanOpen
                     }
                     catch (Exception)
                     {
+                        continue;
                     }
                     if (uidnumber == OD_UID1.value)
                     {
