@@ -742,7 +742,7 @@ namespace Minenor.LibWeb
                                 filename = thehead.Substring( pos + "filename=\"".Length, pos2 - pos - "filename=\"".Length );
                         }
                         // remove the path in filename
-                        int pos3 = filename.LastIndexOf( "\\" );
+                        int pos3 = filename.LastIndexOfAny( new char[] { '\\', '/' } );
                         if ( pos3 != -1 )
                             filename = filename.Substring( pos3 + 1 );
 
