@@ -604,7 +604,10 @@ namespace Minenor
                 //restart the thread
                 minenorMonitoringGlobals.debug.AddToList_Exceptions("Modbus Slave - Restarting Thread/tcplister");
                 minenorMonitoringGlobals.debug.AddToList_Exceptions(e);
-                ModbusLoop_Slave();
+                Thread.Sleep(1000);
+                Thread threadSlaveModbus = new Thread(new ThreadStart(ModbusLoop_Slave));
+                threadSlaveModbus.Priority = ThreadPriority.BelowNormal;
+                threadSlaveModbus.Start();
 
             }
         }
@@ -690,11 +693,11 @@ namespace Minenor
 			thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoNodeMCU.Add((uint)101, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Monitoring1.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)101, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Monitoring1.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoNodeRectifiers.Add((uint)1, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_1.myNode);
-            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)1, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_4.myNode);
+            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)1, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_1.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoNodeRectifiers.Add((uint)2, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_2.myNode);
-            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)2, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_4.myNode);
+            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)2, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_2.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoNodeRectifiers.Add((uint)3, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_3.myNode);
-            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)3, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_4.myNode);
+            thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)3, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_3.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoNodeRectifiers.Add((uint)4, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_4.myNode);
             thecompassMonitoring.minenorMonitoringGlobals.cANOpen.DicoCanOpenNode.Add((uint)4, thecompassMonitoring.minenorMonitoringGlobals.emulationOfNodes.Rect850W_4.myNode);
 
