@@ -130,6 +130,7 @@ namespace Minenor.LibCanOpen
                 if (myEquipmentLink.GetBoolFromEval(ref eval_Relay6Energized)) gpo += 0x20;
                 if (myEquipmentLink.GetBoolFromEval(ref eval_Relay7Energized)) gpo += 0x40;
                 if (myEquipmentLink.GetBoolFromEval(ref eval_Relay8Energized)) gpo += 0x80;
+                gpo |= dc_alarm_relay;
                 myEquipmentLink.CheckAndUpdateIfNecessary(gpo, OD_gpo);
             }
             catch (Exception) { }
