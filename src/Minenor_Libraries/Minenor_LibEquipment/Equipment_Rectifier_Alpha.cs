@@ -545,7 +545,7 @@ namespace Minenor.LibEquipment
             {
                 byte[] data = new byte[8];
                 data[0] = 0x01;
-                data[1] = (byte)(Offset_adjustement * 100);
+                data[1] = (byte)(int)(Offset_adjustement * 100);
                 minenorMonitoringGlobals.cANOpen.RPDO_Send(myCANRectifier.myNodeId, 2, data);
             }
         }
