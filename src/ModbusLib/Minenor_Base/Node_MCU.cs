@@ -447,7 +447,7 @@ namespace Minenor.LibCanOpen
 			this.CO_Config_MinimalNumberOfRectifiers = new ODEnt_UInt(this, 0x2027, 1, 1, 20000, SomeDelegates.OD_UIntDelegate_Nothing);
 			this.CO_Config_AmbTemp_Low = new ODEnt_Float(this, 0x2027, 2, 2, 20000, SomeDelegates.FloatFromSINT16_DivBy10);
 			this.CO_Config_AmbTemp_High = new ODEnt_Float(this, 0x2027, 3, 2, 20000, SomeDelegates.FloatFromSINT16_DivBy10);
-			this.CO_Config_AmbTemp_Hysteresis = new ODEnt_Float(this, 0x2027, 3, 2, 20000, SomeDelegates.FloatFromSINT16_DivBy10);
+			this.CO_Config_AmbTemp_Hysteresis = new ODEnt_Float(this, 0x2027, 4, 2, 20000, SomeDelegates.FloatFromSINT16_DivBy10);
 
 			//OD 0x2030
 			this.CO_AlarmStateVector = new ODEnt_UInt(this, 0x2030, 1, 4, 10000, SomeDelegates.OD_UIntDelegate_Nothing);
@@ -770,6 +770,8 @@ namespace Minenor.LibCanOpen
 				if (num == 4) return CO_Rect_Iout_4.value;
 				if (num == 5) return CO_Rect_Iout_5.value;
 				if (num == 6) return CO_Rect_Iout_6.value;
+				if (num == 7) return CO_Rect_Iout_7.value;
+				if (num == 8) return CO_Rect_Iout_8.value;
 				return 0;
 			}
 			catch
