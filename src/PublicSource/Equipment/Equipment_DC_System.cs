@@ -452,7 +452,7 @@ namespace Minenor.LibEquipment
                 theRectifierModel = RectifierModel2.CAR1848TN;
                 SysModel = DCSystemModel.DCSystem6x1800W;
             }
-            else if (MCUMasterType(DaltaliaProducts.MCU_1X6.Software12NC) || MCUMasterType(DaltaliaProducts.MCU_1x6M3.Software12NC))
+            else if (MCUMasterType(DaltaliaProducts.MCU_1X6.Software12NC))
             {
                 if (myNodeMCUMaster.CFG_Value == 1)
                 {
