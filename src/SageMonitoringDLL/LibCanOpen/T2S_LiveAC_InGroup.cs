@@ -168,140 +168,141 @@ namespace Minenor.LibCanOpen
         public void AddToDataTable(List<ElementData> TableData, int start_id)
         {
             int tmp_id = start_id;
+            string phaseInfo = "Phase " + (index - 0x2200) + " Info";
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Load Ratio - Available Power(W)", "Phase 1 Info", "",
+                            ++tmp_id, "Load Ratio - Available Power(W)", phaseInfo, "",
                             SomeEnum.Unit.percent, () => { return OD_Phase1_bRatioAvailableW.value.ToString(); },
                             () => { return OD_Phase1_bRatioAvailableW.value; },
                             false, "Ratio Between output load and available power in watts", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Load Ratio - Available Power(VA)", "Phase 1 Info", "",
+                            ++tmp_id, "Load Ratio - Available Power(VA)", phaseInfo, "",
                             SomeEnum.Unit.percent, () => { return OD_Phase1_bRatioAvailableVA.value.ToString(); },
                             () => { return OD_Phase1_bRatioAvailableVA.value; },
                             false, "Ratio Between output load and available power in VA", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Load Ratio - Installed Power(W)", "Phase 1 Info", "",
+                            ++tmp_id, "Load Ratio - Installed Power(W)", phaseInfo, "",
                             SomeEnum.Unit.percent, () => { return OD_Phase1_bRatioInstalledW.value.ToString(); },
                             () => { return OD_Phase1_bRatioInstalledW.value; },
                             false, "Ratio Between output load and installed power in W", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Load Ratio - Installed Power(VA)", "Phase 1 Info", "",
+                            ++tmp_id, "Load Ratio - Installed Power(VA)", phaseInfo, "",
                             SomeEnum.Unit.percent, () => { return OD_Phase1_bRatioInstalledVA.value.ToString(); },
                             () => { return OD_Phase1_bRatioInstalledVA.value; },
                             false, "Ratio Between output load and installed power in VA", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Output Voltage", "Phase 1 Info", "",
+                            ++tmp_id, "Output Voltage", phaseInfo, "",
                             SomeEnum.Unit.Volt, () => { return OD_Phase1_wVout.value.ToString(); },
                             () => { return OD_Phase1_wVout.value; },
                              false, "Output Voltage", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Output Current", "Phase 1 Info", "",
+                            ++tmp_id, "Output Current", phaseInfo, "",
                             SomeEnum.Unit.Volt, () => { return OD_Phase1_wIout.value.ToString(); },
                             () => { return OD_Phase1_wIout.value; },
                              false, "Output Voltage", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Modules Configured", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Modules Configured", phaseInfo, "",
                             SomeEnum.Unit.None, () => { return OD_Phase1_bNbOndCfg.value.ToString(); },
                             () => { return OD_Phase1_bNbOndCfg.value; },
                              false, "Number of modules configured in the phase", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Amount of redundancy configured", "Phase 1 Info", "",
+                            ++tmp_id, "Amount of redundancy configured", phaseInfo, "",
                             SomeEnum.Unit.None, () => { return OD_Phase1_bRedundancy.value.ToString(); },
                             () => { return OD_Phase1_bRedundancy.value; },
                              false, "Amount Of Redundancy Configured in the phase", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Output Frequency", "Phase 1 Info", "",
+                            ++tmp_id, "AC Output Frequency", phaseInfo, "",
                             SomeEnum.Unit.hertz, () => { return OD_Phase1_wACOutFreq.value.ToString(); },
                             () => { return OD_Phase1_wACOutFreq.value; },
                              false, "AC Output Frequency", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "DC Input Power", "Phase 1 Info", "",
+                            ++tmp_id, "DC Input Power", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IPinDC.value.ToString(); },
                             () => { return OD_Phase1_IPinDC.value; },
                              false, "DC Input Power", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Power (W)", "Phase 1 Info", "",
+                            ++tmp_id, "AC Input Power (W)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IPinACW.value.ToString(); },
                             () => { return OD_Phase1_IPinACW.value; },
                              false, "AC Input Power (W)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Power (VA)", "Phase 1 Info", "",
+                            ++tmp_id, "AC Input Power (VA)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IPinACVA.value.ToString(); },
                             () => { return OD_Phase1_IPinACVA.value; },
                              false, "AC Input Power (VA)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Output Power (VA)", "Phase 1 Info", "",
+                            ++tmp_id, "Output Power (VA)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_ICurrentPowerInVA.value.ToString(); },
                             () => { return OD_Phase1_ICurrentPowerInVA.value; },
                              false, "Output Power Value (VA)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Output Power (W)", "Phase 1 Info", "",
+                            ++tmp_id, "Output Power (W)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_ICurrentPowerInW.value.ToString(); },
                             () => { return OD_Phase1_ICurrentPowerInW.value; },
                              false, "Output Power Value (W)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Installed Power (W)", "Phase 1 Info", "",
+                            ++tmp_id, "Installed Power (W)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IInstalledPowerInW.value.ToString(); },
                             () => { return OD_Phase1_IInstalledPowerInW.value; },
                              false, "Installed Power Value (W)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Installed Power (VA)", "Phase 1 Info", "",
+                            ++tmp_id, "Installed Power (VA)", phaseInfo, "",
                              SomeEnum.Unit.Watt, () => { return OD_Phase1_IInstalledPowerInVA.value.ToString(); },
                             () => { return OD_Phase1_IInstalledPowerInVA.value; },
                              false, "Installed Power Value (VA)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Available Power (W)", "Phase 1 Info", "",
+                            ++tmp_id, "Available Power (W)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IAvailablePowerInW.value.ToString(); },
                             () => { return OD_Phase1_IAvailablePowerInW.value; },
                              false, "Installed Power Value (W)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Available Power (VA)", "Phase 1 Info", "",
+                            ++tmp_id, "Available Power (VA)", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_IAvailablePowerInVA.value.ToString(); },
                             () => { return OD_Phase1_IAvailablePowerInVA.value; },
                              false, "Installed Power Value (VA)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module seen by T2S", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Module seen by T2S", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_bNbInvSeen.value.ToString(); },
                             () => { return OD_Phase1_bNbInvSeen.value; },
                              false, "", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module delivering output", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Module delivering output", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_bNbInvOK.value.ToString(); },
                             () => { return OD_Phase1_bNbInvOK.value; },
                              false, "", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module manually off", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Module manually off", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_bNbInvMO.value.ToString(); },
                             () => { return OD_Phase1_bNbInvMO.value; },
                              false, "", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module in failure", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Module in failure", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_bNbInvKO.value.ToString(); },
                             () => { return OD_Phase1_bNbInvKO.value; },
                              false, "", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module not seen by T2S", "Phase 1 Info", "",
+                            ++tmp_id, "Number Of Module not seen by T2S", phaseInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_Phase1_bNbInvNT.value.ToString(); },
                             () => { return OD_Phase1_bNbInvNT.value; },
                             false, "", SomeEnum.LicOptions.Basic);
@@ -390,64 +391,65 @@ namespace Minenor.LibCanOpen
         public void AddToDataTable(List<ElementData> TableData, int start_id)
         {
             int tmp_id = start_id;
+            string groupInfo = "Phase " + ((index - 0x2360) / 0x10) + " Group";
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module delivering output", "Phase 1 Group", "",
+                            ++tmp_id, "Number Of Module delivering output", groupInfo, "",
                             SomeEnum.Unit.None, () => { return OD_LiveACGroup_01_bNbInvOK.value.ToString(); },
                             () => { return OD_LiveACGroup_01_bNbInvOK.value; },
                             false, "Number of modules that are delivering output in the group", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module manually off", "Phase 1 Group", "",
+                            ++tmp_id, "Number Of Module manually off", groupInfo, "",
                             SomeEnum.Unit.None, () => { return OD_LiveACGroup_01_bNbInvMO.value.ToString(); },
                             () => { return OD_LiveACGroup_01_bNbInvMO.value; },
                             false, "Number of modules manually off in the group", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module in failure", "Phase 1 Group", "",
+                            ++tmp_id, "Number Of Module in failure", groupInfo, "",
                             SomeEnum.Unit.None, () => { return OD_LiveACGroup_01_bNbInvKO.value.ToString(); },
                             () => { return OD_LiveACGroup_01_bNbInvKO.value; },
                             false, "Number of modules that are not delivering output due to a failure in the group", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module seen by T2S", "Phase 1 Group", "",
+                            ++tmp_id, "Number Of Module seen by T2S", groupInfo, "",
                             SomeEnum.Unit.None, () => { return OD_LiveACGroup_01_bNbInvSeen.value.ToString(); },
                             () => { return OD_LiveACGroup_01_bNbInvSeen.value; },
                             false, "Number of modules seen by T2S in the group", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Power", "Phase 1 Group", "",
+                            ++tmp_id, "AC Input Power", groupInfo, "",
                             SomeEnum.Unit.Watt, () => { return OD_LiveACGroup_01_lPinACW.value.ToString(); },
                             () => { return OD_LiveACGroup_01_lPinACW.value; },
                             false, "AC Input power value (W)", SomeEnum.LicOptions.Basic);
 
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Power", "Phase 1 Group", "",
+                            ++tmp_id, "AC Input Power", groupInfo, "",
                             SomeEnum.Unit.VA, () => { return OD_LiveACGroup_01_lPinACVA.value.ToString(); },
                             () => { return OD_LiveACGroup_01_lPinACVA.value; },
                             false, "AC Input Power Value (VA)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Voltage", "Phase 1 Group", "",
+                            ++tmp_id, "AC Input Voltage", groupInfo, "",
                             SomeEnum.Unit.VA, () => { return OD_LiveACGroup_01_wVinAC.value.ToString(); },
                             () => { return OD_LiveACGroup_01_wVinAC.value; },
                             false, "AC input voltage value (V)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Current", "Phase 1 Group", "",
+                            ++tmp_id, "AC Input Current", groupInfo, "",
                             SomeEnum.Unit.Volt, () => { return OD_LiveACGroup_01_wIinAC.value.ToString("F2", MinenorStaticVars.theNumberFormat); },
                             () => { return OD_LiveACGroup_01_wIinAC.value; },
                             false, "AC input current value (A)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "AC Input Frequency", "Phase 1 Group", "",
+                            ++tmp_id, "AC Input Frequency", groupInfo, "",
                             SomeEnum.Unit.hertz, () => { return OD_LiveACGroup_01_wACInFreq.value.ToString("F2", MinenorStaticVars.theNumberFormat); },
                             () => { return OD_LiveACGroup_01_wACInFreq.value; },
                             false, "AC input frequency (Hz)", SomeEnum.LicOptions.Basic);
 
             new ElementData(TableData, nodeT2S.minenorMonitoringGlobals.elementDataRecords,
-                            ++tmp_id, "Number Of Module stating AC input OK", "Phase 1 Group", "",
+                            ++tmp_id, "Number Of Module stating AC input OK", groupInfo, "",
                             SomeEnum.Unit.None, () => { return OD_LiveACGroup_01_bACInOk.value.ToString(); },
                             () => { return OD_LiveACGroup_01_bACInOk.value; },
                             false, "AC input frequency (Hz)", SomeEnum.LicOptions.Basic);
