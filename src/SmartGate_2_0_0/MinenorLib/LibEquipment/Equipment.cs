@@ -256,6 +256,24 @@ namespace Minenor.LibEquipment
 				}
 
 				// this instance is not concerned (i.e. asked by client), so we dive downward
+				for (int i = 0; i < this.ListOfSubEquipment.Count; i++) {
+					if (path.StartsWith(this.ListOfSubEquipment[i].GetRelPath())) {
+						this.ListOfSubEquipment[i].XMLWriter_AddNodeInfo(path, xmlWriter, level,
+						                                                 getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
+						                                                 getUnactiveAlarm, getOnlyEventToPost, the_authid,
+						                                                 help, getLicInfo);
+						return;
+					}
+				}
+				for (int i = 0; i < this.ListOfSubEquipment.Count; i++) {
+					if (path.StartsWith("/"+this.ListOfSubEquipment[i].TagName)) {
+						this.ListOfSubEquipment[i].XMLWriter_AddNodeInfo(path, xmlWriter, level,
+						                                                 getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
+						                                                 getUnactiveAlarm, getOnlyEventToPost, the_authid,
+						                                                 help, getLicInfo);
+						return;
+					}
+				}
 				this.XMLWriter_AddNodeInfo("", xmlWriter, level,
 				                           getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
 				                           getUnactiveAlarm, getOnlyEventToPost, the_authid,
@@ -353,6 +371,18 @@ namespace Minenor.LibEquipment
 			}
 			
 			// this instance is not concerned (i.e. asked by client), so we dive downward
+			for (int i = 0; i < this.ListOfSubEquipment.Count; i++)
+				if (path.StartsWith(this.ListOfSubEquipment[i].GetRelPath()))
+					return this.ListOfSubEquipment[i].GetXMLStandardNode(path, xmldoc, level,
+					                                                     getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
+					                                                     getUnactiveAlarm, getOnlyEventToPost, the_authid,
+					                                                     help, getLicInfo);
+			for (int i = 0; i < this.ListOfSubEquipment.Count; i++)
+				if (path.StartsWith("/"+this.ListOfSubEquipment[i].TagName))
+					return this.ListOfSubEquipment[i].GetXMLStandardNode(path, xmldoc, level,
+					                                                     getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
+					                                                     getUnactiveAlarm, getOnlyEventToPost, the_authid,
+					                                                     help, getLicInfo);
 			return this.GetXMLStandardNode("", xmldoc, level,
 			                               getDescription, getAlarm, getEvent, getData, getDataRecord, getConfig, getControl,
 			                               getUnactiveAlarm, getOnlyEventToPost, the_authid,
