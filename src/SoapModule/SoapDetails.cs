@@ -178,7 +178,7 @@ namespace Minenor.LibWeb.SoapModule
 			if(result is Array)
 			{
 				foreach(object item in (Array)result)
-					writer.WriteElementString(item.GetType().Name.ToLower(), Convert.ToString(item, MinenorStaticVars.theNumberFormat));
+					writer.WriteElementString((item == null ? result.GetType().GetElementType() : item.GetType()).Name.ToLower(), Convert.ToString(item, MinenorStaticVars.theNumberFormat));
 			}
 			else if(result != null)
 				writer.WriteString(Convert.ToString(result, MinenorStaticVars.theNumberFormat));
