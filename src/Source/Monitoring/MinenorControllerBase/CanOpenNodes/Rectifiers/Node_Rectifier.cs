@@ -250,8 +250,7 @@ namespace Minenor.LibCanOpen
         //............................................................
         public void SetVoltage(float aVoltage)
         {
-            UInt32 tmp = (UInt32)(aVoltage * 100);
-            OD_CLEARSHORTERROR.Write(tmp);
+            OD_OUTPUTVOLTAGE_CAN.value = aVoltage;
         }
 
         //Name: SetRectiferRemoteOff............................................................
