@@ -902,7 +902,7 @@ namespace Minenor.LibElements
 					
 				}
 				
-				if (last_minutes_datetime_array.Length>1){
+				if (last_minutes_datetime_array.Length>0){
 					outputString.Remove(outputString.Length-1,1);
 				}
 				xmlwriter.WriteString(outputString.ToString());
@@ -984,7 +984,7 @@ namespace Minenor.LibElements
 					outputString.Append( FastDateTimeToStringYYYYMMddTHH00( last_hours_datetime_array[i] ) + ";");
 				
 				}
-				if (last_hours_datetime_array.Length>1){
+				if (last_hours_datetime_array.Length>0){
 					outputString.Remove(outputString.Length-1,1);
 				}
 				xmlwriter.WriteString(outputString.ToString());
@@ -1059,7 +1059,7 @@ namespace Minenor.LibElements
 								outputString.Append( FastDateTimeToStringYYYYMMdd( last_days_datetime_array[i] ) + ";");
 				
 				}
-				if (last_days_datetime_array.Length>1){
+				if (last_days_datetime_array.Length>0){
 					outputString.Remove(outputString.Length-1,1);
 				}
 				xmlwriter.WriteString(outputString.ToString());
@@ -1243,7 +1243,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				
 			}
 			
-			if (last_minutes_datetime_array.Length>1){
+			if (last_minutes_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			last_minutes_datetime_xml.InnerText = outputString.ToString();
@@ -1291,7 +1291,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				outputString.Append( FastDateTimeToStringYYYYMMddTHH00( last_hours_datetime_array[i] ) + ";");
 			
 			}
-			if (last_hours_datetime_array.Length>1){
+			if (last_hours_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			last_hours_datetime_xml.InnerText = outputString.ToString();
@@ -1339,7 +1339,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				outputString.Append( FastDateTimeToStringYYYYMMdd( last_days_datetime_array[i] ) + ";");
 			
 			}
-			if (last_days_datetime_array.Length>1){
+			if (last_days_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			last_days_datetime_xml.InnerText = outputString.ToString();
@@ -1490,7 +1490,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				
 				
 			}
-			if (last_minutes_datetime_array.Length>1){
+			if (last_minutes_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			
@@ -1536,7 +1536,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				outputString.Append( last_hours_datetime_array[i].ToString("yyyy'-'MM'-'dd'T'HH':00'") + ";");
 			
 			}
-			if (last_hours_datetime_array.Length>1){
+			if (last_hours_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			
@@ -1584,7 +1584,7 @@ public string GetStringByteArrayFromFloat(float[] array)
 				outputString.Append( last_days_datetime_array[i].ToString("yyyy'-'MM'-'dd") + ";");
 			
 			}
-			if (last_days_datetime_array.Length>1){
+			if (last_days_datetime_array.Length>0){
 				outputString.Remove(outputString.Length-1,1);
 			}
 			
