@@ -885,6 +885,8 @@ namespace Minenor.LibEquipment
                     return EE2.elementEvent.time.CompareTo(EE1.elementEvent.time);
                 }
             );
+            lock ((_TableEvent))
+            {
             foreach (ElementEvent evt in TableEvent)
             {               
                 if (aList.Count < maxsize)
@@ -901,6 +903,7 @@ namespace Minenor.LibEquipment
                         return EE2.elementEvent.time.CompareTo(EE1.elementEvent.time);
                     }
                 );
+            }
             }
             foreach (Equipment reg in ListOfSubEquipment)
             {
