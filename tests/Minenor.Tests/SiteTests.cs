@@ -93,6 +93,47 @@ namespace Minenor.Tests
 			Assert.Same(slave.myNode, dc.myNodesMCUSlave[0]);
 			Assert.Equal("MCU 4x850W", dc.GetElementDescriptionByID(501).GetIfLicenceIsOk(g.myLicense));   // MCU2 Product Name
 			Assert.Equal(new uint[] { 1, 2, 3, 4, 5, 6, 7, 8 }, new List<uint>(dc.DicoOfRectifiers.Keys).ToArray());
+
+			// a second slave comes and goes: the tables of the first one stay
+			Emulated_MCU0948 slave2 = new Emulated_MCU0948(g, new List<EmulatedNode>(), 103);
+			slave2.myNode.CO_DC_Mode.EmulValue((uint)MCU_DC_Mode.MCU_Slave);
+			g.cANOpen.AddCanOpenNode(slave2.myNode);
+			dc.RefreshSlow();
+			Assert.NotNull(dc.GetElementDataByID(601));                           // MCU3 Digital Input 1
+			g.cANOpen.RemoveCanOpenNode(103);
+			dc.RefreshSlow();
+			Assert.Null(dc.GetElementDataByID(601));
+			Assert.NotNull(dc.GetElementDataByID(501));                           // MCU2 Digital Input 1
+			Assert.NotNull(dc.GetElementDescriptionByID(501));                    // MCU2 Product Name
+			Assert.NotNull(dc.GetElementConfigByID(1501));                        // MCU2 Dry Alarm 1 Boolean Condition
+		}
+
+		[Fact]
+		public void DataRecordsOfOneMinuteAreReadBackAndWrittenOnceToTheCsvFile()
+		{
+			TestFolder.Enter();
+			File.Delete(MinenorStaticVars.FlashPath + @"\User\data_records.xml");
+			MinenorMonitoringGlobals g;
+			Emulated_MCU0948 mcu;
+			DC_System dc = SiteWithDcSystem(out g, out mcu);
+			for (int s = 0; s < 60; s++)
+				g.elementDataRecords.ForEach(r => r.ShiftSeconds());
+			g.elementDataRecords.ForEach(r => r.ShiftMinutes(new DateTime(2031, 5, 4, 10, 1, 0)));
+			Assert.Equal("No Record Available", g.site.EnergySystem1.GetCSVFile("day", "").ToString());   // data_record.csv of an equipment without records
+
+			// the CSV file of the records, written again: no minute twice
+			dc.SaveCSVRecordsFile("dc1_minutes.csv", "minute", "", 4000, 200);
+			dc.SaveCSVRecordsFile("dc1_minutes.csv", "minute", "", 4000, 200);
+			List<string> minutes = new List<string>();
+			foreach (string line in File.ReadAllLines(MinenorStaticVars.FlashPath + @"\records\dc1_minutes.csv"))
+				minutes.Add(line.Split(';')[0]);
+			Assert.Equal(minutes.Count, new HashSet<string>(minutes).Count);
+
+			// the records file, read at the next start: the one minute only
+			DateTime[] saved = dc.GetElementDataByID(11).theElementDataRecord.GetArray_DateTimeMinutes();
+			Assert.True(g.site.SaveRecords());
+			dc = SiteWithDcSystem(out g, out mcu);
+			Assert.Equal(saved, dc.GetElementDataByID(11).theElementDataRecord.GetArray_DateTimeMinutes());
 		}
 
 		[Fact]
