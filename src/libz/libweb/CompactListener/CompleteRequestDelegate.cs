@@ -1,4 +1,0 @@
-namespace Minenor.LibWeb.CompactListener
-{
-	public delegate void CompleteRequestDelegate(object sender, ExtractorEventArgs e);
-}
