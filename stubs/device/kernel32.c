@@ -1,5 +1,5 @@
 /*
- * Stand-in for the kernel32.dll time functions that src/compaslib/WIN32_API_TIME.cs imports
+ * Stand-in for the kernel32.dll time functions that src/LibTime/WIN32_API_TIME.cs imports
  * (SetSystemTime, SetLocalTime, GetTimeZoneInformation, SetTimeZoneInformation), for running the
  * controller on a PC. Written from those calls only. It is the device side of the calls: it checks
  * and accepts the clock settings without touching this machine's clock, and keeps the time zone

@@ -1,6 +1,6 @@
 /*
  * Stand-in for minenor_libscpp.dll, the CAN driver library of the Comp@s controller board
- * (DllImports of src/minenor_emb/020_CANDrivers/CANDriver.cs), for running the controller on a PC.
+ * (DllImports of src/LibCan/CANDriver.cs), for running the controller on a PC.
  * Written from those calls only. It is a plain bus: it accepts and counts the frames sent,
  * reads no frame, reports the bus as OK and answers the version calls. It emulates no CAN node
  * (the emulator mode of the program does that in its own code).

@@ -1,5 +1,5 @@
 // Stands in for the public SNMPObject class of IP*Works! S/SNMP (nsoftware, not available): an SNMP object (variable
-// binding) over the engine's object (ipn80w), written from its uses (src/trunk/lib/LibEquipment/Equipment.cs, SNMP.cs).
+// binding) over the engine's object (ipn80w), written from its uses (src/LibEquipment/Equipment.cs, SNMP.cs).
 using System.Text;
 using nsoftware.core;
 

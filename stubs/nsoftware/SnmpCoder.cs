@@ -23,7 +23,7 @@ namespace nsoftware.core
         private bool walking;
         private static long salt = DateTime.UtcNow.Ticks;
 
-        // A walk (ipn80y.cs AddObject) goes on with GetNext requests.
+        // A walk (ipn80al.cs AddObject) goes on with GetNext requests.
         internal void SetWalking(bool b) { walking = b; }
         internal int WalkPdu() { return walking ? GETNEXT : GET; }
 

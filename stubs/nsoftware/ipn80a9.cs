@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): byte and string helpers, written from the
-// calls of the wrappers, ipn80w.cs, ipn80y.cs and the MIB files (ipn80a8.cs, ipn80am.cs).
+// calls of the wrappers, ipn80w.cs, ipn80al.cs and the MIB files (MibTokenizer.cs, MibNode.cs).
 using System;
 using System.Text;
 

@@ -1,7 +1,7 @@
-// Stands in for the IP*Works! S/SNMP manager engine (nsoftware, not available), with src/Source/LanbeZo/
-// nsoftware.NET.2.0.IPWorks_SNMP/ipn80y.cs: the members Snmpmgr calls, written from the wrapper's calls and docs.
+// Stands in for the IP*Works! S/SNMP manager engine (nsoftware, not available), with src/nsoftware/core/
+// ipn80al.cs: the members Snmpmgr calls, written from the wrapper's calls and docs.
 // Get, GetNext, GetBulk, Set and Inform requests to RemoteHost:RemotePort (waiting up to Timeout seconds for the
-// response when Timeout is not 0), Walk (ipn80y.cs AddObject), SNMPv3 discovery, and traps and informs received.
+// response when Timeout is not 0), Walk (ipn80al.cs AddObject), SNMPv3 discovery, and traps and informs received.
 using System;
 using System.Text;
 using System.Threading;

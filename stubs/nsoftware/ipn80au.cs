@@ -1,5 +1,5 @@
-// Stands in for the IP*Works! S/SNMP agent engine (nsoftware, not available), with src/Source/LanbeZo/
-// nsoftware.NET.2.0.IPWorks_SNMP/ipn80u.cs: the members Snmpagent calls, written from the wrapper's calls and docs.
+// Stands in for the IP*Works! S/SNMP agent engine (nsoftware, not available), with src/nsoftware/core/
+// ipn80au.cs: the members Snmpagent calls, written from the wrapper's calls and docs.
 // It answers Get, GetNext, GetBulk and Set requests through the wrapper's events, and sends responses and traps.
 using System;
 using System.Net;
@@ -94,7 +94,7 @@ namespace nsoftware.core
             }
         }
 
-        // SendTrap: through ipn80u.cs SendTrap(dest) -> SendTrap(dest, NextIP()) -> SendTrapPacket
+        // SendTrap: through ipn80au.cs SendTrap(dest) -> SendTrap(dest, NextIP()) -> SendTrapPacket
         public void x(string remoteHost, string trapOID)
         {
             lock (Sync)

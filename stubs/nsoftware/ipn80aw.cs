@@ -1,6 +1,6 @@
 // Stands in for the IP*Works! S/SNMP MIB browser engine (nsoftware, not available), written from the calls and docs
 // of Mibbrowser (src/nsoftware/IPWorksSSNMP/mibbrowser.cs). LoadMib parses SMIv1/SMIv2 modules with the MIB pieces of
-// src/com/Integration/Minenor_Core/nsoftware.core (MibTokenizer, MibNode, MibTypeInfo, MibNamedNumber, MibGroupNode)
+// src/nsoftware/core/mib (MibTokenizer, MibNode, MibTypeInfo, MibNamedNumber, MibGroupNode)
 // into one OID tree over the SMI base nodes; SelectNode, ListChildren, ListSuccessors and ListTraps read it.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): names of the authentication protocols
-// (1 HMAC-MD5-96, 2 HMAC-SHA-96), written from the Config calls in ipn80u.cs.
+// (1 HMAC-MD5-96, 2 HMAC-SHA-96), written from the Config calls in ipn80au.cs.
 namespace nsoftware.core
 {
     public static class ipn80ba

@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP trap manager engine (nsoftware, not available), written from the calls and
-// docs of Snmptrapmgr (src/LanbeZo/IPWorksSSNMP/Snmptrapmgr.cs): it listens on LocalHost:LocalPort (162) while
+// docs of Snmptrapmgr (src/nsoftware/IPWorksSSNMP/Snmptrapmgr.cs): it listens on LocalHost:LocalPort (162) while
 // Active, and receives v1/v2c/v3 traps and informs; for SNMPv3 it keeps the remote engines and their users.
 using System;
 using System.Collections.Generic;

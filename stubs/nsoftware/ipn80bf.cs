@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): thread helpers of the event fork
-// (see ipn80k.SignalFork and DoEvents), written from the calls of the wrappers and of ipn80u/ipn80y/ipn80j.cs.
+// (see ipn80k.SignalFork and DoEvents), written from the calls of the wrappers and of ipn80au/ipn80al/ipn80j.cs.
 using System.Threading;
 
 namespace nsoftware.core

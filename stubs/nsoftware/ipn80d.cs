@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the text buffer of the MIB tokenizer,
-// written from the calls in ipn80a8.cs and ipn80am.cs.
+// written from the calls in MibTokenizer.cs and MibNode.cs.
 using System.Text;
 
 namespace nsoftware.core

@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the base of the agent (ipn80au), manager
-// (ipn80al) and trap manager (ipn80bb) engines, written from the wrappers' calls and from ipn80u/ipn80y/ipn80j.cs.
+// (ipn80al) and trap manager (ipn80bb) engines, written from the wrappers' calls and from ipn80au/ipn80al/ipn80j.cs.
 // It holds the UDP socket (LocalHost:LocalPort, read on its own thread while open), the object list, the SNMPv3 user
 // cache and USM checks (engine discovery, time window, digest, privacy), the callbacks the engines override, and the
 // event fork: while a thread is inside DoEvents, callbacks from the socket thread are run on it (ipn80j.Run).

@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): a file path, written from the MIB tokenizer's
-// calls (ipn80a8.cs SetFilePath).
+// calls (MibTokenizer.cs SetFilePath).
 using System.IO;
 
 namespace nsoftware.core

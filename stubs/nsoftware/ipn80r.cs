@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): one item of a Config() string
-// ("name=value" sets, "name" reads), written from the ConfigInternal calls in ipn80u.cs and ipn80y.cs.
+// ("name=value" sets, "name" reads), written from the ConfigInternal calls in ipn80au.cs and ipn80al.cs.
 using System;
 
 namespace nsoftware.core

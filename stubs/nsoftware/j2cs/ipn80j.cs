@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the engine's object list
-// (SNMP variable bindings), written from the calls of the wrappers and of ipn80y.cs.
+// (SNMP variable bindings), written from the calls of the wrappers and of ipn80al.cs.
 
 namespace nsoftware.core.j2cs
 {

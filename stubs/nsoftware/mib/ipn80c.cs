@@ -1,5 +1,5 @@
 // Stands in for a helper of the IP*Works! S/SNMP MIB browser (nsoftware, not available): a MIB file read as
-// characters (MibTokenizer's reader; MibNode re-reads a DESCRIPTION from its offset), written from ipn80am.cs.
+// characters (MibTokenizer's reader; MibNode re-reads a DESCRIPTION from its offset), written from MibNode.cs.
 using System.IO;
 using System.Text;
 

@@ -1,5 +1,5 @@
 // Stands in for a helper of the IP*Works! S/SNMP MIB browser (nsoftware, not available): the list of the MIB
-// files (children, module and file names of a MibNode), written from ipn80a8.cs and ipn80am.cs.
+// files (children, module and file names of a MibNode), written from MibTokenizer.cs and MibNode.cs.
 using System.Collections;
 
 namespace nsoftware.core.mib
