@@ -20,7 +20,7 @@ namespace nsoftware.core
 		static readonly DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		static readonly ConditionalWeakTable<object, ZipEngine> byOwner = new ConditionalWeakTable<object, ZipEngine>();
 
-		protected readonly ipz80ap sink;
+		protected readonly IZipEntrySink sink;
 		protected object sync = new object();
 		ZIPException raised;
 		volatile bool aborted;
@@ -28,7 +28,7 @@ namespace nsoftware.core
 
 		protected ZipEngine(object owner, object sink)
 		{
-			this.sink = (ipz80ap)sink;
+			this.sink = (IZipEntrySink)sink;
 			byOwner.Add(owner, this);
 		}
 
@@ -81,7 +81,7 @@ namespace nsoftware.core
 		protected void Entry(int index, string name, Action work)
 		{
 			bool[] skip = new bool[1];
-			sink.t(index, skip);
+			sink.Handle(index, skip);
 			Check();
 			if (skip[0]) return;
 			try { work(); }
@@ -89,11 +89,11 @@ namespace nsoftware.core
 			catch (Exception ex)
 			{
 				bool[] ignore = new bool[1];
-				sink.s(ex.Message, Code(ex), index, name, ignore);
+				sink.Handle(ex.Message, Code(ex), index, name, ignore);
 				Check();
 				if (!ignore[0]) throw new ipz80d(ex, Code(ex), ex.Message);
 			}
-			sink.u(index);
+			sink.Handle(index);
 			Check();
 		}
 
@@ -104,7 +104,7 @@ namespace nsoftware.core
 			if (!File.Exists(path)) return path;
 			string[] name = { path };
 			bool[] yes = { overwrite };
-			sink.r(name, yes);
+			sink.Handle(name, yes);
 			Check();
 			return yes[0] ? name[0] : null;
 		}
@@ -119,7 +119,7 @@ namespace nsoftware.core
 			{
 				to.Write(buffer, 0, n);
 				done += n;
-				sink.q(ipz80j.e(buffer, 0, n), name, done, total > 0 ? (int)(done * 100 / total) : 100);
+				sink.Handle(ipz80j.e(buffer, 0, n), name, done, total > 0 ? (int)(done * 100 / total) : 100);
 				Check();
 			}
 		}

@@ -40,7 +40,7 @@ namespace nsoftware.core
             for (int i = 0; i < TypeNames.Length; i++) djt[TypeNames[i]] = MACROS + i;
         }
 
-        private ipn80ah sink;
+        private ISnmpSettingsSink sink;
         private object sync;
         private ipn80t handlerError;
         private bool exactMatch;
@@ -53,7 +53,7 @@ namespace nsoftware.core
 
         public ipn80aw(object owner, object sink)
         {
-            this.sink = owner as ipn80ah;
+            this.sink = owner as ISnmpSettingsSink;
             bv();
         }
 
@@ -111,7 +111,7 @@ namespace nsoftware.core
 
         private void Error(string what)
         {
-            Fire(() => { if (sink != null) sink.a(402, "Line " + (tok.LineNumber + 1) + ": " + what); });
+            Fire(() => { if (sink != null) sink.Set(402, "Line " + (tok.LineNumber + 1) + ": " + what); });
         }
 
         private void Parse()
@@ -140,7 +140,7 @@ namespace nsoftware.core
                 {
                     Next();
                     string module = Text(), list = string.Join(", ", symbols.ToArray());
-                    Fire(() => { if (sink != null) sink.a(list, module); });
+                    Fire(() => { if (sink != null) sink.Set(list, module); });
                     symbols.Clear();
                 }
                 else if (t != COMMA) symbols.Add(Text());
@@ -431,7 +431,7 @@ namespace nsoftware.core
 
         private void NodeEvent(MibNode n)
         {
-            Fire(() => { if (sink != null) sink.a(n.Name, n.GetOid(), n.Kind, TypeNames[n.Kind], Syntax(n), n.TypeInfo == null ? "" : n.TypeInfo.Syntax,
+            Fire(() => { if (sink != null) sink.Set(n.Name, n.GetOid(), n.Kind, TypeNames[n.Kind], Syntax(n), n.TypeInfo == null ? "" : n.TypeInfo.Syntax,
                 n.Access, n.IndexText, n.GetParentName(), n.GetDescription(), (string)n.ModuleNames.b(0), (string)n.SourceFiles.b(0)); });
         }
 
@@ -444,7 +444,7 @@ namespace nsoftware.core
                 if (info == null) continue;
                 string oid = n.GetOid(), enterprise = n.Kind == 4 ? info[0] : oid.Substring(0, Math.Max(0, oid.LastIndexOf('.')));
                 if (n.Kind == 3 && enterprise.EndsWith(".0")) enterprise = enterprise.Substring(0, enterprise.Length - 2);
-                Fire(() => { if (sink != null) sink.a(n.Name, n.SubId, enterprise, info[1], n.GetDescription(), info[2], (string)n.ModuleNames.b(0), (string)n.SourceFiles.b(0)); });
+                Fire(() => { if (sink != null) sink.Set(n.Name, n.SubId, enterprise, info[1], n.GetDescription(), info[2], (string)n.ModuleNames.b(0), (string)n.SourceFiles.b(0)); });
             }
         }
         #endregion

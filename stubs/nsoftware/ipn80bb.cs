@@ -8,12 +8,12 @@ namespace nsoftware.core
 {
     internal class ipn80bb : ipn80k
     {
-        private ipn80ae _Module;
+        private ISnmpEventSink _Module;
         private Dictionary<string, long[]> engines = new Dictionary<string, long[]>();   // id -> boots, time, clock
 
         public ipn80bb(object parent, object forkingControl) : base(parent, forkingControl)
         {
-            _Module = parent as ipn80ae;
+            _Module = parent as ISnmpEventSink;
             m_type = 3;
         }
 
@@ -63,73 +63,73 @@ namespace nsoftware.core
         public override void OnBadPacket(byte[] packet, string remoteAddress, int remotePort, int errorCode, string errorDescription, bool[] respond)
         {
             if (MustFork()) { m_forker.BadPacket(packet, remoteAddress, remotePort, errorCode, errorDescription, respond); SignalFork(); }
-            else if (_Module != null) _Module.c(packet, remoteAddress, remotePort, errorCode, errorDescription, respond);
+            else if (_Module != null) _Module.OnEvent(packet, remoteAddress, remotePort, errorCode, errorDescription, respond);
         }
 
         public override void OnUserEntry(byte[] engineId, int engineBoots, int engineTime, string user, string value1, string value2, string value3, string value4)
         {
             if (MustFork()) { m_forker.UserEntry(engineId, engineBoots, engineTime, user, value1, value2, value3, value4); SignalFork(); }
-            else if (_Module != null) _Module.c(engineId, engineBoots, engineTime, user, value1, value2, value3, value4);
+            else if (_Module != null) _Module.OnEvent(engineId, engineBoots, engineTime, user, value1, value2, value3, value4);
         }
 
         public override void OnAuthenticationCheck(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string remoteAddress, int remotePort, bool isNew, bool[] accept)
         {
             if (MustFork()) { m_forker.AuthenticationCheck(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, isNew, accept); SignalFork(); }
-            else if (_Module != null) _Module.c(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, isNew, accept);
+            else if (_Module != null) _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, isNew, accept);
         }
 
         public override void OnDiscoveryRequest(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string remoteAddress, int remotePort, bool[] respond)
         {
             if (MustFork()) { m_forker.DiscoveryRequest(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond); SignalFork(); }
-            else if (_Module != null) _Module.c(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond);
+            else if (_Module != null) _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond);
         }
 
         public override void OnDiscoveryRequestEx(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string remoteAddress, int remotePort, bool[] respond)
         {
             if (MustFork()) { m_forker.DiscoveryRequestEx(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond); SignalFork(); }
-            else if (_Module != null) _Module.c(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond);
+            else if (_Module != null) _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel, remoteAddress, remotePort, respond);
         }
 
         public override void OnError(int errorCode, string errorDescription)
         {
             if (MustFork()) { m_forker.Error(errorCode, errorDescription); SignalFork(); }
-            else if (_Module != null) _Module.c(errorCode, errorDescription);
+            else if (_Module != null) _Module.OnEvent(errorCode, errorDescription);
         }
 
         public override void OnGetUserPassword(int passwordType, string user, byte[] engineId, string[] password, int[] algorithm)
         {
             if (MustFork()) { m_forker.GetUserPassword(passwordType, user, engineId, password, algorithm); SignalFork(); }
-            else if (_Module != null) _Module.c(passwordType, user, engineId, password, algorithm);
+            else if (_Module != null) _Module.OnEvent(passwordType, user, engineId, password, algorithm);
         }
 
         public override void OnGetUserSecurityLevel(string user, byte[] engineId, int[] securityLevel)
         {
             if (MustFork()) { m_forker.GetUserSecurityLevel(user, engineId, securityLevel); SignalFork(); }
-            else if (_Module != null) _Module.c(user, engineId, securityLevel);
+            else if (_Module != null) _Module.OnEvent(user, engineId, securityLevel);
         }
 
         public override void OnUserLookup(string name, int type, string[] result)
         {
             if (MustFork()) { m_forker.UserLookup(name, type, result); SignalFork(); }
-            else if (_Module != null) _Module.c(name, type, result);
+            else if (_Module != null) _Module.OnEvent(name, type, result);
         }
 
         public override void OnInformRequest(int messageId, int version, string community, string user, int securityLevel, string remoteAddress, int remotePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond)
         {
             if (MustFork()) { m_forker.InformRequest(messageId, version, community, user, securityLevel, remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond); SignalFork(); }
-            else if (_Module != null) _Module.c(messageId, version, community, user, securityLevel, remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
+            else if (_Module != null) _Module.OnEvent(messageId, version, community, user, securityLevel, remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
         }
 
         public override void OnPacketTrace(byte[] packet, int direction, string remoteAddress, int remotePort)
         {
             if (MustFork()) { m_forker.PacketTrace(packet, direction, remoteAddress, remotePort); SignalFork(); }
-            else if (_Module != null) _Module.c(packet, direction, remoteAddress, remotePort);
+            else if (_Module != null) _Module.OnEvent(packet, direction, remoteAddress, remotePort);
         }
 
         public override void OnTrap(int messageId, int version, string community, string user, int securityLevel, string trapOid, int timeStamp, string agentAddress, string remoteAddress, int remotePort)
         {
             if (MustFork()) { m_forker.Trap(messageId, version, community, user, securityLevel, trapOid, timeStamp, agentAddress, remoteAddress, remotePort); SignalFork(); }
-            else if (_Module != null) _Module.c(messageId, version, community, user, securityLevel, trapOid, timeStamp, agentAddress, remoteAddress, remotePort);
+            else if (_Module != null) _Module.OnEvent(messageId, version, community, user, securityLevel, trapOid, timeStamp, agentAddress, remoteAddress, remotePort);
         }
         #endregion
     }

@@ -138,7 +138,7 @@ namespace nsoftware.core
 		string Password(ZIPFile file, int index)
 		{
 			string[] pw = { file.password != "" ? file.password : password };
-			if (pw[0] == "" && sink is ipz80bu) ((ipz80bu)sink).k(index, pw);
+			if (pw[0] == "" && sink is IZipExtendedEntrySink) ((IZipExtendedEntrySink)sink).Handle(index, pw);
 			return pw[0];
 		}
 

@@ -25,7 +25,7 @@ namespace nsoftware.IPWorksSSNMP {
 	/// <para>It is important to note that responses must go to the same machine and port from which the request came. On the other hand, traps must be sent to an SNMP management console listening to SNMP traps.</para>
 	///  
 	/// </summary>
-	public class Snmpagent : System.ComponentModel.Component, ipn80m {
+	public class Snmpagent : System.ComponentModel.Component, ISnmpAgentEventSink {
 		  internal ipn80au obj;
 		  private string rtk;
 
@@ -556,7 +556,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
     /* events */ 
-    void nsoftware.core.ipn80m.e(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
 
       if (badPacketHandler != null) {
         SnmpagentBadPacketEventArgs e = new SnmpagentBadPacketEventArgs();
@@ -601,7 +601,7 @@ namespace nsoftware.IPWorksSSNMP {
 
 
 
-    void nsoftware.core.ipn80m.e(string user, string authenticationProtocol, string authenticationPassword, string encryptionAlgorithm, string encryptionPassword) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(string user, string authenticationProtocol, string authenticationPassword, string encryptionAlgorithm, string encryptionPassword) {
 
       if (cacheEntryHandler != null) {
         SnmpagentCacheEntryEventArgs e = new SnmpagentCacheEntryEventArgs();
@@ -643,7 +643,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
 
       if (discoveryRequestHandler != null) {
         SnmpagentDiscoveryRequestEventArgs e = new SnmpagentDiscoveryRequestEventArgs();
@@ -689,7 +689,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(int errorCode, string description) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(int errorCode, string description) {
 
       if (errorHandler != null) {
         SnmpagentErrorEventArgs e = new SnmpagentErrorEventArgs();
@@ -722,7 +722,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int nonRepeaters, int maxRepetitions, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int nonRepeaters, int maxRepetitions, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
 
       if (getBulkRequestHandler != null) {
         SnmpagentGetBulkRequestEventArgs e = new SnmpagentGetBulkRequestEventArgs();
@@ -775,7 +775,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.g(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+    void nsoftware.core.ISnmpAgentEventSink.OnSecondEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
 
       if (getNextRequestHandler != null) {
         SnmpagentGetNextRequestEventArgs e = new SnmpagentGetNextRequestEventArgs();
@@ -826,7 +826,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
 
       if (getRequestHandler != null) {
         SnmpagentGetRequestEventArgs e = new SnmpagentGetRequestEventArgs();
@@ -877,7 +877,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(int passwordType, string user, string[] password, int[] encryptionAlgorithm) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(int passwordType, string user, string[] password, int[] encryptionAlgorithm) {
 
       if (getUserPasswordHandler != null) {
         SnmpagentGetUserPasswordEventArgs e = new SnmpagentGetUserPasswordEventArgs();
@@ -921,7 +921,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(string user, byte[] engineId, int[] securityLevel) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(string user, byte[] engineId, int[] securityLevel) {
 
       if (getUserSecurityLevelHandler != null) {
         SnmpagentGetUserSecurityLevelEventArgs e = new SnmpagentGetUserSecurityLevelEventArgs();
@@ -963,7 +963,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(string password, int authAlgorithm, string[] hash) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(string password, int authAlgorithm, string[] hash) {
 
       if (hashPasswordHandler != null) {
         SnmpagentHashPasswordEventArgs e = new SnmpagentHashPasswordEventArgs();
@@ -1005,7 +1005,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.e(byte[] packet, int direction, string packetAddress, int packetPort) {
+    void nsoftware.core.ISnmpAgentEventSink.OnEvent(byte[] packet, int direction, string packetAddress, int packetPort) {
 
       if (packetTraceHandler != null) {
         SnmpagentPacketTraceEventArgs e = new SnmpagentPacketTraceEventArgs();
@@ -1123,7 +1123,7 @@ namespace nsoftware.IPWorksSSNMP {
     }
 
 
-    void nsoftware.core.ipn80m.f(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+    void nsoftware.core.ISnmpAgentEventSink.OnThirdEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
 
       if (setRequestHandler != null) {
         SnmpagentSetRequestEventArgs e = new SnmpagentSetRequestEventArgs();

@@ -18,7 +18,7 @@ namespace nsoftware.IPWorksSSNMP {
   [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
   [System.Runtime.InteropServices.ProgId("IPWorksSSNMP.Snmpmgr")]
   [System.Runtime.InteropServices.Guid("093448AC-B6D3-484E-8F72-1A8326E26A83")]
-  public class Snmpmgr : System.ComponentModel.Component, ipn80e {
+  public class Snmpmgr : System.ComponentModel.Component, ISnmpManagerEventSink {
 
     internal ipn80al obj;
 
@@ -156,9 +156,9 @@ namespace nsoftware.IPWorksSSNMP {
       }
     }
 
-    #region ipn80e Members
+    #region ISnmpManagerEventSink Members
 
-    void ipn80e.m(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
+    void ISnmpManagerEventSink.OnEvent(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
       SnmpmgrBadPacketEventArgs e = new SnmpmgrBadPacketEventArgs();
       e._PacketB = packet;
       e._SourceAddress = sourceAddress;
@@ -208,7 +208,7 @@ this, e});
     }
 
 
-    void ipn80e.m(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
+    void ISnmpManagerEventSink.OnEvent(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
       SnmpmgrDiscoveryRequestEventArgs e = new SnmpmgrDiscoveryRequestEventArgs();
       e._EngineIdB = engineId;
       e._EngineBoots = engineBoots;
@@ -260,7 +260,7 @@ this, e});
     }
 
 
-    void ipn80e.m(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort) {
+    void ISnmpManagerEventSink.OnEvent(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort) {
       SnmpmgrDiscoveryResponseEventArgs e = new SnmpmgrDiscoveryResponseEventArgs();
       e._EngineIdB = engineId;
       e._EngineBoots = engineBoots;
@@ -308,7 +308,7 @@ this, e});
     }
 
 
-    void ipn80e.m(int errorCode, string description) {
+    void ISnmpManagerEventSink.OnEvent(int errorCode, string description) {
       SnmpmgrErrorEventArgs e = new SnmpmgrErrorEventArgs();
       e._ErrorCode = errorCode;
       e._Description = description;
@@ -344,7 +344,7 @@ this, e});
     }
 
 
-    void ipn80e.m(string password, int authAlgorithm, string[] hash) {
+    void ISnmpManagerEventSink.OnEvent(string password, int authAlgorithm, string[] hash) {
       SnmpmgrHashPasswordEventArgs e = new SnmpmgrHashPasswordEventArgs();
       e._Password = password;
       e._AuthAlgorithm = authAlgorithm;
@@ -389,7 +389,7 @@ this, e});
     }
 
 
-    void ipn80e.m(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+    void ISnmpManagerEventSink.OnEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
       SnmpmgrInformRequestEventArgs e = new SnmpmgrInformRequestEventArgs();
       e._RequestId = requestId;
       e._SNMPVersion = SNMPVersion;
@@ -446,7 +446,7 @@ this, e});
     }
 
 
-    void ipn80e.m(byte[] packet, int direction, string packetAddress, int packetPort) {
+    void ISnmpManagerEventSink.OnEvent(byte[] packet, int direction, string packetAddress, int packetPort) {
       SnmpmgrPacketTraceEventArgs e = new SnmpmgrPacketTraceEventArgs();
       e._PacketB = packet;
       e._Direction = direction;
@@ -583,7 +583,7 @@ this, e});
     }
 
 
-    void ipn80e.m(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int errorIndex, int errorStatus, string errorDescription) {
+    void ISnmpManagerEventSink.OnEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int errorIndex, int errorStatus, string errorDescription) {
       SnmpmgrResponseEventArgs e = new SnmpmgrResponseEventArgs();
       e._RequestId = requestId;
       e._SNMPVersion = SNMPVersion;
@@ -634,7 +634,7 @@ this, e});
     }
 
 
-    void ipn80e.m(int requestId, int SNMPVersion, string community, string user, int securityLevel, string trapOID, int timeStamp, string sourceAddress, int sourcePort) {
+    void ISnmpManagerEventSink.OnEvent(int requestId, int SNMPVersion, string community, string user, int securityLevel, string trapOID, int timeStamp, string sourceAddress, int sourcePort) {
       SnmpmgrTrapEventArgs e = new SnmpmgrTrapEventArgs();
       e._RequestId = requestId;
       e._SNMPVersion = SNMPVersion;

@@ -6,7 +6,7 @@ namespace nsoftware.IPWorksSSNMP
 	using nsoftware.core;
 	using j2cs = nsoftware.core.j2cs;
 
-	public class Snmptrapmgr : System.ComponentModel.Component, ipn80ae
+	public class Snmptrapmgr : System.ComponentModel.Component, ISnmpEventSink
 	{
 
 		static object GetHttpContextBase()
@@ -127,7 +127,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
+		void ISnmpEventSink.OnEvent			(byte[] packet, string sourceAddress, int sourcePort, int errorCode, string errorDescription, bool[] report) {
 			if (OnBadPacket != null) {
 				SnmptrapmgrBadPacketEventArgs e = new SnmptrapmgrBadPacketEventArgs();
 				e._PacketB = packet;
@@ -163,7 +163,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(byte[] engineId, int engineBoots, int engineTime, string user, string authenticationProtocol, string authenticationPassword, string encryptionAlgorithm, string encryptionPassword) {
+		void ISnmpEventSink.OnEvent			(byte[] engineId, int engineBoots, int engineTime, string user, string authenticationProtocol, string authenticationPassword, string encryptionAlgorithm, string encryptionPassword) {
 			if (OnCacheEntry != null) {
 				SnmptrapmgrCacheEntryEventArgs e = new SnmptrapmgrCacheEntryEventArgs();
 				e._EngineIdB = engineId;
@@ -201,7 +201,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string remoteAddress, int remotePort, bool isNew, bool[] accept) {
+		void ISnmpEventSink.OnEvent			(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string remoteAddress, int remotePort, bool isNew, bool[] accept) {
 			if (OnCheckEngine != null) {
 				SnmptrapmgrCheckEngineEventArgs e = new SnmptrapmgrCheckEngineEventArgs();
 				e._EngineIdB = engineId;
@@ -240,7 +240,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
+		void ISnmpEventSink.OnEvent			(byte[] engineId, int engineBoots, int engineTime, string user, int securityLevel, string sourceAddress, int sourcePort, bool[] respond) {
 			if (OnDiscoveryRequest != null) {
 				SnmptrapmgrDiscoveryRequestEventArgs e = new SnmptrapmgrDiscoveryRequestEventArgs();
 				e._EngineIdB = engineId;
@@ -279,7 +279,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(int errorCode, string description) {
+		void ISnmpEventSink.OnEvent			(int errorCode, string description) {
 			if (OnError != null) {
 				SnmptrapmgrErrorEventArgs e = new SnmptrapmgrErrorEventArgs();
 				e._ErrorCode = errorCode;
@@ -305,7 +305,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(int passwordType, string user, byte[] engineId, string[] password, int[] encryptionAlgorithm) {
+		void ISnmpEventSink.OnEvent			(int passwordType, string user, byte[] engineId, string[] password, int[] encryptionAlgorithm) {
 			if (OnGetUserPassword != null) {
 				SnmptrapmgrGetUserPasswordEventArgs e = new SnmptrapmgrGetUserPasswordEventArgs();
 				e._PasswordType = passwordType;
@@ -342,7 +342,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(string user, byte[] engineId, int[] securityLevel) {
+		void ISnmpEventSink.OnEvent			(string user, byte[] engineId, int[] securityLevel) {
 			if (OnGetUserSecurityLevel != null) {
 				SnmptrapmgrGetUserSecurityLevelEventArgs e = new SnmptrapmgrGetUserSecurityLevelEventArgs();
 				e._User = user;
@@ -376,7 +376,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(string password, int authAlgorithm, string[] hash) {
+		void ISnmpEventSink.OnEvent			(string password, int authAlgorithm, string[] hash) {
 			if (OnHashPassword != null) {
 				SnmptrapmgrHashPasswordEventArgs e = new SnmptrapmgrHashPasswordEventArgs();
 				e._Password = password;
@@ -410,7 +410,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
+		void ISnmpEventSink.OnEvent			(int requestId, int SNMPVersion, string community, string user, int securityLevel, string sourceAddress, int sourcePort, int[] errorIndex, int[] errorStatus, string errorDescription, bool[] respond) {
 			if (OnInformRequest != null) {
 				SnmptrapmgrInformRequestEventArgs e = new SnmptrapmgrInformRequestEventArgs();
 				e._RequestId = requestId;
@@ -454,7 +454,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(byte[] packet, int direction, string packetAddress, int packetPort) {
+		void ISnmpEventSink.OnEvent			(byte[] packet, int direction, string packetAddress, int packetPort) {
 			if (OnPacketTrace != null) {
 				SnmptrapmgrPacketTraceEventArgs e = new SnmptrapmgrPacketTraceEventArgs();
 				e._PacketB = packet;
@@ -488,7 +488,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		void ipn80ae.c			(int requestId, int SNMPVersion, string community, string user, int securityLevel, string trapOID, int timeStamp, string agentAddress, string sourceAddress, int sourcePort) {
+		void ISnmpEventSink.OnEvent			(int requestId, int SNMPVersion, string community, string user, int securityLevel, string trapOID, int timeStamp, string agentAddress, string sourceAddress, int sourcePort) {
 			if (OnTrap != null) {
 				SnmptrapmgrTrapEventArgs e = new SnmptrapmgrTrapEventArgs();
 				e._RequestId = requestId;

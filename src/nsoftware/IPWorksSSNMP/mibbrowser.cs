@@ -11,7 +11,7 @@ using nsoftware.core;
 using nsoftware.IPWorksSSNMP;
 
 namespace nsoftware.IPWorksSSNMP{
-    public class Mibbrowser : Component, nsoftware.core.ipn80ah{
+    public class Mibbrowser : Component, nsoftware.core.ISnmpSettingsSink{
         internal nsoftware.core.ipn80aw obj;
         // Event List.
         public delegate void OnErrorHandler(object sender, MibbrowserErrorEventArgs e);
@@ -114,7 +114,7 @@ namespace nsoftware.IPWorksSSNMP{
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove { errorHandlers -= value; } 
         }
-        void nsoftware.core.ipn80ah.a(int errorCode, string description) {
+        void nsoftware.core.ISnmpSettingsSink.Set(int errorCode, string description) {
             if (errorHandlers != null) {
                 MibbrowserErrorEventArgs e = new MibbrowserErrorEventArgs();
 					// Events need to stay in scope for the async case.
@@ -145,7 +145,7 @@ namespace nsoftware.IPWorksSSNMP{
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove { importSymbolsHandlers -= value; } 
         }
-        void nsoftware.core.ipn80ah.a(string symbols, string moduleName) {
+        void nsoftware.core.ISnmpSettingsSink.Set(string symbols, string moduleName) {
             if (importSymbolsHandlers != null) {
                 MibbrowserImportSymbolsEventArgs e = new MibbrowserImportSymbolsEventArgs();
 					// Events need to stay in scope for the async case.
@@ -179,7 +179,7 @@ namespace nsoftware.IPWorksSSNMP{
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove { mibNodeHandlers -= value; } 
         }
-        void nsoftware.core.ipn80ah.a(string nodeLabel, string nodeOid, int nodeType, string nodeTypeString, int nodeSyntax, string nodeSyntaxString, int nodeAccess, string nodeIndex, string nodeParentName, string nodeDescription, string nodeModuleName, string nodeFileName) {
+        void nsoftware.core.ISnmpSettingsSink.Set(string nodeLabel, string nodeOid, int nodeType, string nodeTypeString, int nodeSyntax, string nodeSyntaxString, int nodeAccess, string nodeIndex, string nodeParentName, string nodeDescription, string nodeModuleName, string nodeFileName) {
             if (mibNodeHandlers != null) {
                 MibbrowserMibNodeEventArgs e = new MibbrowserMibNodeEventArgs();
 					// Events need to stay in scope for the async case.
@@ -223,7 +223,7 @@ namespace nsoftware.IPWorksSSNMP{
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove { trapNodeHandlers -= value; } 
         }
-        void nsoftware.core.ipn80ah.a(string trapName, int specificTrap, string trapEnterprise, string trapVariables, string trapDescription, string trapReferences, string trapModuleName, string trapFileName) {
+        void nsoftware.core.ISnmpSettingsSink.Set(string trapName, int specificTrap, string trapEnterprise, string trapVariables, string trapDescription, string trapReferences, string trapModuleName, string trapFileName) {
             if (trapNodeHandlers != null) {
                 MibbrowserTrapNodeEventArgs e = new MibbrowserTrapNodeEventArgs();
 					// Events need to stay in scope for the async case.

@@ -18,7 +18,7 @@ namespace nsoftware.IPWorksZip {
 ///   then call the Extract or ExtractAll method.
 ///   </para>
 ///</remarks>
-  public class Gzip : System.ComponentModel.Component, nsoftware.core.IPWorksZipOwner, nsoftware.core.ipz80ap {
+  public class Gzip : System.ComponentModel.Component, nsoftware.core.IPWorksZipOwner, nsoftware.core.IZipEntrySink {
 
   // 'internal' access to obj allows explicit instantiations of this class to know
   // about who owns them.
@@ -183,7 +183,7 @@ namespace nsoftware.IPWorksZip {
 
 	#region GzipEventRaiser implementation
 
-	void nsoftware.core.ipz80ap.t(int index, bool[] skip) {
+	void nsoftware.core.IZipEntrySink.Handle(int index, bool[] skip) {
     if (OnBeginFile != null) {
       GzipBeginFileEventArgs e = new GzipBeginFileEventArgs();
       e._Index = index;
@@ -217,7 +217,7 @@ namespace nsoftware.IPWorksZip {
       skip[0] = e._Skip;
     }
   }
-	void nsoftware.core.ipz80ap.u(int index) {
+	void nsoftware.core.IZipEntrySink.Handle(int index) {
     if (OnEndFile != null) {
       GzipEndFileEventArgs e = new GzipEndFileEventArgs();
       e._Index = index;
@@ -249,7 +249,7 @@ namespace nsoftware.IPWorksZip {
       }
     }
   }
-	void nsoftware.core.ipz80ap.s(String description, int errorCode, int index, String filename, bool[] ignore) {
+	void nsoftware.core.IZipEntrySink.Handle(String description, int errorCode, int index, String filename, bool[] ignore) {
     if (OnError != null) {
       GzipErrorEventArgs e = new GzipErrorEventArgs();
       e._Description = description;
@@ -280,7 +280,7 @@ namespace nsoftware.IPWorksZip {
       ignore[0] = e._Ignore;
     }
   }
-	void nsoftware.core.ipz80ap.r(System.String[] filename, bool[] overwrite) {
+	void nsoftware.core.IZipEntrySink.Handle(System.String[] filename, bool[] overwrite) {
     if (OnOverwrite != null) {
       GzipOverwriteEventArgs e = new GzipOverwriteEventArgs();
       e._Filename = filename[0];
@@ -315,7 +315,7 @@ namespace nsoftware.IPWorksZip {
       overwrite[0] = e._Overwrite;
     }
   }
-	void nsoftware.core.ipz80ap.q(byte[] data, String filename, long bytesProcessed, int percentProcessed) {
+	void nsoftware.core.IZipEntrySink.Handle(byte[] data, String filename, long bytesProcessed, int percentProcessed) {
     if (OnProgress != null) {
       GzipProgressEventArgs e = new GzipProgressEventArgs();
       e._DataB = data;

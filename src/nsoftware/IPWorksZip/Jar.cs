@@ -190,7 +190,7 @@ namespace nsoftware.IPWorksZip{
 
 
 
-	public class Jar : System.ComponentModel.Component, nsoftware.core.ipz80b9, nsoftware.core.ipz80ap
+	public class Jar : System.ComponentModel.Component, nsoftware.core.ipz80b9, nsoftware.core.IZipEntrySink
 	{
 		internal nsoftware.core.ipz80bg obj;
 		private string rtk;
@@ -327,7 +327,7 @@ namespace nsoftware.IPWorksZip{
 			}
 		}
 
-		void nsoftware.core.ipz80ap.t(int index, bool[] skip) {
+		void nsoftware.core.IZipEntrySink.Handle(int index, bool[] skip) {
 			if (OnBeginFile != null) {
 				JarBeginFileEventArgs e = new JarBeginFileEventArgs();
 					e._Index = index;
@@ -359,7 +359,7 @@ namespace nsoftware.IPWorksZip{
 			}
 		}
 
-		void nsoftware.core.ipz80ap.u(int index) {
+		void nsoftware.core.IZipEntrySink.Handle(int index) {
 			if (OnEndFile != null) {
 				JarEndFileEventArgs e = new JarEndFileEventArgs();
 					e._Index = index;
@@ -389,7 +389,7 @@ namespace nsoftware.IPWorksZip{
 			}
 		}
 
-		void nsoftware.core.ipz80ap.s(string description, int errorCode, int index, string filename, bool[] ignore) {
+		void nsoftware.core.IZipEntrySink.Handle(string description, int errorCode, int index, string filename, bool[] ignore) {
 			if (OnError != null) {
 				JarErrorEventArgs e = new JarErrorEventArgs();
 					e._Description = description;
@@ -418,7 +418,7 @@ namespace nsoftware.IPWorksZip{
 			}
 		}
 
-		void nsoftware.core.ipz80ap.r(string[] filename, bool[] overwrite) {
+		void nsoftware.core.IZipEntrySink.Handle(string[] filename, bool[] overwrite) {
 			if (OnOverwrite != null) {
 				JarOverwriteEventArgs e = new JarOverwriteEventArgs();
 					e._Filename = filename[0];
@@ -451,7 +451,7 @@ namespace nsoftware.IPWorksZip{
 			}
 		}
 
-		void nsoftware.core.ipz80ap.q(byte[] data, string filename, long bytesProcessed, int percentProcessed) {
+		void nsoftware.core.IZipEntrySink.Handle(byte[] data, string filename, long bytesProcessed, int percentProcessed) {
 			if (OnProgress != null) {
 				JarProgressEventArgs e = new JarProgressEventArgs();
 					e._DataB = data;

@@ -231,7 +231,7 @@ public class IPWorksZipZipException : IPWorksZipException {
   }
 }
 
-    public class Tar : Component, ipz80t, ipz80ap {
+    public class Tar : Component, ipz80t, IZipEntrySink {
     
   internal ipz80aw obj;
     private static Object GetHttpContextBase()
@@ -429,7 +429,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
   }
 
-  void ipz80ap.t(int index, bool[] skip) {
+  void IZipEntrySink.Handle(int index, bool[] skip) {
     if (beginFileHandler != null) {
       TarBeginFileEventArgs e = new TarBeginFileEventArgs();
       e._Index = index;
@@ -463,7 +463,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
   }
 
-  void ipz80ap.u(int index) {
+  void IZipEntrySink.Handle(int index) {
     if (endFileHandler != null) {
       TarEndFileEventArgs e = new TarEndFileEventArgs();
       e._Index = index;
@@ -495,7 +495,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
   }
 
-  void ipz80ap.s(String description, int errorCode, int index, String filename, bool[] ignore) {
+  void IZipEntrySink.Handle(String description, int errorCode, int index, String filename, bool[] ignore) {
     if (errorHandler != null) {
       TarErrorEventArgs e = new TarErrorEventArgs();
       e._Description = description;
@@ -526,7 +526,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
   }
 
-  void ipz80ap.r(String[] filename, bool[] overwrite) {
+  void IZipEntrySink.Handle(String[] filename, bool[] overwrite) {
     if (overwriteHandler != null) {
       TarOverwriteEventArgs e = new TarOverwriteEventArgs();
       e._Filename = filename[0];
@@ -561,7 +561,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
   }
 
-  void ipz80ap.q(byte[] data, String filename, long bytesProcessed, int percentProcessed) {
+  void IZipEntrySink.Handle(byte[] data, String filename, long bytesProcessed, int percentProcessed) {
     if (progressHandler != null) {
       TarProgressEventArgs e = new TarProgressEventArgs();
       e._DataB = data;

@@ -9,7 +9,7 @@ using j2cs = nsoftware.core.j2cs;
 
 namespace nsoftware.IPWorksZip
 {
-	public class Zip : System.ComponentModel.Component, ipz80ap, ipz80bu
+	public class Zip : System.ComponentModel.Component, IZipEntrySink, IZipExtendedEntrySink
 	{
    	#region public Event Types
   public delegate void OnBeginFileHandler(object sender, ZipBeginFileEventArgs e);
@@ -333,10 +333,10 @@ namespace nsoftware.IPWorksZip
 		
 		#endregion
 
-	#region ipz80ap implementation
+	#region IZipEntrySink implementation
 //Events
 
-void ipz80ap.t(int index, bool[] skip) { 
+void IZipEntrySink.Handle(int index, bool[] skip) { 
 	if (eck!=null) {
 		ZipBeginFileEventArgs e = new ZipBeginFileEventArgs();
 		
@@ -370,7 +370,7 @@ void ipz80ap.t(int index, bool[] skip) {
 		}
 }
 
-void ipz80ap.u(int index) { 
+void IZipEntrySink.Handle(int index) { 
 	if (ecl!=null) {
 		ZipEndFileEventArgs e = new ZipEndFileEventArgs();
 		
@@ -402,7 +402,7 @@ void ipz80ap.u(int index) {
 		}
 }
 
-void ipz80ap.s(string description, int errorCode, int index, string filename, bool[] ignore) { 
+void IZipEntrySink.Handle(string description, int errorCode, int index, string filename, bool[] ignore) { 
 	if (ecm!=null) {
 		ZipErrorEventArgs e = new ZipErrorEventArgs();
 		
@@ -433,7 +433,7 @@ void ipz80ap.s(string description, int errorCode, int index, string filename, bo
 		}
 }
 
-void ipz80ap.r(string[] filename, bool[] overwrite) { 
+void IZipEntrySink.Handle(string[] filename, bool[] overwrite) { 
 	if (ecn!=null) {
 		ZipOverwriteEventArgs e = new ZipOverwriteEventArgs();
 		
@@ -468,7 +468,7 @@ void ipz80ap.r(string[] filename, bool[] overwrite) {
 		}
 }
 
-void ipz80bu.k(int index, string[] password) { 
+void IZipExtendedEntrySink.Handle(int index, string[] password) { 
 	if (eco!=null) {
 		ZipPasswordEventArgs e = new ZipPasswordEventArgs();
 		
@@ -502,7 +502,7 @@ void ipz80bu.k(int index, string[] password) {
 		}
 }
 
-void ipz80ap.q(byte[] data, string filename, long bytesProcessed, int percentProcessed) { 
+void IZipEntrySink.Handle(byte[] data, string filename, long bytesProcessed, int percentProcessed) { 
 	if (ecp!=null) {
 		ZipProgressEventArgs e = new ZipProgressEventArgs();
 		

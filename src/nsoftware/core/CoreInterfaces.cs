@@ -13,19 +13,19 @@ namespace nsoftware.core
 	#endregion
 
 	#region ISnmpEventSink
-	internal interface ipn80ae
+	internal interface ISnmpEventSink
 	{
-		void c(byte[] data, int number1, int number2, string text1, string text2, string text3, string text4, string text5);
-		void c(byte[] data, int number1, string text, int number2);
-		void c(string text, byte[] data, int[] numbers);
-		void c(int number, string text, byte[] data, string[] texts, int[] numbers);
-		void c(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool flag, bool[] flags);
-		void c(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
-		void c(int number1, int number2, string text1, string text2, int number3, string text3, int number4, string text4, string text5, int number5);
-		void c(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void c(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
-		void c(int number, string text);
-		void c(string text, int number, string[] texts);
+		void OnEvent(byte[] data, int number1, int number2, string text1, string text2, string text3, string text4, string text5);
+		void OnEvent(byte[] data, int number1, string text, int number2);
+		void OnEvent(string text, byte[] data, int[] numbers);
+		void OnEvent(int number, string text, byte[] data, string[] texts, int[] numbers);
+		void OnEvent(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool flag, bool[] flags);
+		void OnEvent(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, string text4, string text5, int number5);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnEvent(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
+		void OnEvent(int number, string text);
+		void OnEvent(string text, int number, string[] texts);
 	}
 	#endregion
 
@@ -37,12 +37,12 @@ namespace nsoftware.core
 	#endregion
 
 	#region ISnmpSettingsSink
-	internal interface ipn80ah
+	internal interface ISnmpSettingsSink
 	{
-		void a(int number, string text);
-		void a(string text1, string text2);
-		void a(string text1, string text2, int number1, string text3, int number2, string text4, int number3, string text5, string text6, string text7, string text8, string text9);
-		void a(string text1, int number, string text2, string text3, string text4, string text5, string text6, string text7);
+		void Set(int number, string text);
+		void Set(string text1, string text2);
+		void Set(string text1, string text2, int number1, string text3, int number2, string text4, int number3, string text5, string text6, string text7, string text8, string text9);
+		void Set(string text1, int number, string text2, string text3, string text4, string text5, string text6, string text7);
 	}
 	#endregion
 
@@ -58,36 +58,36 @@ namespace nsoftware.core
 	#endregion
 
 	#region ISnmpAgentEventSink
-	internal interface ipn80m
+	internal interface ISnmpAgentEventSink
 	{
-		void e(string text1, string text2, string text3, string text4, string text5);
-		void e(byte[] data, int number1, string text, int number2);
-		void e(string text, byte[] data, int[] numbers);
-		void e(int number, string text, string[] texts, int[] numbers);
-		void e(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
-		void e(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void g(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void f(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void e(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int number5, int number6, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void e(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
-		void e(int number, string text);
-		void e(string text, int number, string[] texts);
+		void OnEvent(string text1, string text2, string text3, string text4, string text5);
+		void OnEvent(byte[] data, int number1, string text, int number2);
+		void OnEvent(string text, byte[] data, int[] numbers);
+		void OnEvent(int number, string text, string[] texts, int[] numbers);
+		void OnEvent(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnSecondEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnThirdEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int number5, int number6, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnEvent(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
+		void OnEvent(int number, string text);
+		void OnEvent(string text, int number, string[] texts);
 	}
 	#endregion
 
 	#region ISnmpManagerEventSink
-	internal interface ipn80e
+	internal interface ISnmpManagerEventSink
 	{
-		void m(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
-		void m(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
+		void OnEvent(byte[] data, string text1, int number1, int number2, string text2, bool[] flags);
+		void OnEvent(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4, bool[] flags);
 
-		void m(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4);
-		void m(int number, string text);
-		void m(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
-		void m(byte[] data, int number1, string text, int number2);
-		void m(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int number5, int number6, string text4);
-		void m(int number1, int number2, string text1, string text2, int number3, string text3, int number4, string text4, int number5);
-		void m(string text, int number, string[] texts);
+		void OnEvent(byte[] data, int number1, int number2, string text1, int number3, string text2, int number4);
+		void OnEvent(int number, string text);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int[] numbers1, int[] numbers2, string text4, bool[] flags);
+		void OnEvent(byte[] data, int number1, string text, int number2);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, int number5, int number6, string text4);
+		void OnEvent(int number1, int number2, string text1, string text2, int number3, string text3, int number4, string text4, int number5);
+		void OnEvent(string text, int number, string[] texts);
 	}
 	#endregion
 
@@ -126,13 +126,13 @@ namespace nsoftware.core
 	#endregion
 
 	#region IZipEntrySink
-	internal interface ipz80ap
+	internal interface IZipEntrySink
 	{
-		void q(byte[] data, string text, long position, int number);
-		void r(string[] texts, bool[] flags);
-		void s(string text1, int number1, int number2, string text2, bool[] flags);
-		void t(int number, bool[] flags);
-		void u(int number);
+		void Handle(byte[] data, string text, long position, int number);
+		void Handle(string[] texts, bool[] flags);
+		void Handle(string text1, int number1, int number2, string text2, bool[] flags);
+		void Handle(int number, bool[] flags);
+		void Handle(int number);
 	}
 	#endregion
 
@@ -184,9 +184,9 @@ namespace nsoftware.core
 	#endregion
 
 	#region IZipExtendedEntrySink
-	internal interface ipz80bu : ipz80ap
+	internal interface IZipExtendedEntrySink : IZipEntrySink
 	{
-		void k(int number, string[] texts);
+		void Handle(int number, string[] texts);
 	}
 	#endregion
 

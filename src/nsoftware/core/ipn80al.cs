@@ -6,16 +6,16 @@ namespace nsoftware.core
 {
     internal partial class ipn80al : ipn80k
     {
-        private ipn80e _Module;
+        private ISnmpManagerEventSink _Module;
         private bool autoTableIndexing = true;
         private int m_TableIndex = 0;
 
         public ipn80al(object parent, object forkingControl) : base(parent, forkingControl)
         {
-            bool isModule = (parent is ipn80e);
+            bool isModule = (parent is ISnmpManagerEventSink);
             if (isModule)
             {
-                _Module = (ipn80e) parent;
+                _Module = (ISnmpManagerEventSink) parent;
             }
 
             m_type = 1;
@@ -170,7 +170,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(packet, direction, remoteAddress, remotePort);
+                _Module.OnEvent(packet, direction, remoteAddress, remotePort);
             }
         }
 
@@ -185,7 +185,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort);
             }
         }
@@ -201,7 +201,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort);
             }
         }
@@ -215,7 +215,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(errorCode, errorDescription);
+                _Module.OnEvent(errorCode, errorDescription);
             }
         }
 
@@ -230,7 +230,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(packet, remoteAddress, remotePort, errorCode,
+                _Module.OnEvent(packet, remoteAddress, remotePort, errorCode,
                     errorDescription, respond);
             }
         }
@@ -248,7 +248,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(messageId, version, community, user, securityLevel,
+                _Module.OnEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -266,7 +266,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(messageId, version, community, user, securityLevel,
+                _Module.OnEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription);
             }
         }
@@ -284,7 +284,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(messageId, version, community, user, securityLevel,
+                _Module.OnEvent(messageId, version, community, user, securityLevel,
                     trapOid, timeStamp, remoteAddress, remotePort);
             }
         }
@@ -300,7 +300,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort, respond);
             }
         }
@@ -316,7 +316,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(engineId, engineBoots, engineTime, user, securityLevel,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user, securityLevel,
                     remoteAddress, remotePort, respond);
             }
         }
@@ -330,7 +330,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.m(name, type, result);
+                _Module.OnEvent(name, type, result);
             }
         }
     }

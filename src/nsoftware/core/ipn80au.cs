@@ -6,13 +6,13 @@ namespace nsoftware.core
 {
     internal partial class ipn80au : ipn80k
     {
-        private ipn80m _Module;
+        private ISnmpAgentEventSink _Module;
         public ipn80au(object parent, object forkingControl) : base(parent, forkingControl)
         {
-            bool isModule = (parent is ipn80m);
+            bool isModule = (parent is ISnmpAgentEventSink);
             if (isModule)
             {
-                _Module = (ipn80m) parent;
+                _Module = (ISnmpAgentEventSink) parent;
             }
 
             m_type = 2;
@@ -103,7 +103,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(user, value1, value2, value3, value4);
+                _Module.OnEvent(user, value1, value2, value3, value4);
             }
         }
 
@@ -117,7 +117,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(packet, direction, remoteAddress, remotePort);
+                _Module.OnEvent(packet, direction, remoteAddress, remotePort);
             }
         }
 
@@ -130,7 +130,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(user, engineId, securityLevel);
+                _Module.OnEvent(user, engineId, securityLevel);
             }
         }
 
@@ -144,7 +144,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(passwordType, user, password, algorithm);
+                _Module.OnEvent(passwordType, user, password, algorithm);
             }
         }
 
@@ -161,7 +161,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(messageId, version, community, user, securityLevel,
+                _Module.OnEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, nonRepeaters, maxRepetitions,
                     errorIndex, errorStatus, errorDescription, respond);
             }
@@ -180,7 +180,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.g(messageId, version, community, user, securityLevel,
+                _Module.OnSecondEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -198,7 +198,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(messageId, version, community, user, securityLevel,
+                _Module.OnEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -216,7 +216,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.f(messageId, version, community, user, securityLevel,
+                _Module.OnThirdEvent(messageId, version, community, user, securityLevel,
                     remoteAddress, remotePort, errorIndex, errorStatus, errorDescription, respond);
             }
         }
@@ -230,7 +230,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(errorCode, errorDescription);
+                _Module.OnEvent(errorCode, errorDescription);
             }
         }
 
@@ -245,7 +245,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(packet, remoteAddress, remotePort, errorCode,
+                _Module.OnEvent(packet, remoteAddress, remotePort, errorCode,
                     errorDescription, respond);
             }
         }
@@ -261,7 +261,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(engineId, engineBoots, engineTime, user,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user,
                     securityLevel, remoteAddress, remotePort, respond);
             }
         }
@@ -277,7 +277,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(engineId, engineBoots, engineTime, user,
+                _Module.OnEvent(engineId, engineBoots, engineTime, user,
                     securityLevel, remoteAddress, remotePort, respond);
             }
         }
@@ -291,7 +291,7 @@ namespace nsoftware.core
             }
             else if (_Module != null)
             {
-                _Module.e(name, type, result);
+                _Module.OnEvent(name, type, result);
             }
         }
     }

@@ -1,6 +1,6 @@
 // Stands in for a helper of the IP*Works! S/SNMP MIB browser (nsoftware, not available): the character reader of
 // the MIB tokenizer, in the obfuscation map of the MIB files (src/nsoftware/core/mib/MibTokenizer.cs, MibNode.cs),
-// where ipn80e, ipn80c and ipn80j name other classes than in the rest of nsoftware.core (namespace nsoftware.core.mib).
+// where ipn80c and ipn80j name other classes than in the rest of nsoftware.core (namespace nsoftware.core.mib).
 namespace nsoftware.core.mib
 {
     internal interface ipn80e
