@@ -154,7 +154,7 @@ namespace nsoftware.IPWorksZip{
 
 		public string Data {
 			get {
-				string retVal = nsoftware.core.j2cs.ipz80b.b(DataB);
+				string retVal = nsoftware.core.j2cs.JavaUtils.bytesToString(DataB);
 				return retVal;
 			}
 		}
@@ -334,13 +334,13 @@ namespace nsoftware.IPWorksZip{
 					e._Skip = skip[0];
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						nsoftware.core.j2cs.ipz80f.d(this);
+						nsoftware.core.j2cs.ThreadSync.BeginWait(this);
 						try {
 							IAsyncResult ar = invoker.BeginInvoke(OnBeginFile, new Object[]{this, e});
-							while (!ar.IsCompleted) nsoftware.core.ipz80bx.d(this, 10);
+							while (!ar.IsCompleted) nsoftware.core.ThreadUtils.Sleep(this, 10);
 							invoker.EndInvoke(ar);
 						} finally {
-							nsoftware.core.j2cs.ipz80f.c(this);
+							nsoftware.core.j2cs.ThreadSync.EndWait(this);
 						}
 					}
 					else OnBeginFile(this, e);
@@ -365,13 +365,13 @@ namespace nsoftware.IPWorksZip{
 					e._Index = index;
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						nsoftware.core.j2cs.ipz80f.d(this);
+						nsoftware.core.j2cs.ThreadSync.BeginWait(this);
 						try {
 							IAsyncResult ar = invoker.BeginInvoke(OnEndFile, new Object[]{this, e});
-							while (!ar.IsCompleted) nsoftware.core.ipz80bx.d(this, 10);
+							while (!ar.IsCompleted) nsoftware.core.ThreadUtils.Sleep(this, 10);
 							invoker.EndInvoke(ar);
 						} finally {
-							nsoftware.core.j2cs.ipz80f.c(this);
+							nsoftware.core.j2cs.ThreadSync.EndWait(this);
 						}
 					}
 					else OnEndFile(this, e);
@@ -399,13 +399,13 @@ namespace nsoftware.IPWorksZip{
 					e._Ignore = ignore[0];
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						nsoftware.core.j2cs.ipz80f.d(this);
+						nsoftware.core.j2cs.ThreadSync.BeginWait(this);
 						try {
 							IAsyncResult ar = invoker.BeginInvoke(OnError, new Object[]{this, e});
-							while (!ar.IsCompleted) nsoftware.core.ipz80bx.d(this, 10);
+							while (!ar.IsCompleted) nsoftware.core.ThreadUtils.Sleep(this, 10);
 							invoker.EndInvoke(ar);
 						} finally {
-							nsoftware.core.j2cs.ipz80f.c(this);
+							nsoftware.core.j2cs.ThreadSync.EndWait(this);
 						}
 					}
 					else OnError(this, e);
@@ -425,13 +425,13 @@ namespace nsoftware.IPWorksZip{
 					e._Overwrite = overwrite[0];
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						nsoftware.core.j2cs.ipz80f.d(this);
+						nsoftware.core.j2cs.ThreadSync.BeginWait(this);
 						try {
 							IAsyncResult ar = invoker.BeginInvoke(OnOverwrite, new Object[]{this, e});
-							while (!ar.IsCompleted) nsoftware.core.ipz80bx.d(this, 10);
+							while (!ar.IsCompleted) nsoftware.core.ThreadUtils.Sleep(this, 10);
 							invoker.EndInvoke(ar);
 						} finally {
-							nsoftware.core.j2cs.ipz80f.c(this);
+							nsoftware.core.j2cs.ThreadSync.EndWait(this);
 						}
 					}
 					else OnOverwrite(this, e);
@@ -460,13 +460,13 @@ namespace nsoftware.IPWorksZip{
 					e._PercentProcessed = percentProcessed;
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						nsoftware.core.j2cs.ipz80f.d(this);
+						nsoftware.core.j2cs.ThreadSync.BeginWait(this);
 						try {
 							IAsyncResult ar = invoker.BeginInvoke(OnProgress, new Object[]{this, e});
-							while (!ar.IsCompleted) nsoftware.core.ipz80bx.d(this, 10);
+							while (!ar.IsCompleted) nsoftware.core.ThreadUtils.Sleep(this, 10);
 							invoker.EndInvoke(ar);
 						} finally {
-							nsoftware.core.j2cs.ipz80f.c(this);
+							nsoftware.core.j2cs.ThreadSync.EndWait(this);
 						}
 					}
 					else OnProgress(this, e);
@@ -742,7 +742,7 @@ namespace nsoftware.IPWorksZip{
 				rtk_pass = true;
 			}
 			try {
-				obj.a5(nsoftware.core.j2cs.ipz80d.p(archiveStream));
+				obj.a5(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
 			}
 			catch (nsoftware.core.ipz80d e) {
 				throw new IPWorksZipJarException(e);
@@ -755,7 +755,7 @@ namespace nsoftware.IPWorksZip{
 				rtk_pass = true;
 			}
 			try {
-				obj.a4(nsoftware.core.j2cs.ipz80d.p(archiveStream));
+				obj.a4(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
 			}
 			catch (nsoftware.core.ipz80d e) {
 				throw new IPWorksZipJarException(e);

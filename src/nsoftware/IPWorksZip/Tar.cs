@@ -182,7 +182,7 @@ public class ZipProgressEventArgs : EventArgs {
   
   public String Data {
     get {
-      String retVal = nsoftware.core.j2cs.ipz80b.b(DataB);
+      String retVal = nsoftware.core.j2cs.JavaUtils.bytesToString(DataB);
       return retVal;
     }
   }
@@ -438,13 +438,13 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         if (invoker != null && invoker.InvokeRequired) {
           IAsyncResult ar;
-          nsoftware.core.j2cs.ipz80f.d(this);
+          nsoftware.core.j2cs.ThreadSync.BeginWait(this);
           try {
             ar = invoker.BeginInvoke(beginFileHandler, new Object[]{this, e});
-            while (!ar.IsCompleted) { ipz80bx.d(this, 10); }
+            while (!ar.IsCompleted) { ThreadUtils.Sleep(this, 10); }
             invoker.EndInvoke(ar);
           }
-          finally { nsoftware.core.j2cs.ipz80f.c(this); }
+          finally { nsoftware.core.j2cs.ThreadSync.EndWait(this); }
         } else {
           beginFileHandler(this, e);
         }
@@ -471,13 +471,13 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         if (invoker != null && invoker.InvokeRequired) {
           IAsyncResult ar;
-          nsoftware.core.j2cs.ipz80f.d(this);
+          nsoftware.core.j2cs.ThreadSync.BeginWait(this);
           try {
             ar = invoker.BeginInvoke(endFileHandler, new Object[]{this, e});
-            while (!ar.IsCompleted) { ipz80bx.d(this, 10); }
+            while (!ar.IsCompleted) { ThreadUtils.Sleep(this, 10); }
             invoker.EndInvoke(ar);
           }
-          finally { nsoftware.core.j2cs.ipz80f.c(this); }
+          finally { nsoftware.core.j2cs.ThreadSync.EndWait(this); }
         } else {
           endFileHandler(this, e);
         }
@@ -507,13 +507,13 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         if (invoker != null && invoker.InvokeRequired) {
           IAsyncResult ar;
-          nsoftware.core.j2cs.ipz80f.d(this);
+          nsoftware.core.j2cs.ThreadSync.BeginWait(this);
           try {
             ar = invoker.BeginInvoke(errorHandler, new Object[]{this, e});
-            while (!ar.IsCompleted) { ipz80bx.d(this, 10); }
+            while (!ar.IsCompleted) { ThreadUtils.Sleep(this, 10); }
             invoker.EndInvoke(ar);
           }
-          finally { nsoftware.core.j2cs.ipz80f.c(this); }
+          finally { nsoftware.core.j2cs.ThreadSync.EndWait(this); }
         } else {
           errorHandler(this, e);
         }
@@ -535,13 +535,13 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         if (invoker != null && invoker.InvokeRequired) {
           IAsyncResult ar;
-          nsoftware.core.j2cs.ipz80f.d(this);
+          nsoftware.core.j2cs.ThreadSync.BeginWait(this);
           try {
             ar = invoker.BeginInvoke(overwriteHandler, new Object[]{this, e});
-            while (!ar.IsCompleted) { ipz80bx.d(this, 10); }
+            while (!ar.IsCompleted) { ThreadUtils.Sleep(this, 10); }
             invoker.EndInvoke(ar);
           }
-          finally { nsoftware.core.j2cs.ipz80f.c(this); }
+          finally { nsoftware.core.j2cs.ThreadSync.EndWait(this); }
         } else {
           overwriteHandler(this, e);
         }
@@ -572,13 +572,13 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         if (invoker != null && invoker.InvokeRequired) {
           IAsyncResult ar;
-          nsoftware.core.j2cs.ipz80f.d(this);
+          nsoftware.core.j2cs.ThreadSync.BeginWait(this);
           try {
             ar = invoker.BeginInvoke(progressHandler, new Object[]{this, e});
-            while (!ar.IsCompleted) { ipz80bx.d(this, 10); }
+            while (!ar.IsCompleted) { ThreadUtils.Sleep(this, 10); }
             invoker.EndInvoke(ar);
           }
-          finally { nsoftware.core.j2cs.ipz80f.c(this); }
+          finally { nsoftware.core.j2cs.ThreadSync.EndWait(this); }
         } else {
           progressHandler(this, e);
         }
@@ -821,7 +821,7 @@ public class IPWorksZipZipException : IPWorksZipException {
   public void SetArchiveInputStream(System.IO.Stream archiveStream)  {
     if (!rtk_pass) { ipz80a3.b(34, typeof(Tar), rtk); rtk_pass = true; }
     try {
-      obj.a5(nsoftware.core.j2cs.ipz80d.p(archiveStream));
+      obj.a5(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
     }
     catch (ipz80d e) {
         throw new IPWorksZipTarException(e);
@@ -832,7 +832,7 @@ public class IPWorksZipZipException : IPWorksZipException {
   public void SetArchiveOutputStream(System.IO.Stream archiveStream)  {
     if (!rtk_pass) { ipz80a3.b(34, typeof(Tar), rtk); rtk_pass = true; }
     try {
-      obj.a4(nsoftware.core.j2cs.ipz80d.p(archiveStream));
+      obj.a4(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
     }
     catch (ipz80d e) {
         throw new IPWorksZipTarException(e);

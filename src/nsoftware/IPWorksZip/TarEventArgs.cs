@@ -154,7 +154,7 @@ namespace nsoftware.IPWorksZip{
 
 		public string Data {
 			get {
-				string retVal = nsoftware.core.j2cs.ipz80b.b(DataB);
+				string retVal = nsoftware.core.j2cs.JavaUtils.bytesToString(DataB);
 				return retVal;
 			}
 		}

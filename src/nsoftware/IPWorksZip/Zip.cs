@@ -35,7 +35,7 @@ namespace nsoftware.IPWorksZip
   public bool RecurseSubdirectories { get {return obj.b0(); } set { try { obj.e(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
   public string ZipComment { get {return obj.bn(); } set { try { obj.ai(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
   public byte[] ZipDataB { get {byte[] retVal = new byte[0]; return retVal; } set { try { obj.cp((value != null) ? (byte[])value.Clone() : null); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public string ZipData { get {string retVal = ""; return retVal;} set { try { obj.cp(j2cs.ipz80b.a(value)); } catch(ipz80d e) {throw new IPWorksZipZipException(e); } } }
+  public string ZipData { get {string retVal = ""; return retVal;} set { try { obj.cp(j2cs.JavaUtils.stringToBytes(value)); } catch(ipz80d e) {throw new IPWorksZipZipException(e); } } }
   public void  SetZipData(byte[] value, int offset, int length) { try { obj.cp(ipz80j.e(value, offset, length)); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } }
   #endregion
 
@@ -72,10 +72,10 @@ namespace nsoftware.IPWorksZip
 	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bd(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
   
   public void SetArchiveInputStream(Stream archiveStream)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a5(j2cs.ipz80d.p(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a5(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
   
   public void SetArchiveOutputStream(Stream archiveStream)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a4(j2cs.ipz80d.p(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a4(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
   
   public void Update(string filenames)  {
 	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ah(filenames); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
@@ -345,14 +345,14 @@ void IZipEntrySink.Handle(int index, bool[] skip) {
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(eck, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				eck(this, e);
@@ -378,14 +378,14 @@ void IZipEntrySink.Handle(int index) {
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(ecl, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				ecl(this, e);
@@ -414,14 +414,14 @@ void IZipEntrySink.Handle(string description, int errorCode, int index, string f
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(ecm, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				ecm(this, e);
@@ -442,14 +442,14 @@ void IZipEntrySink.Handle(string[] filename, bool[] overwrite) {
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(ecn, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				ecn(this, e);
@@ -477,14 +477,14 @@ void IZipExtendedEntrySink.Handle(int index, string[] password) {
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(eco, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				eco(this, e);
@@ -513,14 +513,14 @@ void IZipEntrySink.Handle(byte[] data, string filename, long bytesProcessed, int
 		
 		try {
 			if ((invoker != null) && (invoker.InvokeRequired)) {
-				j2cs.ipz80f.d(this);
+				j2cs.ThreadSync.BeginWait(this);
 				IAsyncResult result;
 				try {
 					result = invoker.BeginInvoke(ecp, new object[] { this, e });
-					while (result.IsCompleted == false) ipz80bx.d(this, 10);
+					while (result.IsCompleted == false) ThreadUtils.Sleep(this, 10);
 					invoker.EndInvoke(result);
 				} finally {
-					j2cs.ipz80f.c(this);
+					j2cs.ThreadSync.EndWait(this);
 				}
 			} else 
 				ecp(this, e);

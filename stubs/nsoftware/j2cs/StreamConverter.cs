@@ -1,4 +1,4 @@
-// Stands in for the IP*Works ZIP stream helper (readable generation), written from the wrappers' calls.
+// Stands in for the IP*Works ZIP stream helper (both generations of wrappers), written from their calls.
 using System.IO;
 
 namespace nsoftware.core.j2cs

@@ -1,4 +1,4 @@
-// Stands in for the IP*Works ZIP threading helper (readable generation), written from the wrappers' calls.
+// Stands in for the IP*Works ZIP threading helper (both generations of wrappers), written from their calls.
 namespace nsoftware.core.j2cs
 {
 	/// <summary>Brackets the wait for an event marshalled to the InvokeThrough control: the engine's lock
