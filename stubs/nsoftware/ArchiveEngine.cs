@@ -33,7 +33,7 @@ namespace nsoftware.core
 		public bool b0() { return recurse; }
 		public object cg() { return sync; }
 		public void a8(object value) { sync = value; }
-		public void m(ipz80d error) { Raise(error); }
+		public void m(ZipEngineException error) { Raise(error); }
 		public string a1(string setting) { return NoConfig(setting); }
 		public void a5(Stream stream) { input = stream; }
 		public void a4(Stream stream) { output = stream; }

@@ -59,7 +59,7 @@ namespace nsoftware.core
 
 		void Write(FileMode mode)
 		{
-			if (method != 0) throw new ipz80d(null, ErrData, "LZC compression is not supported: use cmDeflate.");
+			if (method != 0) throw new ZipEngineException(null, ErrData, "LZC compression is not supported: use cmDeflate.");
 			string name = compressedName != "" ? compressedName : Path.GetFileName(decompressedName);
 			Entry(0, name, () =>
 			{
@@ -95,14 +95,14 @@ namespace nsoftware.core
 				next = index = 0;
 			}
 			int p = next;
-			if (data.Length - p < 3) throw new ipz80d(null, ErrData, "No more data in the archive.");
+			if (data.Length - p < 3) throw new ZipEngineException(null, ErrData, "No more data in the archive.");
 			if (data[p] == 0x1f && data[p + 1] == 0x9d)
 			{
 				compressedName = Path.GetFileNameWithoutExtension(archive);
 				compressedDate = 0;
 				return p;
 			}
-			if (data.Length - p < 18 || data[p] != 0x1f || data[p + 1] != 0x8b || data[p + 2] != 8) throw new ipz80d(null, ErrData, "Not a gzip archive.");
+			if (data.Length - p < 18 || data[p] != 0x1f || data[p + 1] != 0x8b || data[p + 2] != 8) throw new ZipEngineException(null, ErrData, "Not a gzip archive.");
 			int flags = data[p + 3];
 			compressedDate = BitConverter.ToUInt32(data, p + 4) * 1000L;
 			compressedName = Path.GetFileNameWithoutExtension(archive);
@@ -150,13 +150,13 @@ namespace nsoftware.core
 			while (!inflater.IsFinished)
 			{
 				int n = inflater.Inflate(buffer);
-				if (n == 0 && inflater.IsNeedingInput) throw new ipz80d(null, ErrData, "The gzip data is cut short.");
+				if (n == 0 && inflater.IsNeedingInput) throw new ZipEngineException(null, ErrData, "The gzip data is cut short.");
 				content.Write(buffer, 0, n);
 			}
 			int end = data.Length - inflater.RemainingInput;
 			Crc32 crc = new Crc32();
 			crc.Update(new ArraySegment<byte>(content.GetBuffer(), 0, (int)content.Length));
-			if (data.Length - end < 8 || BitConverter.ToUInt32(data, end) != (uint)crc.Value) throw new ipz80d(null, ErrData, "Bad gzip CRC.");
+			if (data.Length - end < 8 || BitConverter.ToUInt32(data, end) != (uint)crc.Value) throw new ZipEngineException(null, ErrData, "Bad gzip CRC.");
 			return end + 8;
 		}
 	}

@@ -10,6 +10,6 @@ namespace nsoftware.IPWorksSSNMP
         public IPWorksSSNMPException() { }
         public IPWorksSSNMPException(string msg) : base(msg) { }
         public IPWorksSSNMPException(string msg, Exception e) : base(msg, e) { }
-        internal IPWorksSSNMPException(ipn80t e) : base(e.a(), e) { }
+        internal IPWorksSSNMPException(SnmpEngineException e) : base(e.a(), e) { }
     }
 }

@@ -5,6 +5,6 @@ namespace nsoftware.IPWorksSSNMP
 {
     public class IPWorksSSNMPMibbrowserException : IPWorksSSNMPException
     {
-        internal IPWorksSSNMPMibbrowserException(ipn80t e) : base(e) { }
+        internal IPWorksSSNMPMibbrowserException(SnmpEngineException e) : base(e) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the public SNMPObject class of IP*Works! S/SNMP (nsoftware, not available): an SNMP object (variable
-// binding) over the engine's object (ipn80w), written from its uses (src/LibEquipment/Equipment.cs, SNMP.cs).
+// binding) over the engine's object (SnmpEngineObject), written from its uses (src/LibEquipment/Equipment.cs, SNMP.cs).
 using System.Text;
 using nsoftware.core;
 
@@ -7,10 +7,10 @@ namespace nsoftware.IPWorksSSNMP
 {
     public class SNMPObject
     {
-        internal ipn80w obj;
+        internal SnmpEngineObject obj;
 
-        public SNMPObject() { obj = new ipn80w(); }
-        internal SNMPObject(ipn80w o) { obj = o; }
+        public SNMPObject() { obj = new SnmpEngineObject(); }
+        internal SNMPObject(SnmpEngineObject o) { obj = o; }
 
         public string Oid
         {

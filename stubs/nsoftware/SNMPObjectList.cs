@@ -19,7 +19,7 @@ namespace nsoftware.IPWorksSSNMP
 
         public int Count { get { return list.Count; } }
 
-        public SNMPObject this[int index] { get { return new SNMPObject((ipn80w)list[index]); } }
+        public SNMPObject this[int index] { get { return new SNMPObject((SnmpEngineObject)list[index]); } }
 
         public void Add(SNMPObject o)
         {

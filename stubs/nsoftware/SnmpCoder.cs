@@ -1,5 +1,5 @@
 // Stands in for the IP*Works! S/SNMP engine (nsoftware, not available): the BER/USM codec shared by the agent,
-// manager and trap manager engines (ipn80k.m_Coder). SNMPv1/v2c messages, SNMPv3 with USM authentication
+// manager and trap manager engines (SnmpEngine.m_Coder). SNMPv1/v2c messages, SNMPv3 with USM authentication
 // (HMAC-MD5-96, HMAC-SHA-96, RFC 3414) and privacy (DES-CBC, RFC 3414; AES-128-CFB, RFC 3826).
 // Written from the wrappers' calls and docs; object values are kept as text (numbers, OIDs, IP addresses) or raw bytes.
 using System;
@@ -23,7 +23,7 @@ namespace nsoftware.core
         private bool walking;
         private static long salt = DateTime.UtcNow.Ticks;
 
-        // A walk (ipn80al.cs AddObject) goes on with GetNext requests.
+        // A walk (SnmpManagerEngine.cs AddObject) goes on with GetNext requests.
         internal void SetWalking(bool b) { walking = b; }
         internal int WalkPdu() { return walking ? GETNEXT : GET; }
 
@@ -56,13 +56,13 @@ namespace nsoftware.core
             b[0] = unsigned ? (byte)0 : (b[1] & 0x80) != 0 ? (byte)0xFF : (byte)0;
             int s = 0;
             while (s < 8 && ((b[s] == 0 && (b[s + 1] & 0x80) == 0) || (b[s] == 0xFF && (b[s + 1] & 0x80) != 0))) s++;
-            return ipn80a9.CopyBytes(b, s, 9 - s);
+            return SnmpBytes.CopyBytes(b, s, 9 - s);
         }
 
         internal static byte[] Oid(string oid)
         {
-            string[] p = ipn80a9.NormalizeString(oid).Split('.');
-            if (p.Length < 2) throw new ipn80t(null, 202, "Invalid OID: " + oid);
+            string[] p = SnmpBytes.NormalizeString(oid).Split('.');
+            if (p.Length < 2) throw new SnmpEngineException(null, 202, "Invalid OID: " + oid);
             MemoryStream ms = new MemoryStream();
             for (int i = 1; i < p.Length; i++)
             {
@@ -76,7 +76,7 @@ namespace nsoftware.core
         }
 
         // An object value (text, or raw bytes for strings) in BER, with its type as tag.
-        internal static byte[] Value(ipn80w o)
+        internal static byte[] Value(SnmpEngineObject o)
         {
             int t = o.GetType();
             byte[] v = o.GetValue() ?? ipn80ap.EmptyBytes;
@@ -100,18 +100,18 @@ namespace nsoftware.core
             }
             catch (Exception e)
             {
-                if (e is ipn80t) throw;
-                throw new ipn80t(e, 203, "Invalid value for object " + o.GetIdent() + ": " + s);
+                if (e is SnmpEngineException) throw;
+                throw new SnmpEngineException(e, 203, "Invalid value for object " + o.GetIdent() + ": " + s);
             }
         }
 
         private static byte[] Pdu(SnmpMessage m)
         {
             List<byte[]> vbs = new List<byte[]>();
-            foreach (ipn80w o in m.Bindings) vbs.Add(Seq(Oid(o.GetIdent()), Value(o)));
+            foreach (SnmpEngineObject o in m.Bindings) vbs.Add(Seq(Oid(o.GetIdent()), Value(o)));
             byte[] list = Seq(vbs.ToArray());
             if (m.PduType == TRAPV1)
-                return Tlv(TRAPV1, Cat(Oid(m.Enterprise), Value(new ipn80w("", Encoding.ASCII.GetBytes(m.AgentAddress), 64)),
+                return Tlv(TRAPV1, Cat(Oid(m.Enterprise), Value(new SnmpEngineObject("", Encoding.ASCII.GetBytes(m.AgentAddress), 64)),
                     Int(m.Generic), Int(m.Specific), Tlv(0x43, Num(m.TimeStamp, true)), list));
             return Tlv(m.PduType, Cat(Int(m.RequestId), Int(m.ErrorStatus), Int(m.ErrorIndex), list));
         }
@@ -148,7 +148,7 @@ namespace nsoftware.core
         {
             SnmpMessage m = new SnmpMessage();
             m.Raw = data;
-            ipn80ak msg = new ipn80ak(data, 0, data.Length).Open(0x30);
+            BerReader msg = new BerReader(data, 0, data.Length).Open(0x30);
             m.Version = msg.Int();
             if (m.Version == 0 || m.Version == 1)
             {
@@ -156,14 +156,14 @@ namespace nsoftware.core
                 DecodePdu(m, msg);
                 return m;
             }
-            if (m.Version != 3) throw ipn80ak.Bad("unknown version " + m.Version);
-            ipn80ak h = msg.Open(0x30);
+            if (m.Version != 3) throw BerReader.Bad("unknown version " + m.Version);
+            BerReader h = msg.Open(0x30);
             m.MsgId = h.Int();
             h.Int();
             byte[] flags = h.Bytes(0x04);
             m.Flags = flags.Length > 0 ? flags[0] : 0;
-            if (h.Int() != 3) throw ipn80k.Unsupported("security model");
-            ipn80ak usm = msg.Open(0x04).Open(0x30);
+            if (h.Int() != 3) throw SnmpEngine.Unsupported("security model");
+            BerReader usm = msg.Open(0x04).Open(0x30);
             m.EngineId = usm.Bytes(0x04);
             m.Boots = usm.Int();
             m.Time = usm.Int();
@@ -176,18 +176,18 @@ namespace nsoftware.core
             return m;
         }
 
-        private static void DecodeScoped(SnmpMessage m, ipn80ak r)
+        private static void DecodeScoped(SnmpMessage m, BerReader r)
         {
-            ipn80ak s = r.Open(0x30);
+            BerReader s = r.Open(0x30);
             m.ContextEngineId = s.Bytes(0x04);
             m.ContextName = Encoding.UTF8.GetString(s.Bytes(0x04));
             DecodePdu(m, s);
         }
 
-        private static void DecodePdu(SnmpMessage m, ipn80ak r)
+        private static void DecodePdu(SnmpMessage m, BerReader r)
         {
             m.PduType = r.Next();
-            ipn80ak p = r.Inner();
+            BerReader p = r.Inner();
             if (m.PduType == TRAPV1)
             {
                 p.Expect(0x06);
@@ -205,10 +205,10 @@ namespace nsoftware.core
                 m.ErrorStatus = p.Int();
                 m.ErrorIndex = p.Int();
             }
-            ipn80ak list = p.Open(0x30);
+            BerReader list = p.Open(0x30);
             while (list.More())
             {
-                ipn80ak vb = list.Open(0x30);
+                BerReader vb = list.Open(0x30);
                 vb.Expect(0x06);
                 string oid = vb.Oid();
                 int t = vb.Next();
@@ -218,7 +218,7 @@ namespace nsoftware.core
                 else if (t == 0x40) v = Encoding.ASCII.GetBytes(string.Join(".", Array.ConvertAll(vb.Bytes(), b => b.ToString())));
                 else if (t >= 0x41 && t <= 0x47 && t != 0x44 && t != 0x45) v = Encoding.ASCII.GetBytes(Unsigned(vb.Bytes()).ToString());
                 else v = vb.Bytes();
-                m.Bindings.Add(new ipn80w(oid, v, t));
+                m.Bindings.Add(new SnmpEngineObject(oid, v, t));
             }
         }
 
@@ -235,13 +235,13 @@ namespace nsoftware.core
         {
             if (proto == 1) return MD5.Create();
             if (proto == 2) return SHA1.Create();
-            throw ipn80k.Unsupported("authentication protocol " + proto);
+            throw SnmpEngine.Unsupported("authentication protocol " + proto);
         }
 
         // RFC 3414 A.2: the password repeated over 1 MB, hashed.
         internal static byte[] PasswordToKey(string password, int proto)
         {
-            if (string.IsNullOrEmpty(password)) throw new ipn80t(null, 204, "Empty password");
+            if (string.IsNullOrEmpty(password)) throw new SnmpEngineException(null, 204, "Empty password");
             byte[] p = Encoding.UTF8.GetBytes(password), buf = new byte[64];
             using (HashAlgorithm h = Hash(proto))
             {
@@ -264,15 +264,15 @@ namespace nsoftware.core
         {
             using (HMAC h = proto == 1 ? (HMAC)new HMACMD5(key) : proto == 2 ? new HMACSHA1(key) : null)
             {
-                if (h == null) throw ipn80k.Unsupported("authentication protocol " + proto);
-                return ipn80a9.CopyBytes(h.ComputeHash(data), 0, 12);
+                if (h == null) throw SnmpEngine.Unsupported("authentication protocol " + proto);
+                return SnmpBytes.CopyBytes(h.ComputeHash(data), 0, 12);
             }
         }
 
         internal static bool Verify(SnmpMessage m)
         {
             if (m.AuthOffset + 12 > m.Raw.Length) return false;
-            byte[] copy = (byte[])m.Raw.Clone(), got = ipn80a9.CopyBytes(m.Raw, m.AuthOffset, 12);
+            byte[] copy = (byte[])m.Raw.Clone(), got = SnmpBytes.CopyBytes(m.Raw, m.AuthOffset, 12);
             Array.Clear(copy, m.AuthOffset, 12);
             byte[] mac = Mac(m.AuthProto, m.AuthKey, copy);
             for (int i = 0; i < 12; i++) if (mac[i] != got[i]) return false;
@@ -300,9 +300,9 @@ namespace nsoftware.core
 
         internal static void Decrypt(SnmpMessage m)
         {
-            if (m.PrivParams.Length != 8) throw new ipn80t(null, 205, "Decryption error: bad privacy parameters");
+            if (m.PrivParams.Length != 8) throw new SnmpEngineException(null, 205, "Decryption error: bad privacy parameters");
             byte[] plain = Crypt(m, m.Encrypted, false);
-            DecodeScoped(m, new ipn80ak(plain, 0, plain.Length));
+            DecodeScoped(m, new BerReader(plain, 0, plain.Length));
         }
 
         private static byte[] Crypt(SnmpMessage m, byte[] data, bool encrypt)
@@ -315,15 +315,15 @@ namespace nsoftware.core
                 using (DES des = DES.Create())
                 {
                     des.Mode = CipherMode.CBC; des.Padding = PaddingMode.None;
-                    ICryptoTransform t = encrypt ? des.CreateEncryptor(ipn80a9.CopyBytes(m.PrivKey, 0, 8), iv) : des.CreateDecryptor(ipn80a9.CopyBytes(m.PrivKey, 0, 8), iv);
+                    ICryptoTransform t = encrypt ? des.CreateEncryptor(SnmpBytes.CopyBytes(m.PrivKey, 0, 8), iv) : des.CreateDecryptor(SnmpBytes.CopyBytes(m.PrivKey, 0, 8), iv);
                     return t.TransformFinalBlock(padded, 0, padded.Length);
                 }
             }
-            if (m.PrivAlgo != 2) throw ipn80k.Unsupported("privacy algorithm " + m.PrivAlgo);
+            if (m.PrivAlgo != 2) throw SnmpEngine.Unsupported("privacy algorithm " + m.PrivAlgo);
             using (Aes aes = Aes.Create())            // CFB-128 built on the block cipher
             {
                 aes.Mode = CipherMode.ECB; aes.Padding = PaddingMode.None;
-                ICryptoTransform t = aes.CreateEncryptor(ipn80a9.CopyBytes(m.PrivKey, 0, 16), new byte[16]);
+                ICryptoTransform t = aes.CreateEncryptor(SnmpBytes.CopyBytes(m.PrivKey, 0, 16), new byte[16]);
                 byte[] r = new byte[data.Length], ks = new byte[16];
                 for (int i = 0; i < data.Length; i += 16)
                 {

@@ -9,7 +9,7 @@ namespace nsoftware.core
         internal int Version = 1;                      // on the wire: 0 = v1, 1 = v2c, 3 = v3
         internal string Community = "";
         internal int PduType, RequestId, ErrorStatus, ErrorIndex;   // GetBulk: non-repeaters, max-repetitions
-        internal List<ipn80w> Bindings = new List<ipn80w>();
+        internal List<SnmpEngineObject> Bindings = new List<SnmpEngineObject>();
 
         // SNMPv1 trap fields
         internal string Enterprise = "", AgentAddress = "0.0.0.0";

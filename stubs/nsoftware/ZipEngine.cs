@@ -10,7 +10,7 @@ namespace nsoftware.core
 {
 	/// <summary>
 	/// The component's event sink (BeginFile, EndFile, Error, Overwrite, Progress), its lock, Abort, and the errors:
-	/// an operation runs under the lock; an error ends it as an ipz80d (a ZIPException) that the wrapper turns into
+	/// an operation runs under the lock; an error ends it as an ZipEngineException (a ZIPException) that the wrapper turns into
 	/// its IPWorksZip...Exception; an exception thrown by an event handler (handed back by the wrapper) ends it too.
 	/// </summary>
 	internal abstract class ZipEngine
@@ -38,7 +38,7 @@ namespace nsoftware.core
 			return byOwner.TryGetValue(owner, out engine) ? engine : null;
 		}
 
-		internal static string NoConfig(string setting) { throw new ipz80d(null, ErrSetting, "Unknown configuration setting: " + setting); }
+		internal static string NoConfig(string setting) { throw new ZipEngineException(null, ErrSetting, "Unknown configuration setting: " + setting); }
 
 		protected void Abort() { aborted = true; }
 		protected void Raise(ZIPException e) { raised = e; }
@@ -62,7 +62,7 @@ namespace nsoftware.core
 				raised = null;
 				try { operation(); }
 				catch (ZIPException) { throw; }
-				catch (Exception ex) { throw new ipz80d(ex, Code(ex), ex.Message); }
+				catch (Exception ex) { throw new ZipEngineException(ex, Code(ex), ex.Message); }
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace nsoftware.core
 
 		void Check()
 		{
-			if (aborted) throw new ipz80d(null, ErrAborted, "Aborted.");
+			if (aborted) throw new ZipEngineException(null, ErrAborted, "Aborted.");
 			ZIPException e = raised;
 			raised = null;
 			if (e != null) throw e;
@@ -91,7 +91,7 @@ namespace nsoftware.core
 				bool[] ignore = new bool[1];
 				sink.Handle(ex.Message, Code(ex), index, name, ignore);
 				Check();
-				if (!ignore[0]) throw new ipz80d(ex, Code(ex), ex.Message);
+				if (!ignore[0]) throw new ZipEngineException(ex, Code(ex), ex.Message);
 			}
 			sink.Handle(index);
 			Check();
@@ -119,7 +119,7 @@ namespace nsoftware.core
 			{
 				to.Write(buffer, 0, n);
 				done += n;
-				sink.Handle(ipz80j.e(buffer, 0, n), name, done, total > 0 ? (int)(done * 100 / total) : 100);
+				sink.Handle(ZipBytes.e(buffer, 0, n), name, done, total > 0 ? (int)(done * 100 / total) : 100);
 				Check();
 			}
 		}

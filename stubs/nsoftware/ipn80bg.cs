@@ -15,7 +15,7 @@ namespace nsoftware.core
 
         public static void b(int productCode, Type componentType, string runtimeKey)
         {
-            ipn80t e = new ipn80t(null, 812, "No valid runtime license found for " + (componentType == null ? "the component" : componentType.Name) + " (RuntimeLicense).");
+            SnmpEngineException e = new SnmpEngineException(null, 812, "No valid runtime license found for " + (componentType == null ? "the component" : componentType.Name) + " (RuntimeLicense).");
             if (componentType == typeof(Snmpagent)) throw new IPWorksSSNMPSnmpagentException(e);
             if (componentType == typeof(Snmpmgr)) throw new IPWorksSSNMPSnmpmgrException(e);
             if (componentType == typeof(Snmptrapmgr)) throw new IPWorksSSNMPSnmptrapmgrException(e);

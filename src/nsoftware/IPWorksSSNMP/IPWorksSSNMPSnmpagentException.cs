@@ -10,6 +10,6 @@ namespace nsoftware.IPWorksSSNMP{
         public IPWorksSSNMPSnmpagentException() { }
         public IPWorksSSNMPSnmpagentException(string msg) : base(msg) { }
         public IPWorksSSNMPSnmpagentException(string msg, System.Exception e) : base(msg, e) { }
-        internal IPWorksSSNMPSnmpagentException(ipn80t e) : base(e) { }
+        internal IPWorksSSNMPSnmpagentException(SnmpEngineException e) : base(e) { }
     }
 }

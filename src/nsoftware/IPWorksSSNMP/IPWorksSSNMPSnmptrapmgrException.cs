@@ -8,6 +8,6 @@ namespace nsoftware.IPWorksSSNMP {
 	public IPWorksSSNMPSnmptrapmgrException(string msg, System.Exception e) : base(msg, e) {}
 	
 
-	internal IPWorksSSNMPSnmptrapmgrException(nsoftware.core.ipn80t e) : base(e) {}
+	internal IPWorksSSNMPSnmptrapmgrException(nsoftware.core.SnmpEngineException e) : base(e) {}
     }
 }

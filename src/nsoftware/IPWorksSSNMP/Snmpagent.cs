@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using nsoftware.core;
 using nsoftware.core.j2cs;
-using ipn80k = nsoftware.core.j2cs.ipn80k;
 
 namespace nsoftware.IPWorksSSNMP {
 	/// <summary>
@@ -26,7 +25,7 @@ namespace nsoftware.IPWorksSSNMP {
 	///  
 	/// </summary>
 	public class Snmpagent : System.ComponentModel.Component, ISnmpAgentEventSink {
-		  internal ipn80au obj;
+		  internal SnmpAgentEngine obj;
 		  private string rtk;
 
       private OnBadPacketHandler badPacketHandler;
@@ -68,12 +67,12 @@ namespace nsoftware.IPWorksSSNMP {
 		  }
 
 		  try {
-        obj = new ipn80au(this, this);
+        obj = new SnmpAgentEngine(this, this);
         obj.s(new byte[0]);
         obj.aq(161);
         obj.ag(2);
       }
-      catch (ipn80t e) {}
+      catch (SnmpEngineException e) {}
 
       
 			if (ipn80ap.a9()) {
@@ -568,14 +567,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Report = (bool) report[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(badPacketHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {            
@@ -583,7 +582,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -612,14 +611,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._EncryptionPassword = (string) encryptionPassword;
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(cacheEntryHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -628,7 +627,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -657,14 +656,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Respond = (bool) respond[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(discoveryRequestHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {            
@@ -672,7 +671,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -697,14 +696,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Description = (string) description;
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(errorHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -713,7 +712,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           obj.dp(ex2);
         }
 
@@ -741,14 +740,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Respond = (bool) respond[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(getBulkRequestHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {            
@@ -756,7 +755,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -792,14 +791,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Respond = (bool) respond[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(getNextRequestHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {           
@@ -807,7 +806,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -843,14 +842,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Respond = (bool) respond[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(getRequestHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {            
@@ -858,7 +857,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -887,14 +886,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._EncryptionAlgorithm = (int) encryptionAlgorithm[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(getUserPasswordHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -903,7 +902,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -930,14 +929,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._SecurityLevel = (int) securityLevel[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(getUserSecurityLevelHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -946,7 +945,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -972,14 +971,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Hash = (string) hash[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(hashPasswordHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -988,7 +987,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -1015,14 +1014,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._PacketPort = (int) packetPort;
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(packetTraceHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -1030,7 +1029,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -1050,21 +1049,21 @@ namespace nsoftware.IPWorksSSNMP {
         SnmpagentReadyToSendEventArgs e = new SnmpagentReadyToSendEventArgs();
         try {
           if(invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult ar = invoker.BeginInvoke(readyToSendHandler, new object[] {this, e});
-              while(!ar.IsCompleted) ipn80bf.e(this, 10);
+              while(!ar.IsCompleted) SnmpThreads.e(this, 10);
               invoker.EndInvoke(ar);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else
             readyToSendHandler(this, e);
         }
         catch(Exception ex2) {
-          ipn80t ex = new ipn80t(ex2, -1, "External application error: " + ex2.Message);
+          SnmpEngineException ex = new SnmpEngineException(ex2, -1, "External application error: " + ex2.Message);
           if(errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex.b();
@@ -1092,14 +1091,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._ErrorDescription = (string) errorDescription;
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(reportHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {
@@ -1108,7 +1107,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -1140,14 +1139,14 @@ namespace nsoftware.IPWorksSSNMP {
         e._Respond = (bool) respond[0];
         try {
           if (invoker != null && invoker.InvokeRequired) {
-            nsoftware.core.j2cs.ipn80a.d(this);
+            nsoftware.core.j2cs.EventBracket.d(this);
             try {
               IAsyncResult asyncResult = invoker.BeginInvoke(setRequestHandler, new object[] {this, e});
-              while (!asyncResult.IsCompleted) {ipn80bf.e(this, 10);};
+              while (!asyncResult.IsCompleted) {SnmpThreads.e(this, 10);};
               invoker.EndInvoke(asyncResult);
             }
             finally {
-              nsoftware.core.j2cs.ipn80a.c(this);
+              nsoftware.core.j2cs.EventBracket.c(this);
             }
           }
           else {            
@@ -1155,7 +1154,7 @@ namespace nsoftware.IPWorksSSNMP {
           }
         }
         catch (Exception ex) {
-          ipn80t ex2 = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException ex2 = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if (errorHandler != null) {
             SnmpagentErrorEventArgs ex3 = new SnmpagentErrorEventArgs();
             ex3._ErrorCode = ex2.b();
@@ -1202,7 +1201,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.e((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1222,7 +1221,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.a((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1242,7 +1241,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.s((byte[]) (value == null ? null : (byte[]) value.Clone()));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1255,14 +1254,14 @@ namespace nsoftware.IPWorksSSNMP {
     /// </summary>
     public string LocalEngineId {
       get {
-        string retVal = ipn80k.b(obj.b5());
+        string retVal = HexCodec.b(obj.b5());
         return retVal;
       }
       set {
         try {
-          obj.s(ipn80k.a((string) value));
+          obj.s(HexCodec.a((string) value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1270,9 +1269,9 @@ namespace nsoftware.IPWorksSSNMP {
 
     public void SetLocalEngineId(byte[] value, int offset, int length) {
       try {
-        obj.s((byte[]) ipn80a9.ah((byte[]) value,(int) offset, (int) length));
+        obj.s((byte[]) SnmpBytes.ah((byte[]) value,(int) offset, (int) length));
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1291,7 +1290,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.a4((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1311,7 +1310,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.aq((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1333,7 +1332,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.n((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1353,7 +1352,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.ag((int) value);
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1380,7 +1379,7 @@ namespace nsoftware.IPWorksSSNMP {
         try {
           obj.ak((value));
         }
-        catch(ipn80t e) {
+        catch(SnmpEngineException e) {
           throw new IPWorksSSNMPSnmpagentException(e);
         }
       }
@@ -1402,7 +1401,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.dv((string) user, (int) authenticationProtocol, (string) authenticationPassword, (int) encryptionAlgorithm, (string) encryptionPassword);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1420,7 +1419,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.b8();
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1441,7 +1440,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         retVal = obj.a7((string) configurationString);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
       return retVal;
@@ -1462,7 +1461,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.c1();
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1482,7 +1481,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.bg();
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1500,7 +1499,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.aw((string) user);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1518,7 +1517,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.b9();
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1538,7 +1537,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.i((string) remoteHost, (int) remotePort, (int) requestId, (string) community, (int) errorStatus, (int) errorIndex);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1560,7 +1559,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.w((string) remoteHost, (int) remotePort, (int) requestId, (int) errorStatus, (int) errorIndex, (string) user, (int) authenticationProtocol, (string) authenticationPassword, (int) encryptionAlgorithm, (string) encryptionPassword);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1588,7 +1587,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.@do((string) remoteHost, (string) trapOID, (string) user, (int) authenticationProtocol, (string) authenticationPassword, (int) encryptionAlgorithm, (string) encryptionPassword);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1614,7 +1613,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.x((string) remoteHost, (string) trapOID);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1632,7 +1631,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         obj.bn();
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
     }
@@ -1651,7 +1650,7 @@ namespace nsoftware.IPWorksSSNMP {
       try {
         retVal = obj.ay((string) OID);
       }
-      catch(ipn80t e) {
+      catch(SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpagentException(e);
       }
       return retVal;

@@ -20,7 +20,7 @@ namespace nsoftware.IPWorksSSNMP {
   [System.Runtime.InteropServices.Guid("093448AC-B6D3-484E-8F72-1A8326E26A83")]
   public class Snmpmgr : System.ComponentModel.Component, ISnmpManagerEventSink {
 
-    internal ipn80al obj;
+    internal SnmpManagerEngine obj;
 
     // * Event declarations
 
@@ -170,7 +170,7 @@ namespace nsoftware.IPWorksSSNMP {
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.Windows.Forms.Control __dINVK = invoker;
@@ -179,13 +179,13 @@ namespace nsoftware.IPWorksSSNMP {
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             __dINVK.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -193,7 +193,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -222,7 +222,7 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.Windows.Forms.Control __dINVK = invoker;
@@ -231,13 +231,13 @@ this, e});
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             __dINVK.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -245,7 +245,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -273,20 +273,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnDiscoveryResponse, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -294,7 +294,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -316,20 +316,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnError, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -337,7 +337,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           obj.dp(eex);
         }
       }
@@ -353,20 +353,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnHashPassword, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -374,7 +374,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -406,7 +406,7 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.Windows.Forms.Control __dINVK = invoker;
@@ -415,13 +415,13 @@ this, e});
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             __dINVK.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -429,7 +429,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -456,20 +456,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnPacketTrace, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -477,7 +477,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -497,20 +497,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnReadyToSend, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -518,7 +518,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -548,20 +548,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnReport, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -569,7 +569,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -599,20 +599,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnResponse, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -620,7 +620,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -649,20 +649,20 @@ this, e});
       {
         try {
           if ((((invoker != null) && invoker.InvokeRequired))) {
-            j2cs.ipn80a.d(this);
+            j2cs.EventBracket.d(this);
             try
             {
             System.IAsyncResult ar = invoker.BeginInvoke(OnTrap, new object[2]{
 this, e});
             while (!ar.IsCompleted)
             {
-              ipn80bf.e(this, 10);
+              SnmpThreads.e(this, 10);
             }
             invoker.EndInvoke(ar);
             }
             finally
             {
-            j2cs.ipn80a.c(this);
+            j2cs.EventBracket.c(this);
             }
 
           }else {
@@ -670,7 +670,7 @@ this, e});
           }
 
       }catch (Exception ex) {
-          ipn80t eex = new ipn80t(ex, -1, "External application error: " + ex.Message);
+          SnmpEngineException eex = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
           if ((OnError != null)) {
             SnmpmgrErrorEventArgs err = new SnmpmgrErrorEventArgs();
             err._ErrorCode = eex.b();
@@ -700,7 +700,7 @@ this, e});
       if ((container != null))
         container.Add(this);
       try {
-        obj = new ipn80al(this, this);
+        obj = new SnmpManagerEngine(this, this);
         obj.t("");
         obj.a0("public");
         obj.u("");
@@ -717,7 +717,7 @@ this, e});
         obj.a2("");
         obj.ab(0);
         
-      }catch (ipn80t e){
+      }catch (SnmpEngineException e){
       }
       if ((ipn80ap.a9())) {
         rtk_pass = true;
@@ -802,7 +802,7 @@ this, e});
       set {
         try {
           obj.e(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -817,7 +817,7 @@ this, e});
       set {
         try {
           obj.a(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -834,7 +834,7 @@ this, e});
       set {
         try {
           obj.t(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -852,7 +852,7 @@ this, e});
       set {
         try {
           obj.ai((int)value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -872,7 +872,7 @@ this, e});
       set {
         try {
           obj.a0(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -890,7 +890,7 @@ this, e});
       set {
         try {
           obj.ah((int)value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -906,7 +906,7 @@ this, e});
       set {
         try {
           obj.u(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -954,18 +954,18 @@ this, e});
       set {
         try {
           obj.s(value != null ? (byte[])value.Clone() : null);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
     }
     /// <summary>Snmp EngineId self-identified by this SNMP manager (localID).</summary>
     public string LocalEngineId {
-      get { return j2cs.ipn80k.b(obj.b5()); }
+      get { return j2cs.HexCodec.b(obj.b5()); }
       set {
         try {
-          obj.s(j2cs.ipn80k.a(value));
-        }catch (ipn80t e){
+          obj.s(j2cs.HexCodec.a(value));
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -973,8 +973,8 @@ this, e});
     /// <summary>Snmp EngineId self-identified by this SNMP manager (localID).</summary>
     public void SetLocalEngineId(byte[] value, int offset, int length) {
     try {
-        obj.s(ipn80a9.ah(value, offset, length));
-      }catch (ipn80t e){
+        obj.s(SnmpBytes.ah(value, offset, length));
+      }catch (SnmpEngineException e){
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -993,7 +993,7 @@ this, e});
       set {
         try {
           obj.a4(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1012,7 +1012,7 @@ this, e});
       set {
         try {
           obj.aq(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1025,7 +1025,7 @@ this, e});
       set {
         try {
           obj.ac(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1042,18 +1042,18 @@ this, e});
       set {
         try {
           obj.r(value != null ? (byte[])value.Clone() : null);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
     }
     /// <summary>Snmp EngineId used for Snmp v3 communication.</summary>
     public string RemoteEngineId {
-      get { return j2cs.ipn80k.b(obj.bx()); }
+      get { return j2cs.HexCodec.b(obj.bx()); }
       set {
         try {
-          obj.r(j2cs.ipn80k.a(value));
-        }catch (ipn80t e){
+          obj.r(j2cs.HexCodec.a(value));
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1061,8 +1061,8 @@ this, e});
     /// <summary>Snmp EngineId used for Snmp v3 communication.</summary>
     public void SetRemoteEngineId(byte[] value, int offset, int length) {
     try {
-        obj.r(ipn80a9.ah(value, offset, length));
-      }catch (ipn80t e){
+        obj.r(SnmpBytes.ah(value, offset, length));
+      }catch (SnmpEngineException e){
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1074,7 +1074,7 @@ this, e});
       set {
         try {
           obj.ad(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1091,7 +1091,7 @@ this, e});
       set {
         try {
           obj.h(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1108,7 +1108,7 @@ this, e});
       set {
         try {
           obj.ae(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1125,7 +1125,7 @@ this, e});
       set {
         try {
           obj.n(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1142,7 +1142,7 @@ this, e});
       set {
         try {
           obj.ag((int)value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1162,7 +1162,7 @@ this, e});
       set {
         try {
           obj.b(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1183,7 +1183,7 @@ this, e});
       set {
         try {
           obj.ar(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1200,7 +1200,7 @@ this, e});
       set {
         try {
           obj.a2(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1217,7 +1217,7 @@ this, e});
       set {
         try {
           obj.ab(value);
-        }catch (ipn80t e){
+        }catch (SnmpEngineException e){
           throw new IPWorksSSNMPSnmpmgrException(e);
         }
       }
@@ -1244,7 +1244,7 @@ this, e});
       }
       try {
         retVal = obj.a7(configurationString);
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
       return retVal;
@@ -1264,7 +1264,7 @@ this, e});
       }
       try {
         obj.b7();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1279,7 +1279,7 @@ this, e});
       }
       try {
         obj.c1();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1298,7 +1298,7 @@ this, e});
       }
       try {
         obj.bg();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1317,7 +1317,7 @@ this, e});
       }
       try {
         obj.br();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1332,7 +1332,7 @@ this, e});
       }
       try {
         obj.b9();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1354,7 +1354,7 @@ this, e});
       }
       try {
         obj.j(nonRepeaters, maxRepetitions);
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1373,7 +1373,7 @@ this, e});
       }
       try {
         obj.bf();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1392,7 +1392,7 @@ this, e});
       }
       try {
         obj.bp();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1411,7 +1411,7 @@ this, e});
       }
       try {
         obj.bo();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1430,7 +1430,7 @@ this, e});
       }
       try {
         obj.b2();
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }
@@ -1452,7 +1452,7 @@ this, e});
       }
       try {
         retVal = obj.ay(OID);
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
       return retVal;
@@ -1474,7 +1474,7 @@ this, e});
       }
       try {
         obj.aw(tableOid);
-      }catch (ipn80t e) {
+      }catch (SnmpEngineException e) {
         throw new IPWorksSSNMPSnmpmgrException(e);
       }
     }

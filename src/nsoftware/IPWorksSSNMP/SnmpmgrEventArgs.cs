@@ -4,7 +4,6 @@ namespace nsoftware.IPWorksSSNMP {
 
 	using nsoftware.core;
 	using nsoftware.core.j2cs;
-	using ipn80k = nsoftware.core.j2cs.ipn80k;
 
 
 
@@ -14,7 +13,7 @@ namespace nsoftware.IPWorksSSNMP {
 		public IPWorksSSNMPSnmpmgrException() : base() {}
 		public IPWorksSSNMPSnmpmgrException(string msg) : base(msg) {}
 		public IPWorksSSNMPSnmpmgrException(string msg, Exception e) : base(msg, e) {}
-		internal IPWorksSSNMPSnmpmgrException(ipn80t e) : base(e) {}
+		internal IPWorksSSNMPSnmpmgrException(SnmpEngineException e) : base(e) {}
 
 	} //class
 
@@ -29,7 +28,7 @@ namespace nsoftware.IPWorksSSNMP {
 		}
 		public string Packet  {
 			get {
-				string retVal = ipn80k.b(PacketB);
+				string retVal = HexCodec.b(PacketB);
 				return retVal;
 			}
 		} 
@@ -87,7 +86,7 @@ namespace nsoftware.IPWorksSSNMP {
 		}
 		public string EngineId  {
 			get {
-				string retVal = ipn80k.b(EngineIdB);
+				string retVal = HexCodec.b(EngineIdB);
 				return retVal;
 			}
 		} 
@@ -159,7 +158,7 @@ namespace nsoftware.IPWorksSSNMP {
 		}
 		public string EngineId  {
 			get {
-				string retVal = ipn80k.b(EngineIdB);
+				string retVal = HexCodec.b(EngineIdB);
 				return retVal;
 			}
 		} 
@@ -366,7 +365,7 @@ namespace nsoftware.IPWorksSSNMP {
 		}
 		public string Packet  {
 			get {
-				string retVal = ipn80k.b(PacketB);
+				string retVal = HexCodec.b(PacketB);
 				return retVal;
 			}
 		} 

@@ -27,7 +27,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 		}
 
-		internal ipn80bb obj;
+		internal SnmpTrapManagerEngine obj;
 		private string rtk = null;
 		
 
@@ -74,10 +74,10 @@ namespace nsoftware.IPWorksSSNMP
 		{
 			if (container != null) container.Add(this);
 			try { 
-				obj = new ipn80bb(this, this);
+				obj = new SnmpTrapManagerEngine(this, this);
 				obj.s(new byte[0]);
 				obj.aq(162);
-			} catch (ipn80t ex) { }
+			} catch (SnmpEngineException ex) { }
 			if (ipn80ap.a9()) { rtk_pass = true; }
 			else { }
 		}
@@ -139,17 +139,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnBadPacket, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnBadPacket(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -177,17 +177,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnCacheEntry, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnCacheEntry(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -216,17 +216,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnCheckEngine, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnCheckEngine(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -254,17 +254,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnDiscoveryRequest, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnDiscoveryRequest(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -287,17 +287,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnError, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnError(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					obj.dp			(ex);
 
 				}
@@ -316,17 +316,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnGetUserPassword, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnGetUserPassword(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -351,17 +351,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnGetUserSecurityLevel, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnGetUserSecurityLevel(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -385,17 +385,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnHashPassword, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnHashPassword(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -427,17 +427,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnInformRequest, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnInformRequest(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -464,17 +464,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnPacketTrace, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnPacketTrace(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -504,17 +504,17 @@ namespace nsoftware.IPWorksSSNMP
 				
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
-						j2cs.ipn80a.d			(this);
+						j2cs.EventBracket.d			(this);
 						try { 
 							IAsyncResult ar = invoker.BeginInvoke(OnTrap, new Object[] { this, e } );
-							while (!ar.IsCompleted) ipn80bf.e(this,10);
+							while (!ar.IsCompleted) SnmpThreads.e(this,10);
 							invoker.EndInvoke(ar);
-						} finally { j2cs.ipn80a.c			(this); }
+						} finally { j2cs.EventBracket.c			(this); }
 					}
 					else { OnTrap(this, e); }
 				}
 				catch (Exception ee) {
-					ipn80t ex = new ipn80t(ee, -1, "External application error: " + ee.Message);
+					SnmpEngineException ex = new SnmpEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						SnmptrapmgrErrorEventArgs err = new SnmptrapmgrErrorEventArgs();
 						err._ErrorCode = ex.b			();
@@ -539,7 +539,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.e((value));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
@@ -549,7 +549,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.a((value));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
@@ -559,22 +559,22 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.s((value != null) ? (byte[])value.Clone() : null);
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
 		public string LocalEngineId { 
 			get {
-				return j2cs.ipn80k.b(obj.b5());
+				return j2cs.HexCodec.b(obj.b5());
 			}
 			set {
-				try { obj.s(j2cs.ipn80k.a((value)));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				try { obj.s(j2cs.HexCodec.a((value)));
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		public void SetLocalEngineId(byte[] value, int offset, int length) {
-			try { obj.s(ipn80a9.ah((value),(offset),(length)));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			try { obj.s(SnmpBytes.ah((value),(offset),(length)));
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 		
 		public string LocalHost { 
@@ -583,7 +583,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.a4((value));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
@@ -593,7 +593,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.aq((value));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
@@ -603,7 +603,7 @@ namespace nsoftware.IPWorksSSNMP
 			}
 			set {
 				try { obj.n((value));
-				} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+				} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 			}
 		}
 		
@@ -617,7 +617,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.dq((engineId),(engineBoots),(engineTime));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void AddUser			(string user, byte[] engineId, int authenticationProtocol, string authenticationPassword, int encryptionAlgorithm, string encryptionPassword) {
@@ -626,7 +626,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.dn((user),(engineId),(authenticationProtocol),(authenticationPassword),(encryptionAlgorithm),(encryptionPassword));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void ClearCache			() {
@@ -635,7 +635,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.b8();
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 		public string Config			(string configurationString) {
 			if (!rtk_pass) {
@@ -643,7 +643,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { return obj.a7((configurationString));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void DoEvents			() {
@@ -652,7 +652,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.c1();
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void HashPasswords		() {
@@ -661,7 +661,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.bg();
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void RemoveEngine		(byte[] engineId) {
@@ -670,7 +670,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.t((engineId));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void RemoveUser			(string user, byte[] engineId) {
@@ -679,7 +679,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.av((user),(engineId));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void Reset			() {
@@ -688,7 +688,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.b9();
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 		public void ShowCache			() {
@@ -697,7 +697,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { obj.bn();
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 		public string Value			(string OID) {
 			if (!rtk_pass) {
@@ -705,7 +705,7 @@ namespace nsoftware.IPWorksSSNMP
 				rtk_pass = true;
 			}
 			try { return obj.ay((OID));
-			} catch (ipn80t ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
+			} catch (SnmpEngineException ee) { throw new IPWorksSSNMPSnmptrapmgrException(ee); }
 		}
 
 	}

@@ -4,7 +4,7 @@ using System;
 namespace nsoftware.IPWorksSSNMP {
     public class SnmptrapmgrBadPacketEventArgs : EventArgs {
         public byte[] PacketB { get { return _PacketB; } }
-	public string Packet { get { return ipn80k.b(PacketB);}}
+	public string Packet { get { return HexCodec.b(PacketB);}}
 	public string SourceAddress { get { return _SourceAddress; } }
 	public int SourcePort { get { return _SourcePort; } }
 	public int ErrorCode { get { return _ErrorCode; } }

@@ -4,7 +4,7 @@ using System;
 namespace nsoftware.IPWorksSSNMP {
     public class SnmptrapmgrDiscoveryRequestEventArgs : EventArgs {
         public byte[] EngineIdB { get { return _EngineIdB; } }
-	public string EngineId { get { return ipn80k.b(EngineIdB);}}
+	public string EngineId { get { return HexCodec.b(EngineIdB);}}
 	public int EngineBoots { get { return _EngineBoots; } }
 	public int EngineTime { get { return _EngineTime; } }
 	public string User { get { return _User; } }

@@ -6,7 +6,7 @@ namespace nsoftware.IPWorksSSNMP {
         public int PasswordType { get { return _PasswordType; } }
 	public string User { get { return _User; } }
 	public byte[] EngineIdB { get { return _EngineIdB; } }
-	public string EngineId { get { return ipn80k.b(EngineIdB);}}
+	public string EngineId { get { return HexCodec.b(EngineIdB);}}
 	public string Password { get { return _Password; } set { _Password = value; } }
 	public int EncryptionAlgorithm { get { return _EncryptionAlgorithm; } set { _EncryptionAlgorithm = value; } }
 

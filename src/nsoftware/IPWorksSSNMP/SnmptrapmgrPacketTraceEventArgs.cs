@@ -4,7 +4,7 @@ using System;
 namespace nsoftware.IPWorksSSNMP {
     public class SnmptrapmgrPacketTraceEventArgs : EventArgs {
         public byte[] PacketB { get { return _PacketB; } }
-	public string Packet { get { return ipn80k.b(PacketB);}}
+	public string Packet { get { return HexCodec.b(PacketB);}}
 	public int Direction { get { return _Direction; } }
 	public string PacketAddress { get { return _PacketAddress; } }
 	public int PacketPort { get { return _PacketPort; } }

@@ -12,7 +12,7 @@ using nsoftware.IPWorksSSNMP;
 
 namespace nsoftware.IPWorksSSNMP{
     public class Mibbrowser : Component, nsoftware.core.ISnmpSettingsSink{
-        internal nsoftware.core.ipn80aw obj;
+        internal nsoftware.core.MibBrowserEngine obj;
         // Event List.
         public delegate void OnErrorHandler(object sender, MibbrowserErrorEventArgs e);
         private Mibbrowser.OnErrorHandler errorHandlers;
@@ -52,10 +52,10 @@ namespace nsoftware.IPWorksSSNMP{
            if (container != null)
       container.Add(this);
            try {
-            obj = new nsoftware.core.ipn80aw( this, this ); 		// create the internal component object
-            ((ipn80aw) obj).c(true);
+            obj = new nsoftware.core.MibBrowserEngine( this, this ); 		// create the internal component object
+            ((MibBrowserEngine) obj).c(true);
             }
-            catch(ipn80t e) {
+            catch(SnmpEngineException e) {
             }
             if (ipn80ap.a9()) {rtk_pass = true;}
             else {
@@ -122,19 +122,19 @@ namespace nsoftware.IPWorksSSNMP{
                 e._Description  = description;
                 try {
                     if (invoker != null && invoker.InvokeRequired) {
-                      nsoftware.core.j2cs.ipn80a.d(this);
+                      nsoftware.core.j2cs.EventBracket.d(this);
                       try {
                         IAsyncResult r = invoker.BeginInvoke(errorHandlers, new object[] {this, e});
                         while (!r.IsCompleted)
-                          ipn80bf.e(this, 10);
+                          SnmpThreads.e(this, 10);
                         invoker.EndInvoke(r);
                       }
-                      finally { nsoftware.core.j2cs.ipn80a.c(this); }
+                      finally { nsoftware.core.j2cs.EventBracket.c(this); }
                     }
                     else
                       errorHandlers(this, e);
                 } catch (Exception ex) {
-                    ipn80t exception = new ipn80t(ex, -1, "External application error: " + ex.Message);
+                    SnmpEngineException exception = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
                     obj.dp(exception);
                 }
             }
@@ -153,19 +153,19 @@ namespace nsoftware.IPWorksSSNMP{
                 e._ModuleName  = moduleName;
                 try {
                     if (invoker != null && invoker.InvokeRequired) {
-                      nsoftware.core.j2cs.ipn80a.d(this);
+                      nsoftware.core.j2cs.EventBracket.d(this);
                       try {
                         IAsyncResult r = invoker.BeginInvoke(importSymbolsHandlers, new object[] {this, e});
                         while (!r.IsCompleted)
-                          ipn80bf.e(this, 10);
+                          SnmpThreads.e(this, 10);
                         invoker.EndInvoke(r);
                       }
-                      finally { nsoftware.core.j2cs.ipn80a.c(this); }
+                      finally { nsoftware.core.j2cs.EventBracket.c(this); }
                     }
                     else
                       importSymbolsHandlers(this, e);
                 } catch (Exception ex) {
-                    ipn80t exception = new ipn80t(ex, -1, "External application error: " + ex.Message);
+                    SnmpEngineException exception = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
                     if (errorHandlers != null) { MibbrowserErrorEventArgs ee = new MibbrowserErrorEventArgs();
                     ee._ErrorCode = exception.b();
                     ee._Description = exception.a(); errorHandlers(this, ee); }
@@ -197,19 +197,19 @@ namespace nsoftware.IPWorksSSNMP{
                 e._NodeFileName  = nodeFileName;
                 try {
                     if (invoker != null && invoker.InvokeRequired) {
-                      nsoftware.core.j2cs.ipn80a.d(this);
+                      nsoftware.core.j2cs.EventBracket.d(this);
                       try {
                         IAsyncResult r = invoker.BeginInvoke(mibNodeHandlers, new object[] {this, e});
                         while (!r.IsCompleted)
-                          ipn80bf.e(this, 10);
+                          SnmpThreads.e(this, 10);
                         invoker.EndInvoke(r);
                       }
-                      finally { nsoftware.core.j2cs.ipn80a.c(this); }
+                      finally { nsoftware.core.j2cs.EventBracket.c(this); }
                     }
                     else
                       mibNodeHandlers(this, e);
                 } catch (Exception ex) {
-                    ipn80t exception = new ipn80t(ex, -1, "External application error: " + ex.Message);
+                    SnmpEngineException exception = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
                     if (errorHandlers != null) { MibbrowserErrorEventArgs ee = new MibbrowserErrorEventArgs();
                     ee._ErrorCode = exception.b();
                     ee._Description = exception.a(); errorHandlers(this, ee); }
@@ -237,19 +237,19 @@ namespace nsoftware.IPWorksSSNMP{
                 e._TrapFileName  = trapFileName;
                 try {
                     if (invoker != null && invoker.InvokeRequired) {
-                      nsoftware.core.j2cs.ipn80a.d(this);
+                      nsoftware.core.j2cs.EventBracket.d(this);
                       try {
                         IAsyncResult r = invoker.BeginInvoke(trapNodeHandlers, new object[] {this, e});
                         while (!r.IsCompleted)
-                          ipn80bf.e(this, 10);
+                          SnmpThreads.e(this, 10);
                         invoker.EndInvoke(r);
                       }
-                      finally { nsoftware.core.j2cs.ipn80a.c(this); }
+                      finally { nsoftware.core.j2cs.EventBracket.c(this); }
                     }
                     else
                       trapNodeHandlers(this, e);
                 } catch (Exception ex) {
-                    ipn80t exception = new ipn80t(ex, -1, "External application error: " + ex.Message);
+                    SnmpEngineException exception = new SnmpEngineException(ex, -1, "External application error: " + ex.Message);
                     if (errorHandlers != null) { MibbrowserErrorEventArgs ee = new MibbrowserErrorEventArgs();
                     ee._ErrorCode = exception.b();
                     ee._Description = exception.a(); errorHandlers(this, ee); }
@@ -270,65 +270,65 @@ namespace nsoftware.IPWorksSSNMP{
         }
 
         public object SyncRoot {
-          get { return ((ipn80aw)obj).de(); }
-          set { ((ipn80aw)obj).dl(value); }
+          get { return ((MibBrowserEngine)obj).de(); }
+          set { ((MibBrowserEngine)obj).dl(value); }
         }
 
         #region Properties
 		
         public bool ExactMatch {
-            get { return ((ipn80aw) obj).bh();  }
+            get { return ((MibBrowserEngine) obj).bh();  }
             set {
                 try { 
-                    ((ipn80aw) obj).c(value);  
+                    ((MibBrowserEngine) obj).c(value);  
                 }
-                catch (ipn80t e) { 
+                catch (SnmpEngineException e) { 
                     throw new IPWorksSSNMPMibbrowserException(e); 
                 }
             }
         }
 		
         public MibbrowserNodeAccess NodeAccess {
-            get { return (MibbrowserNodeAccess) ((ipn80aw) obj).bk();  }
+            get { return (MibbrowserNodeAccess) ((MibBrowserEngine) obj).bk();  }
         }
         private bool ShouldSerializeNodeAccess() { return (NodeAccess != MibbrowserNodeAccess.accUnknown); }
         public string NodeDescription {
-            get { return ((ipn80aw) obj).bi();  }
+            get { return ((MibBrowserEngine) obj).bi();  }
         }
         public string NodeFileName {
-            get { return ((ipn80aw) obj).bg();  }
+            get { return ((MibBrowserEngine) obj).bg();  }
         }
         public string NodeFullLabel {
-            get { return ((ipn80aw) obj).bu();  }
+            get { return ((MibBrowserEngine) obj).bu();  }
         }
         public string NodeIndex {
-            get { return ((ipn80aw) obj).be();  }
+            get { return ((MibBrowserEngine) obj).be();  }
         }
         public string NodeLabel {
-            get { return ((ipn80aw) obj).bj();  }
+            get { return ((MibBrowserEngine) obj).bj();  }
         }
         public string NodeModuleName {
-            get { return ((ipn80aw) obj).bl();  }
+            get { return ((MibBrowserEngine) obj).bl();  }
         }
         public string NodeOid {
-            get { return ((ipn80aw) obj).bt();  }
+            get { return ((MibBrowserEngine) obj).bt();  }
         }
         public int NodeSubId {
-            get { return ((ipn80aw) obj).bn();  }
+            get { return ((MibBrowserEngine) obj).bn();  }
         }
         public MibbrowserNodeSyntaxes NodeSyntax {
-            get { return (MibbrowserNodeSyntaxes) ((ipn80aw) obj).bm();  }
+            get { return (MibbrowserNodeSyntaxes) ((MibBrowserEngine) obj).bm();  }
         }
         private bool ShouldSerializeNodeSyntax() { return (NodeSyntax != MibbrowserNodeSyntaxes.stxObjectId); }
         public string NodeSyntaxString {
-            get { return ((ipn80aw) obj).bc();  }
+            get { return ((MibBrowserEngine) obj).bc();  }
         }
         public MibbrowserNodeTypes NodeType {
-            get { return (MibbrowserNodeTypes) ((ipn80aw) obj).bo();  }
+            get { return (MibbrowserNodeTypes) ((MibBrowserEngine) obj).bo();  }
         }
         private bool ShouldSerializeNodeType() { return (NodeType != MibbrowserNodeTypes.mcrObjectIdentity); }
         public string NodeTypeString {
-            get { return ((ipn80aw) obj).br();  }
+            get { return ((MibBrowserEngine) obj).br();  }
         }
         
 	public string About {
@@ -345,9 +345,9 @@ namespace nsoftware.IPWorksSSNMP{
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             String sRet;
             try { 
-                sRet = ((ipn80aw) obj).a7(configurationString);  
+                sRet = ((MibBrowserEngine) obj).a7(configurationString);  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
             return sRet;
@@ -355,54 +355,54 @@ namespace nsoftware.IPWorksSSNMP{
         public void ListChildren() {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).bf();  
+                ((MibBrowserEngine) obj).bf();  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }
         public void ListSuccessors() {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).bw();  
+                ((MibBrowserEngine) obj).bw();  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }
         public void ListTraps() {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).bp();  
+                ((MibBrowserEngine) obj).bp();  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }
         public void LoadMib(string fileName) {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).az(fileName);  
+                ((MibBrowserEngine) obj).az(fileName);  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }
         public void Reset() {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).bv();  
+                ((MibBrowserEngine) obj).bv();  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }
         public void SelectNode(string selector) {
             if (!rtk_pass) { ipn80bg.b(85, typeof(Mibbrowser), rtk); rtk_pass = true; }
             try { 
-                ((ipn80aw) obj).a0(selector);  
+                ((MibBrowserEngine) obj).a0(selector);  
             }
-            catch (ipn80t e) { 
+            catch (SnmpEngineException e) { 
                 throw new IPWorksSSNMPMibbrowserException(e); 
             }
         }

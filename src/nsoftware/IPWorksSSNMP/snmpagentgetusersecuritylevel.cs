@@ -25,7 +25,7 @@ namespace nsoftware.IPWorksSSNMP {
 		internal byte[] _EngineIdB  = null;
 		public string EngineId {
 			get {
-				var retval = nsoftware.core.j2cs.ipn80k.b(EngineIdB);
+				var retval = nsoftware.core.j2cs.HexCodec.b(EngineIdB);
 				return retval; 
 			}
 		}

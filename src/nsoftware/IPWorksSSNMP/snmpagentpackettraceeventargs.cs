@@ -18,7 +18,7 @@ namespace nsoftware.IPWorksSSNMP {
 		internal byte[] _PacketB  = null;
 		public string Packet {
 			get {
-				var retval = nsoftware.core.j2cs.ipn80k.b(PacketB);
+				var retval = nsoftware.core.j2cs.HexCodec.b(PacketB);
 				return retval; 
 			}
 		}

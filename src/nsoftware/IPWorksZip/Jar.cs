@@ -15,7 +15,7 @@ namespace nsoftware.IPWorksZip{
 	  public IPWorksZipJarException(String msg, Exception e) : base(msg, e)
 	  { }
 
-	  internal IPWorksZipJarException(nsoftware.core.ipz80d e) : base(e)
+	  internal IPWorksZipJarException(nsoftware.core.ZipEngineException e) : base(e)
 	  { }
 	}
 	public class JarBeginFileEventArgs : System.EventArgs
@@ -190,9 +190,9 @@ namespace nsoftware.IPWorksZip{
 
 
 
-	public class Jar : System.ComponentModel.Component, nsoftware.core.ipz80b9, nsoftware.core.IZipEntrySink
+	public class Jar : System.ComponentModel.Component, nsoftware.core.IJarOwner, nsoftware.core.IZipEntrySink
 	{
-		internal nsoftware.core.ipz80bg obj;
+		internal nsoftware.core.JarEngine obj;
 		private string rtk;
 		private static readonly object licenseManagerLock = new object();
 
@@ -222,7 +222,7 @@ namespace nsoftware.IPWorksZip{
 			}
 
 			try {
-				obj = new nsoftware.core.ipz80bg(this, this);
+				obj = new nsoftware.core.JarEngine(this, this);
 				obj.ba("");
 				obj.aa(4);
 				obj.ap("");
@@ -231,7 +231,7 @@ namespace nsoftware.IPWorksZip{
 				obj.f(true);
 				obj.e(true);
 			}
-			catch (nsoftware.core.ipz80d) {
+			catch (nsoftware.core.ZipEngineException) {
 				//do nothing
 			}
 
@@ -346,7 +346,7 @@ namespace nsoftware.IPWorksZip{
 					else OnBeginFile(this, e);
 				}
 				catch (Exception ee) {
-					nsoftware.core.ipz80d me = new nsoftware.core.ipz80d(ee, -1, "External application error: " + ee.Message);
+					nsoftware.core.ZipEngineException me = new nsoftware.core.ZipEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						JarErrorEventArgs eee = new JarErrorEventArgs();
 						eee._ErrorCode = me.b();
@@ -377,7 +377,7 @@ namespace nsoftware.IPWorksZip{
 					else OnEndFile(this, e);
 				}
 				catch (Exception ee) {
-					nsoftware.core.ipz80d me = new nsoftware.core.ipz80d(ee, -1, "External application error: " + ee.Message);
+					nsoftware.core.ZipEngineException me = new nsoftware.core.ZipEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						JarErrorEventArgs eee = new JarErrorEventArgs();
 						eee._ErrorCode = me.b();
@@ -411,7 +411,7 @@ namespace nsoftware.IPWorksZip{
 					else OnError(this, e);
 				}
 				catch (Exception ee) {
-					nsoftware.core.ipz80d me = new nsoftware.core.ipz80d(ee, -1, "External application error: " + ee.Message);
+					nsoftware.core.ZipEngineException me = new nsoftware.core.ZipEngineException(ee, -1, "External application error: " + ee.Message);
 					obj.m(me);
 				}
 				ignore[0] = e._Ignore;
@@ -437,7 +437,7 @@ namespace nsoftware.IPWorksZip{
 					else OnOverwrite(this, e);
 				}
 				catch (Exception ee) {
-					nsoftware.core.ipz80d me = new nsoftware.core.ipz80d(ee, -1, "External application error: " + ee.Message);
+					nsoftware.core.ZipEngineException me = new nsoftware.core.ZipEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						JarErrorEventArgs eee = new JarErrorEventArgs();
 						eee._ErrorCode = me.b();
@@ -472,7 +472,7 @@ namespace nsoftware.IPWorksZip{
 					else OnProgress(this, e);
 				}
 				catch (Exception ee) {
-					nsoftware.core.ipz80d me = new nsoftware.core.ipz80d(ee, -1, "External application error: " + ee.Message);
+					nsoftware.core.ZipEngineException me = new nsoftware.core.ZipEngineException(ee, -1, "External application error: " + ee.Message);
 					if (OnError != null) {
 						JarErrorEventArgs eee = new JarErrorEventArgs();
 						eee._ErrorCode = me.b();
@@ -504,7 +504,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.ba(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -519,7 +519,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.aa(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -534,7 +534,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.ap(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -549,7 +549,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.aq(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -564,7 +564,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.af(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -579,7 +579,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.f(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -594,7 +594,7 @@ namespace nsoftware.IPWorksZip{
 				try {
 					obj.e(value);
 				}
-				catch (nsoftware.core.ipz80d e) {
+				catch (nsoftware.core.ZipEngineException e) {
 					throw new IPWorksZipJarException(e);
 				}
 			}
@@ -611,7 +611,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.x();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -624,7 +624,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.bt();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -637,7 +637,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.bc();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -652,7 +652,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				sRet = obj.a1(configurationString);
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 			return sRet;
@@ -666,7 +666,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.ag(filenames);
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -679,7 +679,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.am(filenames);
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -692,7 +692,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.bx();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -705,7 +705,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.ao(filenames);
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -718,7 +718,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.bj();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -731,7 +731,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.bd();
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -744,7 +744,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.a5(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}
@@ -757,7 +757,7 @@ namespace nsoftware.IPWorksZip{
 			try {
 				obj.a4(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
 			}
-			catch (nsoftware.core.ipz80d e) {
+			catch (nsoftware.core.ZipEngineException e) {
 				throw new IPWorksZipJarException(e);
 			}
 		}

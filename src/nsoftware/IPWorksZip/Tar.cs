@@ -227,13 +227,13 @@ public class IPWorksZipZipException : IPWorksZipException {
   
   public IPWorksZipZipException(String msg, Exception e) : base(msg, e) {}
 
-  internal IPWorksZipZipException(ipz80d e) : base(e) {
+  internal IPWorksZipZipException(ZipEngineException e) : base(e) {
   }
 }
 
-    public class Tar : Component, ipz80t, IZipEntrySink {
+    public class Tar : Component, ITarOwner, IZipEntrySink {
     
-  internal ipz80aw obj;
+  internal TarEngine obj;
     private static Object GetHttpContextBase()
     {
       Object ctx = null;
@@ -265,14 +265,14 @@ public class IPWorksZipZipException : IPWorksZipException {
     }
 
     try {
-      obj = new ipz80aw(this, this);
+      obj = new TarEngine(this, this);
       obj.ba("");
       obj.ap("");
       obj.aq("");
       obj.f(true);
       obj.e(true);
       obj.c(false);
-    } catch (ipz80d) {
+    } catch (ZipEngineException) {
       
     }
 
@@ -450,7 +450,7 @@ public class IPWorksZipZipException : IPWorksZipException {
         }
       }
       catch (Exception ex) {
-        ipz80d exc = new ipz80d(ex, -1, "External application error: " + ex.Message);
+        ZipEngineException exc = new ZipEngineException(ex, -1, "External application error: " + ex.Message);
         if (errorHandler != null) {
           TarErrorEventArgs errArgs = new TarErrorEventArgs();
           errArgs._ErrorCode = exc.b();
@@ -483,7 +483,7 @@ public class IPWorksZipZipException : IPWorksZipException {
         }
       }
       catch (Exception ex) {
-        ipz80d exc = new ipz80d(ex, -1, "External application error: " + ex.Message);
+        ZipEngineException exc = new ZipEngineException(ex, -1, "External application error: " + ex.Message);
         if (errorHandler != null) {
           TarErrorEventArgs errArgs = new TarErrorEventArgs();
           errArgs._ErrorCode = exc.b();
@@ -519,7 +519,7 @@ public class IPWorksZipZipException : IPWorksZipException {
         }
       }
       catch (Exception ex) {
-        ipz80d exc = new ipz80d(ex, -1, "External application error: " + ex.Message);
+        ZipEngineException exc = new ZipEngineException(ex, -1, "External application error: " + ex.Message);
         obj.m(exc);
       }
       ignore[0] = e._Ignore;
@@ -547,7 +547,7 @@ public class IPWorksZipZipException : IPWorksZipException {
         }
       }
       catch (Exception ex) {
-        ipz80d exc = new ipz80d(ex, -1, "External application error: " + ex.Message);
+        ZipEngineException exc = new ZipEngineException(ex, -1, "External application error: " + ex.Message);
         if (errorHandler != null) {
           TarErrorEventArgs errArgs = new TarErrorEventArgs();
           errArgs._ErrorCode = exc.b();
@@ -584,7 +584,7 @@ public class IPWorksZipZipException : IPWorksZipException {
         }
       }
       catch (Exception ex) {
-        ipz80d exc = new ipz80d(ex, -1, "External application error: " + ex.Message);
+        ZipEngineException exc = new ZipEngineException(ex, -1, "External application error: " + ex.Message);
         if (errorHandler != null) {
           TarErrorEventArgs errArgs = new TarErrorEventArgs();
           errArgs._ErrorCode = exc.b();
@@ -615,7 +615,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.ba(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -631,7 +631,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.ap(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -647,7 +647,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.aq(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -663,7 +663,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.f(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -679,7 +679,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.e(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -695,7 +695,7 @@ public class IPWorksZipZipException : IPWorksZipException {
       try {
         obj.c(value);
       }
-      catch (ipz80d e) {
+      catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
       }
     }
@@ -707,7 +707,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.x();
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Abort 
@@ -719,7 +719,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.cx(decompressedName, compressedName);
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Append 
@@ -731,7 +731,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.bc();
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Compress 
@@ -744,7 +744,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       retVal = obj.a1(configurationString);
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
     return retVal;
@@ -756,7 +756,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.ag(filenames);
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Delete 
@@ -767,7 +767,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.am(filenames);
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Extract 
@@ -778,7 +778,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.bx();
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end ExtractAll 
@@ -789,7 +789,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.ao(filenames);
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end IncludeFiles 
@@ -800,7 +800,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.bj();
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Reset 
@@ -812,7 +812,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.bd();
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end Scan 
@@ -823,7 +823,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.a5(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end SetArchiveInputStream 
@@ -834,7 +834,7 @@ public class IPWorksZipZipException : IPWorksZipException {
     try {
       obj.a4(nsoftware.core.j2cs.StreamConverter.System2JavaStream(archiveStream));
     }
-    catch (ipz80d e) {
+    catch (ZipEngineException e) {
         throw new IPWorksZipTarException(e);
     }
   } // end SetArchiveOutputStream 

@@ -15,7 +15,7 @@ namespace nsoftware.IPWorksZip{
 	  public IPWorksZipTarException(String msg, Exception e) : base(msg, e)
 	  { }
 
-	  internal IPWorksZipTarException(nsoftware.core.ipz80d e) : base(e)
+	  internal IPWorksZipTarException(nsoftware.core.ZipEngineException e) : base(e)
 	  { }
 	}
 	public class TarBeginFileEventArgs : System.EventArgs

@@ -24,61 +24,61 @@ namespace nsoftware.IPWorksZip
   
   public ZIPFileList Files { get { return new ZIPFileList(obj.bp(), false); } }
   
-  public string ArchiveFile { get {return obj.b6(); } set { try { obj.ba(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public int CompressionLevel { get {return obj.b4(); } set { try { obj.aa(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public ZipEncryptionAlgorithms EncryptionAlgorithm { get {return (ZipEncryptionAlgorithms)obj.bl(); } set { try { obj.w((int)value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
+  public string ArchiveFile { get {return obj.b6(); } set { try { obj.ba(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public int CompressionLevel { get {return obj.b4(); } set { try { obj.aa(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public ZipEncryptionAlgorithms EncryptionAlgorithm { get {return (ZipEncryptionAlgorithms)obj.bl(); } set { try { obj.w((int)value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
   private bool ShouldSerializeEncryptionAlgorithm() { return EncryptionAlgorithm != ZipEncryptionAlgorithms.eaDefault; }
-  public string ExcludedFiles { get {return obj.b1(); } set { try { obj.ap(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public string ExtractToPath { get {return obj.bz(); } set { try { obj.aq(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public bool OverwriteFiles { get {return obj.b2(); } set { try { obj.f(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public string Password { get {return obj.bq(); } set { try { obj.aj(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public bool RecurseSubdirectories { get {return obj.b0(); } set { try { obj.e(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public string ZipComment { get {return obj.bn(); } set { try { obj.ai(value); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public byte[] ZipDataB { get {byte[] retVal = new byte[0]; return retVal; } set { try { obj.cp((value != null) ? (byte[])value.Clone() : null); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } } }
-  public string ZipData { get {string retVal = ""; return retVal;} set { try { obj.cp(j2cs.JavaUtils.stringToBytes(value)); } catch(ipz80d e) {throw new IPWorksZipZipException(e); } } }
-  public void  SetZipData(byte[] value, int offset, int length) { try { obj.cp(ipz80j.e(value, offset, length)); } catch(ipz80d e) { throw new IPWorksZipZipException(e); } }
+  public string ExcludedFiles { get {return obj.b1(); } set { try { obj.ap(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public string ExtractToPath { get {return obj.bz(); } set { try { obj.aq(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public bool OverwriteFiles { get {return obj.b2(); } set { try { obj.f(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public string Password { get {return obj.bq(); } set { try { obj.aj(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public bool RecurseSubdirectories { get {return obj.b0(); } set { try { obj.e(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public string ZipComment { get {return obj.bn(); } set { try { obj.ai(value); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public byte[] ZipDataB { get {byte[] retVal = new byte[0]; return retVal; } set { try { obj.cp((value != null) ? (byte[])value.Clone() : null); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } } }
+  public string ZipData { get {string retVal = ""; return retVal;} set { try { obj.cp(j2cs.JavaUtils.stringToBytes(value)); } catch(ZipEngineException e) {throw new IPWorksZipZipException(e); } } }
+  public void  SetZipData(byte[] value, int offset, int length) { try { obj.cp(ZipBytes.e(value, offset, length)); } catch(ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   #endregion
 
   #region public Methods
   public void Abort()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.x(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.x(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void AppendFiles()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bt(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bt(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Compress()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bc(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bc(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public string Config(string configurationString)  {
 	
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { return obj.a1(configurationString); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { return obj.a1(configurationString); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Delete(string filenames)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ag(filenames); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ag(filenames); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Extract(string filenames)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.am(filenames); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.am(filenames); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void ExtractAll()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bx(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bx(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void IncludeFiles(string filenames)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ao(filenames); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ao(filenames); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Reset()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bj(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bj(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Scan()  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bd(); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.bd(); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void SetArchiveInputStream(Stream archiveStream)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a5(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a5(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void SetArchiveOutputStream(Stream archiveStream)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a4(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.a4(j2cs.StreamConverter.System2JavaStream(archiveStream)); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   public void Update(string filenames)  {
-	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ah(filenames); } catch (ipz80d e) { throw new IPWorksZipZipException(e); } }
+	if (!rtk_pass) {ipz80a3.b(31, typeof(Zip), rtk); rtk_pass = true;}try { obj.ah(filenames); } catch (ZipEngineException e) { throw new IPWorksZipZipException(e); } }
   
   #endregion
 #pragma warning restore 1591
@@ -113,7 +113,7 @@ namespace nsoftware.IPWorksZip
 			}
 			try
 			{
-				obj = new ipz80ce(this, this);
+				obj = new ZipFileEngine(this, this);
 					
 					obj.ba("");
 				obj.aa(4);
@@ -126,7 +126,7 @@ namespace nsoftware.IPWorksZip
 				obj.ai("");
 				
 			}
-			catch (ipz80d ex)
+			catch (ZipEngineException ex)
 			{
 			}
 			//================================BEGIN RUNTIME LICENSE CHECK=====================================
@@ -357,7 +357,7 @@ void IZipEntrySink.Handle(int index, bool[] skip) {
 			} else 
 				eck(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			if (ecm!=null) {
 				ZipErrorEventArgs errArgs = new ZipErrorEventArgs();
 				errArgs._ErrorCode = ex.b();
@@ -390,7 +390,7 @@ void IZipEntrySink.Handle(int index) {
 			} else 
 				ecl(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			if (ecm!=null) {
 				ZipErrorEventArgs errArgs = new ZipErrorEventArgs();
 				errArgs._ErrorCode = ex.b();
@@ -426,7 +426,7 @@ void IZipEntrySink.Handle(string description, int errorCode, int index, string f
 			} else 
 				ecm(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			obj.m(ex);
 		}
 		ignore[0] = e._Ignore;
@@ -454,7 +454,7 @@ void IZipEntrySink.Handle(string[] filename, bool[] overwrite) {
 			} else 
 				ecn(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			if (ecm!=null) {
 				ZipErrorEventArgs errArgs = new ZipErrorEventArgs();
 				errArgs._ErrorCode = ex.b();
@@ -489,7 +489,7 @@ void IZipExtendedEntrySink.Handle(int index, string[] password) {
 			} else 
 				eco(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			if (ecm!=null) {
 				ZipErrorEventArgs errArgs = new ZipErrorEventArgs();
 				errArgs._ErrorCode = ex.b();
@@ -525,7 +525,7 @@ void IZipEntrySink.Handle(byte[] data, string filename, long bytesProcessed, int
 			} else 
 				ecp(this, e);
 		} catch(Exception _ex) { 
-			ipz80d ex = new ipz80d(_ex, -1, "External application error: " + _ex.Message);
+			ZipEngineException ex = new ZipEngineException(_ex, -1, "External application error: " + _ex.Message);
 			if (ecm!=null) {
 				ZipErrorEventArgs errArgs = new ZipErrorEventArgs();
 				errArgs._ErrorCode = ex.b();
@@ -537,7 +537,7 @@ void IZipEntrySink.Handle(byte[] data, string filename, long bytesProcessed, int
 		}
 }
 
-internal ipz80ce obj;
+internal ZipFileEngine obj;
 
 #endregion
 	}

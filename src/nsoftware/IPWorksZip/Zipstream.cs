@@ -21,37 +21,37 @@ namespace nsoftware.IPWorksZip
 		{
 		}
 
-		internal IPWorksZipZipstreamException(ipz80d e) : base(e)
+		internal IPWorksZipZipstreamException(ZipEngineException e) : base(e)
 		{
 		}
 	}
 
-	public class Zipstream : System.ComponentModel.Component, ipz80bl
+	public class Zipstream : System.ComponentModel.Component, IZipstreamOwner
 	{
    	#region public Properties
   
-	public bool CloseBaseStream { get {return obj.bh(); } set { try { obj.b(value); } catch(ipz80d e) { throw new IPWorksZipZipstreamException(e); } } }
-	public int CompressionLevel { get {return obj.bb(); } set { try { obj.w(value); } catch(ipz80d e) { throw new IPWorksZipZipstreamException(e); } } }
-	public ZipstreamStreamFormats StreamFormat { get {return (ZipstreamStreamFormats)obj.be(); } set { try { obj.x((int)value); } catch(ipz80d e) { throw new IPWorksZipZipstreamException(e); } } }
+	public bool CloseBaseStream { get {return obj.bh(); } set { try { obj.b(value); } catch(ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } } }
+	public int CompressionLevel { get {return obj.bb(); } set { try { obj.w(value); } catch(ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } } }
+	public ZipstreamStreamFormats StreamFormat { get {return (ZipstreamStreamFormats)obj.be(); } set { try { obj.x((int)value); } catch(ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } } }
 	private bool ShouldSerializeStreamFormat() { return StreamFormat != ZipstreamStreamFormats.sfDeflate; }
 	#endregion
 
   #region public Methods
   public byte[] CompressData(byte[] data)  {
-	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cq(data); } catch (ipz80d e) { throw new IPWorksZipZipstreamException(e); } }
+	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cq(data); } catch (ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } }
   
   public string Config(string configurationString)  {
 	
-	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.a1(configurationString); } catch (ipz80d e) { throw new IPWorksZipZipstreamException(e); } }
+	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.a1(configurationString); } catch (ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } }
   
   public byte[] DecompressData(byte[] data)  {
-	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cp(data); } catch (ipz80d e) { throw new IPWorksZipZipstreamException(e); } }
+	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cp(data); } catch (ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } }
   
   public Stream GetCompressionStream(Stream baseStream)  {
-	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cn(baseStream); } catch (ipz80d e) { throw new IPWorksZipZipstreamException(e); } }
+	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.cn(baseStream); } catch (ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } }
   
   public Stream GetDecompressionStream(Stream baseStream)  {
-	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.co(baseStream); } catch (ipz80d e) { throw new IPWorksZipZipstreamException(e); } }
+	if (!rtk_pass) {ipz80a3.b(38, typeof(Zipstream), rtk); rtk_pass = true;}try { return obj.co(baseStream); } catch (ZipEngineException e) { throw new IPWorksZipZipstreamException(e); } }
   
   #endregion
 #pragma warning restore 1591
@@ -86,14 +86,14 @@ namespace nsoftware.IPWorksZip
 			}
 			try
 			{
-				obj = new ipz80at(this, this);
+				obj = new ZipstreamEngine(this, this);
 					
 					obj.b(true);
 				obj.w(4);
 				obj.x(0);
 				
 			}
-			catch (ipz80d ex)
+			catch (ZipEngineException ex)
 			{
 			}
 			//================================BEGIN RUNTIME LICENSE CHECK=====================================
@@ -189,7 +189,7 @@ namespace nsoftware.IPWorksZip
 		}
 		
 
-	internal ipz80at obj;
+	internal ZipstreamEngine obj;
 
 	}
 }

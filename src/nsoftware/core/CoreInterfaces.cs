@@ -141,7 +141,7 @@ namespace nsoftware.core
 	{
 		void SetFirstNumber(int value);
 		void SetFirstFlag(bool value);
-		void Attach(ipz80cg target);
+		void Attach(ZipAttachTarget target);
 		void Open();
 		void SetSecondFlag(bool value);
 		void Write(byte[] buffer, int offset, int count);

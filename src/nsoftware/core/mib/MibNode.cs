@@ -13,7 +13,7 @@ namespace nsoftware.core.mib
 
 		internal MibNode Parent;
 
-		internal ipn80j Children;
+		internal MibFileList Children;
 
 		internal string Description;
 
@@ -23,9 +23,9 @@ namespace nsoftware.core.mib
 
 		internal string QualifiedName = ipn80ap.d;
 
-		internal ipn80j SourceFiles = new ipn80j();
+		internal MibFileList SourceFiles = new MibFileList();
 
-		internal ipn80j ModuleNames = new ipn80j();
+		internal MibFileList ModuleNames = new MibFileList();
 
 		internal long DescriptionOffset = -1L;
 
@@ -74,7 +74,7 @@ namespace nsoftware.core.mib
 		{
 			if (this.Children == null)
 			{
-				this.Children = new ipn80j();
+				this.Children = new MibFileList();
 			}
 			else
 			{
@@ -196,14 +196,14 @@ namespace nsoftware.core.mib
 			}
 			else
 			{
-				ipn80d buffer = new ipn80d();
+				MibTextBuffer buffer = new MibTextBuffer();
 				this.AppendOid(buffer, this);
 				result = buffer.f();
 			}
 			return result;
 		}
 
-		private void AppendOid(ipn80d buffer, MibNode node)
+		private void AppendOid(MibTextBuffer buffer, MibNode node)
 		{
 			bool flag = node.Parent != null;
 			if (flag)
@@ -228,7 +228,7 @@ namespace nsoftware.core.mib
 			string result;
 			if (flag)
 			{
-				result = ipn80a9.t(this.Description);
+				result = SnmpBytes.t(this.Description);
 			}
 			else
 			{
@@ -239,11 +239,11 @@ namespace nsoftware.core.mib
 				}
 				else
 				{
-					ipn80c reader = null;
-					ipn80d buffer = new ipn80d();
+					MibFileReader reader = null;
+					MibTextBuffer buffer = new MibTextBuffer();
 					try
 					{
-						reader = new ipn80c((string)this.SourceFiles.b(0));
+						reader = new MibFileReader((string)this.SourceFiles.b(0));
 						reader.n(this.DescriptionOffset);
 						MibTokenizer tokenizer = new MibTokenizer(reader);
 						tokenizer.NextToken(buffer);
@@ -262,7 +262,7 @@ namespace nsoftware.core.mib
 						{
 						}
 					}
-					result = ipn80a9.t(buffer.f());
+					result = SnmpBytes.t(buffer.f());
 				}
 			}
 			return result;

@@ -5,7 +5,7 @@ namespace nsoftware.core.mib
 {
 	internal class MibTokenizer
 	{
-		internal static Hashtable Keywords = ipn80aw.djt;
+		internal static Hashtable Keywords = MibBrowserEngine.djt;
 
 		internal string ModuleName;
 
@@ -13,19 +13,19 @@ namespace nsoftware.core.mib
 
 		internal string PushedBackText;
 
-		internal ipn80e Reader;
+		internal IMibCharReader Reader;
 
 		internal int PushedBackToken;
 
-		internal ipn80d Capture;
+		internal MibTextBuffer Capture;
 
 		private string directory = ipn80ap.d;
 
 		private string fileName = ipn80ap.d;
 
-		internal ipn80j PrimaryEntries = new ipn80j();
+		internal MibFileList PrimaryEntries = new MibFileList();
 
-		internal ipn80j SecondaryEntries = new ipn80j();
+		internal MibFileList SecondaryEntries = new MibFileList();
 
 		internal char Lookahead = ' ';
 
@@ -37,7 +37,7 @@ namespace nsoftware.core.mib
 			this.ModuleName = "RFC1155-SMI";
 		}
 
-		internal MibTokenizer(ipn80e reader)
+		internal MibTokenizer(IMibCharReader reader)
 		{
 			this.Reader = reader;
 		}
@@ -56,8 +56,8 @@ namespace nsoftware.core.mib
 
 		internal virtual void SetFilePath(string path)
 		{
-			ipn80n file = new ipn80n(path);
-			this.directory = file.e() + ipn80n.a();
+			MibFilePath file = new MibFilePath(path);
+			this.directory = file.e() + MibFilePath.a();
 			this.fileName = file.f();
 		}
 
@@ -84,7 +84,7 @@ namespace nsoftware.core.mib
 
 		internal virtual void StartCapture()
 		{
-			this.Capture = new ipn80d();
+			this.Capture = new MibTextBuffer();
 		}
 
 		internal virtual string EndCapture()
@@ -94,14 +94,14 @@ namespace nsoftware.core.mib
 			return captured;
 		}
 
-		internal virtual int PeekToken(ipn80d token)
+		internal virtual int PeekToken(MibTextBuffer token)
 		{
 			this.PushedBackToken = this.NextToken(token);
 			this.PushedBackText = token.f();
 			return this.PushedBackToken;
 		}
 
-		internal virtual int NextToken(ipn80d token)
+		internal virtual int NextToken(MibTextBuffer token)
 		{
 			int result;
 			try
@@ -239,7 +239,7 @@ namespace nsoftware.core.mib
 							string text = token.f();
 							if (text.StartsWith("-"))
 							{
-								text = ipn80a9.j(text, 1);
+								text = SnmpBytes.j(text, 1);
 							}
 							result = ((MibTokenizer.FindNonDigit(text) == -1) ? 129 : 59);
 							return result;
