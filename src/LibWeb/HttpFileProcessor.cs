@@ -35,6 +35,15 @@ namespace Minenor.LibWeb
             }
             return;
         }
+
+        // true when path, once its ".." are resolved as Windows does, stands inside folder
+        private static bool IsInsideFolder(String folder, String path)
+        {
+            String basePath = System.IO.Path.GetFullPath(folder.Replace('\\', System.IO.Path.DirectorySeparatorChar)).TrimEnd(System.IO.Path.DirectorySeparatorChar);
+            String target = System.IO.Path.GetFullPath(path.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+            return target.StartsWith(basePath + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+        }
+
         public void ActivateGET(Minenor.LibWeb.CompactListener.HttpProcessorWebRequest HttpReq)
         {
             Byte[] bData = null;
@@ -94,7 +103,10 @@ namespace Minenor.LibWeb
                             {
                                 filename = MinenorStaticVars.FlashPath + "\\";
                             }
+                            String folder = filename + @"user\website";
                             filename += @"user\website\" + HttpReq.TheRequest.Url_dir.Replace("/", @"\") + @"\" + sFile;
+                            if (!IsInsideFolder(folder, filename))
+                                throw new UnauthorizedAccessException("Requested path is outside the website folder.");
                             if (HttpReq.MimeType == "application/x-shockwave-flash")
                             {
                                 System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
@@ -141,6 +153,8 @@ namespace Minenor.LibWeb
                         filename = MinenorStaticVars.FlashPath + "\\";
                     }
                     filename += HttpReq.TheRequest.Url_dir.Substring("files\\".Length).Replace("/", "\\") + "\\" + sFile;
+                    if (!IsInsideFolder(MinenorStaticVars.mode_emulator ? "." : MinenorStaticVars.FlashPath, filename))
+                        throw new UnauthorizedAccessException("Requested path is outside the files folder.");
                     System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader br = new System.IO.BinaryReader(fs);
                     Int64 bytes = new System.IO.FileInfo(filename).Length;
